@@ -1,0 +1,128 @@
+using System;
+using SPACommon;
+using SPACommon.Objects;
+using System.Drawing;
+
+namespace SPAInternal
+{
+    public class ScoringHelper
+    {
+        /// <summary>
+        /// Default action is Red
+        /// </summary>
+        /// <param name="crit"></param>
+        /// <param name="score"></param>
+        /// <returns></returns>
+        public static System.Drawing.Color GetScoreColor(Criteria crit, Score score)
+        {
+            Color color = Color.Green;
+            double temp;
+
+            // determine type of value that will be used for scoring
+            switch (crit.ScoreType)
+            {
+                case ScoreType.Matched:
+                    temp = score.Matched;
+                    break;
+                case ScoreType.Raw:
+                    temp = score.Raw;
+                    break;
+                default:
+                case ScoreType.Percent:
+                    temp = score.Percent;
+                    break;
+            }
+
+            // see if the score has the prerequisites
+            if (!score.PrerequisitesSatisfied)
+            {
+                return Color.Gray;
+            }
+
+            //check if range grading is being used
+            if (crit.Grading == GradingType.Range)
+            {
+                color = Color.Red;
+
+                double leftAVG = crit.LeftValue;
+                double middle = crit.MiddleValue;
+                double end = crit.EndValue;
+
+                double yellowLowRange = (leftAVG - middle);
+                double yellowHighRange = (leftAVG + middle);
+                double redLowRange = (yellowLowRange - end);
+                double redHighRange = (yellowHighRange + end);
+
+                if (temp >= yellowLowRange && temp <= yellowHighRange)
+                {
+                    color = Color.Green;
+                }
+                else if (temp > yellowHighRange && temp <= redHighRange)
+                {
+                    color = Color.Yellow;
+                }
+                else if (temp < yellowLowRange && temp >= redLowRange)
+                {
+                    color = Color.Yellow;
+                }
+            }
+            else if (crit.Grading == GradingType.Nonconformances)
+            {
+                if (temp != 0)
+                {
+                    color = Color.Red;
+                }
+                else
+                {
+                    color = Color.Green;
+                }
+            }
+            else
+            {
+                // green and yellow checks
+                if (temp <= crit.LeftValue)
+                {
+                    color = crit.Grading == GradingType.Greater ?
+                        Color.Green : Color.Red;
+                }
+                else if (temp < crit.MiddleValue)
+                {
+                    color = Color.Yellow;
+                }
+                else
+                {
+                    color = crit.Grading == GradingType.Greater ?
+                        Color.Red : Color.Green;
+                }
+            }
+
+            if (crit.ScoreColorCount == 2 && color == Color.Yellow)
+            {
+                color = crit.Grading == GradingType.Greater ?
+                    Color.Green : Color.Red;
+            }
+
+            return color;
+        }
+
+        public static double GetScoringValue(Criteria crit, Score score)
+        {
+            double val = 0;
+            // determine type of value that will be used for scoring
+            switch (crit.ScoreType)
+            {
+                case ScoreType.Matched:
+                    val = score.Matched;
+                    break;
+                case ScoreType.Raw:
+                    val = score.Raw;
+                    break;
+                default:
+                case ScoreType.Percent:
+                    val = score.Percent;
+                    break;
+            }
+            return val;
+        }
+    }
+}

@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using SPACommon;
+using SPACommon.Objects;
+using SAL;
+using SPAInternal;
+using Microsoft.Office.Interop.Excel;
+namespace Reports
+{
+    public class MatrixReport : ISPAReport
+    {
+        #region ISPAReport Members
+
+        public string Id
+        {
+            get
+            {
+                return ReportTypeIds.MatrixId;
+            }
+        }
+
+        public string ReportName
+        {
+            get
+            {
+                return "Matrix";
+            }
+        }
+
+        public string ReportDescription
+        {
+            get
+            {
+                return "A table based report where the results of two criteria are cross sectioned.";
+            }
+        }
+
+        public bool RunReport(Dictionary<ExtractedTaskInformation, List<IBelrovelTask>> tasks, Dictionary<ExtractedTaskInformation, List<Score>> scores, object data)
+        {
+            return true;
+        }
+
+        public bool DisplayReport()
+        {
+            return true;
+        }
+
+        private bool hadError = false;
+        public bool HadError
+        {
+            get { return hadError; }
+        }
+
+        private string lastError = "";
+        public string LastError
+        {
+            get { return lastError; }
+        }
+
+        public bool NeedsReportSettings
+        {
+            get { return true; }
+        }
+
+        public bool BuiltInRenderer
+        {
+            get { return false; }
+        }
+
+        public List<string> SupportedRenderers
+        {
+            get { return new List<string>() { "{50B01824-30A3-453c-8E3B-B6A9690840F9}", "{6F7CCEF9-C347-4e4a-9009-1C9F2D3470CF}", "{92E010F0-5618-4c00-B5B4-39D58A4E1894}", "{6C818566-AED2-43eb-B7ED-43518425623C}" }; }
+        }
+
+        public List<SPACommon.Objects.OutputDefinition> FinalOutputs
+        {
+            get { return null; }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace SPACommon.Objects
+{
+    [Serializable]
+    public class Filter
+    {
+        private string name = "";
+        public string Name
+        {
+            get { return name;}
+            set { name = value; }
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+
+namespace SPACommon.Objects
+{
+	[Serializable()]
+	public class ReportOutputItem
+	{
+		public int RowNumber { get; set; }
+		public int ColumnNumber { get; set; }
+		public int SortOrder { get; set; }
+		public SerializableDictionary<ExtractedTaskInformation, Score> Score { get; set; }
+		private SerializableDictionary<ExtractedTaskInformation, List<Score>> fullScoresByProject;
+		public SerializableDictionary<ExtractedTaskInformation, List<Score>> FullScoresByProject {
+			get {
+				if (fullScoresByProject == null) {
+					fullScoresByProject = new SerializableDictionary<ExtractedTaskInformation, List<Score>>();
+				}
+				return fullScoresByProject;
+			}
+			set { fullScoresByProject = value; }
+		}
+		public Criteria Criteria { get; set; }
+
+	}
+}

@@ -1,0 +1,8 @@
+namespace SPACriteria
+{
+    class CriteriaGlobals
+    {
+        public static string Author = "Belrovel Software";
+        public static string CriteriaVersion = "1.0";
+    }
+}

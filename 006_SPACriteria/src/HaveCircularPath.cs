@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using MSProject = Microsoft.Office.Interop.MSProject;
+using SPACommon;
+
+namespace SPACriteria
+{
+	public class HaveCircularPath
+	{
+		private string lastError = "";
+		private List<int> markedTasks			= new List<int>();
+		private int matchCount					= 0;
+		private int totalCount					= 0;
+		private float score						= (float)0.0;
+		private string additionalInformation 	= "";
+
+
+		public string CriteriaName()
+		{
+			return "No Circular Paths";
+		}
+
+		public string Author()
+		{
+			return CriteriaGlobals.Author;
+		}
+
+		public string Description()
+		{
+			return "When there are circular paths in a project, the start dates on the path cannot be calculated correctly, and the schedule is considered corrupt.";
+		}
+
+		public string Version()
+		{
+			return CriteriaGlobals.CriteriaVersion;
+		}
+
+		public string id() { return "{{BD96B8FD-CFE1-410e-8374-58D5F7C3BECD}}"; }
+
+		public bool PerformCalculation(MSProject.Project project, List<MSProject.Task> tasks)
+		{
+			bool ret_val = true;
+            Reset();
+            
+			CircularPath cp = new CircularPath();
+			bool result = cp.calculatePath(project);
+			if (result)
+			{
+                additionalInformation = "Circular Path:\n\nUnique ID (Name)\n";
+				foreach(MSProject.Task t in cp.ThePath)
+				{
+					matchCount++;
+                    additionalInformation = additionalInformation + t.UniqueID + " (" + t.Name + ")\n";
+					markedTasks.Add(t.UniqueID);
+				}
+
+				score = (float)matchCount;
+			}
+			else
+			{
+				matchCount = 0;
+				score = (float)0.0;
+			}
+			return ret_val;
+		}
+		public float GetScore() { return score; }
+		public int GetMatched() { return matchCount; }
+		public int GetTotal() { return totalCount; }
+		public List<int> GetMarkedTasks() { return markedTasks; }
+
+		public void Reset()
+		{
+			ResetLastError();	
+	
+			this.markedTasks.Clear();
+			this.score = (float)0.0;
+			this.matchCount = 0;
+			this.totalCount = 0;
+		}
+
+		public string LastError() { return this.lastError; }
+
+		private void ResetLastError() { this.lastError = ""; }
+        public bool HasInputs()
+        {
+            return false;
+        }
+
+        public List<CriteriaInput> GetInputs()
+        {
+            return null;
+        }
+
+        public void SetInputs(List<CriteriaInput> inputs)
+        {
+            
+        }
+
+		public ScoringStructure GetDefaultScoring()
+		{
+			ScoringStructure scoring = new ScoringStructure();
+
+			scoring.makeBoolean();
+
+			return scoring;
+		}
+
+		public string AdditionalInformation()
+		{
+			return this.additionalInformation;
+		}
+
+		public ScoreType CriteriaScoreType()
+		{
+			return ScoreType.Count;
+		}
+    }
+}
