@@ -111,16 +111,16 @@ namespace SPACommon
                         switch (sLinkType)
                         {
                             case "FS":
-                                lineType = TaskRelationship.FinishStart;
+                                lineType = TaskRelationship.FinishToStart;
                                 break;
                             case "FF":
-                                lineType = TaskRelationship.FinishFinish;
+                                lineType = TaskRelationship.FinishToFinish;
                                 break;
                             case "SS":
-                                lineType = TaskRelationship.StartStart;
+                                lineType = TaskRelationship.StartToStart;
                                 break;
                             case "SF":
-                                lineType = TaskRelationship.StartFinish;
+                                lineType = TaskRelationship.StartToFinish;
                                 break;
                             default:
                                 lineType = TaskRelationship.None;
@@ -142,7 +142,7 @@ namespace SPACommon
                         }
                         else if (successor.Contains(@"\"))
                         {
-                            sTrimmedDependency = ConvertSuccessor(successor);
+                            sTrimmedDependency = ConvertSuccessor(sTrimmedDependency);
                         }
 
                         if (ids.ContainsKey(sTrimmedDependency))

@@ -187,10 +187,10 @@ namespace SPACriteria
                                             TaskRelationship relationship = Helper.getTaskRelationship(predTask.UniqueID, t.UniqueID);
                                             switch (relationship)
                                             {
-                                                case TaskRelationship.trFinishToStart:
+                                                case TaskRelationship.FinishToStart:
                                                     StartTied = true;
                                                     break;
-                                                case TaskRelationship.trStartToStart:
+                                                case TaskRelationship.StartToStart:
                                                     {
                                                         StartTied = true;
                                                     }
@@ -216,10 +216,10 @@ namespace SPACriteria
                                             TaskRelationship relationship = Helper.getTaskRelationship(t.UniqueID, succTask.UniqueID);
                                             switch (relationship)
                                             {
-                                                case TaskRelationship.trFinishToFinish:
+                                                case TaskRelationship.FinishToFinish:
                                                     FinishTied = true;
                                                     break;
-                                                case TaskRelationship.trFinishToStart:
+                                                case TaskRelationship.FinishToStart:
                                                     {
                                                         FinishTied = true;
                                                     }
@@ -259,11 +259,11 @@ namespace SPACriteria
             string[] sarray = successors.Split(',');
             TaskRelationship retVal;
 
-            TaskRelationship foundRelationship = TaskRelationship.trFinishToStart;
+            TaskRelationship foundRelationship = TaskRelationship.FinishToStart;
 
             foreach (string s in sarray)
             {
-                retVal = TaskRelationship.trFinishToStart;
+                retVal = TaskRelationship.FinishToStart;
                 string newstring = s;
                 int i = newstring.LastIndexOf('\\');
                 if (i != -1)
@@ -278,22 +278,22 @@ namespace SPACriteria
                     switch (relationshipString.ToUpper())
                     {
                         case "SS":
-                            retVal = TaskRelationship.trStartToStart;
+                            retVal = TaskRelationship.StartToStart;
                             // strip off the relation string
                             newstring = newstring.Substring(0, newstring.Length - 2);
                             break;
                         case "FF":
-                            retVal = TaskRelationship.trFinishToFinish;
+                            retVal = TaskRelationship.FinishToFinish;
                             // strip off the relation string
                             newstring = newstring.Substring(0, newstring.Length - 2);
                             break;
                         case "SF":
-                            retVal = TaskRelationship.trStartToFinish;
+                            retVal = TaskRelationship.StartToFinish;
                             // strip off the relation string
                             newstring = newstring.Substring(0, newstring.Length - 2);
                             break;
                         case "FS":
-                            retVal = TaskRelationship.trFinishToStart;
+                            retVal = TaskRelationship.FinishToStart;
                             // strip off the relation string
                             newstring = newstring.Substring(0, newstring.Length - 2);
                             break;

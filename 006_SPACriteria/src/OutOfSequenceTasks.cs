@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using SAL = Belrovel.SAL;
+using SAL;
 using MSProject = Microsoft.Office.Interop.MSProject;
 using SPACommon;
 
@@ -111,13 +111,13 @@ namespace SPACriteria
                                 SAL.TaskRelationship relationship = dependencies.getTaskRelationship(predTask.UniqueID, t.UniqueID);
                                 switch (relationship)
                                 {
-                                    case SAL.TaskRelationship.FF:
+                                    case SAL.TaskRelationship.FinishToFinish:
                                         if ((predFinished) && (!predStarted))
                                         {
                                             isOutOfSequence = true;
                                         }
                                         break;
-                                    case SAL.TaskRelationship.FS:
+                                    case SAL.TaskRelationship.FinishToStart:
                                         if (!predStarted)
                                         {
                                             if (startedStarted)
@@ -126,13 +126,13 @@ namespace SPACriteria
                                             }
                                         }
                                         break;
-                                    case SAL.TaskRelationship.SF:
+                                    case SAL.TaskRelationship.StartToFinish:
                                         if ((predFinished) && (!startedFinished))
                                         {
                                             isOutOfSequence = true;
                                         }
                                         break;
-                                    case SAL.TaskRelationship.SS:
+                                    case SAL.TaskRelationship.StartToStart:
                                         if ((startedStarted) && (!startedFinished))
                                         {
                                             isOutOfSequence = true;
@@ -164,10 +164,10 @@ namespace SPACriteria
         private SAL.TaskRelationship GetRelationship(SAL.IBelrovelTask task, string successors)
         {
             string[] ss = successors.Split(new char[] {','});
-            SAL.TaskRelationship relationship = SAL.TaskRelationship.FS;
+            SAL.TaskRelationship relationship = SAL.TaskRelationship.FinishToStart;
             foreach (string s in ss)
             {
-                SAL.TaskRelationship tally = SAL.TaskRelationship.FS;
+                SAL.TaskRelationship tally = SAL.TaskRelationship.FinishToStart;
                 
                 string value = s;
                 int i = value.LastIndexOf('\\');
@@ -184,19 +184,19 @@ namespace SPACriteria
                     switch (code.ToUpper())
                     {
                         case "SS":
-                            tally = SAL.TaskRelationship.SS;
+                            tally = SAL.TaskRelationship.StartToStart;
                             value = value.Substring(0, value.Length - 2);
                             break;
                         case "FF":
-                            tally = SAL.TaskRelationship.FF;
+                            tally = SAL.TaskRelationship.FinishToFinish;
                             value = value.Substring(0, value.Length - 2);
                             break;
                         case "SF":
-                            tally = SAL.TaskRelationship.SF;
+                            tally = SAL.TaskRelationship.StartToFinish;
                             value = value.Substring(0, value.Length - 2);
                             break;
                         case "FS":
-                            tally = SAL.TaskRelationship.FS;
+                            tally = SAL.TaskRelationship.FinishToStart;
                             value = value.Substring(0, value.Length - 2);
                             break;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using SAL = Belrovel.SAL;
+using SAL;
 using MSProject = Microsoft.Office.Interop.MSProject;
 using SPACommon;
 

@@ -1,0 +1,25 @@
+using System;
+
+namespace SPA
+{
+    /// <summary>
+    /// The start: creates the project's classes and sets each job going, doing the part
+    /// that the MS Project host and the main application would do.
+    /// </summary>
+    public static class Program
+    {
+        const string Usage =
+            "usage: SPA.exe <command> [arguments]\n";
+
+        public static int Main(string[] args)
+        {
+            string command = args.Length > 0 ? args[0] : "";
+            switch (command)
+            {
+                default:
+                    Console.Error.Write(Usage);
+                    return command.Length == 0 || command == "help" ? 0 : 2;
+            }
+        }
+    }
+}
