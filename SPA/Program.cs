@@ -4,12 +4,14 @@ namespace SPA
 {
     /// <summary>
     /// The start: creates the project's classes and sets each job going, doing the part
-    /// that the MS Project host and the main application would do.
+    /// that the MS Project host and the main application would do. Each command lives in
+    /// a file of its own beside this one.
     /// </summary>
     public static class Program
     {
         const string Usage =
-            "usage: SPA.exe <command> [arguments]\n";
+            "usage: SPA.exe <command> [arguments]\n" +
+            "commands:\n";
 
         public static int Main(string[] args)
         {
