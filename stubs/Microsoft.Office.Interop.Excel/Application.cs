@@ -1,5 +1,6 @@
 // Stand-in for Excel's automation library (Excel is not available here): the application and its
-// open workbooks, kept in memory. Only what the project calls.
+// open workbooks, kept in memory. Only what the project calls, plus Visible, Workbooks.Add and
+// Workbook.SaveAs, which its missing report code and a user's save need.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -75,7 +76,7 @@ namespace Microsoft.Office.Interop.Excel
         {
             if (!File.Exists(Filename))
             {
-                throw new COMException("'" + Filename + "' could not be found.", unchecked((int)0x800A03EC));
+                throw new COMException("'" + Filename + "' could not be found.");
             }
             Workbook workbook = new Workbook(this, Path.GetFullPath(Filename));
             workbook.Read(Filename);

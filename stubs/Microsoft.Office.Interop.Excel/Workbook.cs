@@ -52,7 +52,7 @@ namespace Microsoft.Office.Interop.Excel
                 string fileName = Filename as string ?? (Path.IsPathRooted(FullName) ? FullName : null);
                 if (fileName == null)
                 {
-                    throw new COMException("The workbook " + FullName + " has no file to be saved to.", unchecked((int)0x800A03EC));
+                    throw new COMException("The workbook " + FullName + " has no file to be saved to.");
                 }
                 SaveAs(fileName);
             }
@@ -238,7 +238,7 @@ namespace Microsoft.Office.Interop.Excel
                 Worksheet other = sheets.Find(value);
                 if (value.Length == 0 || value.Length > 31 || value.IndexOfAny(@"\/?*[]:".ToCharArray()) >= 0 || (other != null && other != this))
                 {
-                    throw new COMException("The sheet name '" + value + "' is not valid or already taken.", unchecked((int)0x800A03EC));
+                    throw new COMException("The sheet name '" + value + "' is not valid or already taken.");
                 }
                 name = value;
             }

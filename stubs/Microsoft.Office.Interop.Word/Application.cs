@@ -1,5 +1,6 @@
 // Stand-in for Word's automation library (Word is not available here): the application, its open
-// documents, and the selection (an insertion point) of each document's window. Only what the project calls.
+// documents, and the selection (an insertion point) of each document's window. Only what the project
+// calls, plus ActiveDocument and Document.SaveAs for a user's save.
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -62,7 +63,7 @@ namespace Microsoft.Office.Interop.Word
             string fileName = (string)FileName;
             if (!File.Exists(fileName))
             {
-                throw new COMException("The file " + fileName + " could not be found.", unchecked((int)0x800A1436));
+                throw new COMException("The file " + fileName + " could not be found.");
             }
             Document document = new Document(File.ReadAllText(fileName).Replace("\r\n", "\n").Split('\n'));
             Items.Add(document);
