@@ -28,7 +28,7 @@ namespace Microsoft.Office.Interop.MSProject
 
     public class Application : _MSProject
     {
-        const int failed = -2147467259;
+        internal const int failed = -2147467259;
         readonly List<Project> projects = new List<Project>();
 
         public Project ActiveProject { get; private set; }
@@ -42,6 +42,8 @@ namespace Microsoft.Office.Interop.MSProject
         // Opens a schedule file, or activates it when it is open already; the rest of the options are not used here.
         public void FileOpen(object Name, object ReadOnly, params object[] options)
         {
+            if (!File.Exists(Convert.ToString(Name)))
+                throw new COMException("The file " + Name + " was not found.", failed);
             string fullName = Path.GetFullPath(Convert.ToString(Name));
             Project project = projects.FirstOrDefault(p => p.FullName == fullName);
             if (project == null)
@@ -153,7 +155,7 @@ namespace Microsoft.Office.Interop.MSProject
                 throw new FormatException("unknown filter test '" + test + "'");
             if (criteria.Count > 0 && operation != "and" && operation != "or")
                 throw new FormatException("unknown filter operation '" + operation + "'");
-            criteria.Add(new object[] { field, test, test.EndsWith("contain") ? value : Task.Parse(kind, value), operation });
+            criteria.Add(new object[] { field, test, test.Contains("contain") ? value : Task.Parse(kind, value), operation });
         }
 
         internal bool Matches(Task task)
@@ -170,7 +172,7 @@ namespace Microsoft.Office.Interop.MSProject
         static bool Test(object field, string test, object value)
         {
             int order;
-            if (test.EndsWith("contain"))
+            if (test.Contains("contain"))
                 return field.ToString().IndexOf((string)value, StringComparison.OrdinalIgnoreCase) >= 0 == (test == "contains");
             if (field is string && value is string)
                 order = string.Compare((string)field, (string)value, StringComparison.OrdinalIgnoreCase);

@@ -56,8 +56,6 @@ namespace Microsoft.Office.Interop.MSProject
         // Reads a schedule file; a file that is not one throws COMException, as MS Project reports it.
         internal static Project Load(Application application, string fileName, bool readOnly)
         {
-            if (!File.Exists(fileName))
-                throw new COMException("The file " + fileName + " was not found.", -2147467259);
             Project project = new Project { Application = application, FullName = Path.GetFullPath(fileName), ReadOnly = readOnly };
             XElement element = null;
             try
@@ -78,10 +76,10 @@ namespace Microsoft.Office.Interop.MSProject
                         throw new FormatException("unknown element <" + child.Name.LocalName + ">");
                 }
             }
-            catch (Exception e) when (e is FormatException || e is System.Xml.XmlException || e is OverflowException)
+            catch (Exception e) when (e is FormatException || e is OverflowException || e is System.Xml.XmlException || e is IOException || e is UnauthorizedAccessException)
             {
                 int line = element == null ? 0 : ((System.Xml.IXmlLineInfo)element).LineNumber;
-                throw new COMException(fileName + (line > 0 ? ", line " + line : "") + ": " + e.Message, -2147467259);
+                throw new COMException(fileName + (line > 0 ? ", line " + line : "") + ": " + e.Message, Application.failed);
             }
             project.Renumber();
             project.Shown = project.rows.Where(t => t != null).ToList();

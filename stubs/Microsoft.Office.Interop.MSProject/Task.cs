@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.MSProject
 {
@@ -131,12 +132,19 @@ namespace Microsoft.Office.Interop.MSProject
         void Set(object value, [CallerMemberName] string field = null)
         {
             Kind kind = Fields[field];
-            if (value is string || kind == Kind.Date && !(value is DateTime))
-                value = Parse(kind, Convert.ToString(value, CultureInfo.InvariantCulture));
-            else if (kind == Kind.Minutes || kind == Kind.Constraint)
-                value = Convert.ToInt32(value);
-            else if (kind == Kind.Flag)
-                value = Convert.ToBoolean(value);
+            try
+            {
+                if (value is string || kind == Kind.Date && !(value is DateTime))
+                    value = Parse(kind, Convert.ToString(value, CultureInfo.InvariantCulture));
+                else if (kind == Kind.Minutes || kind == Kind.Constraint)
+                    value = Convert.ToInt32(value);
+                else if (kind == Kind.Flag)
+                    value = Convert.ToBoolean(value);
+            }
+            catch (FormatException e)
+            {
+                throw new COMException(field + ": " + e.Message, Application.failed);
+            }
             values[field] = value;
             if (kind == Kind.Minutes || kind == Kind.Constraint || kind == Kind.Date)
                 Reschedule();
