@@ -20,16 +20,13 @@ using WFDialogResult = System.Windows.Forms.DialogResult;
 
 using Microsoft.Office.Interop.MSProject;
 using SPAInternal;
-using SPAInternal.CAL;
 using SPAInternal.Objects;
 using SPA.Tools.criticalpath;
-using SPA.Tools.Reports;
 using SPA.Tools.Controls;
 using SPA.Tools.Properties;
 using pculib;
 
 using Application = Microsoft.Office.Interop.MSProject.Application;
-using SPTaskSummary = SPA.Tools.Objects.TaskSummary;
 
 using ActiproSoftware.Windows;
 using ActiproSoftware.Windows.Controls; 
@@ -141,7 +138,7 @@ namespace SPA.Tools
 
             haveActiveTask = false;
 
-            Selection selection = app.TryGetActiveSelection();
+            Selection selection = ProjectUtils.TryGetActiveSelection(app);
 
             if (selection != null && selection.Tasks != null && selection.Tasks.Count == 1)
             {
@@ -214,8 +211,8 @@ namespace SPA.Tools
                 PCUtil util = new PCUtil();
                 app = util.LaunchProject();
 
-                app.TryOpenFile(fileHistoryControl.SelectedFile, false);
-                app.TryShowAllTasks();
+                ProjectUtils.TryOpenFile(app, fileHistoryControl.SelectedFile, false);
+                ProjectUtils.TryShowAllTasks(app);
 
                 Cursor = Cursors.Wait;
                 cancelling = false;
@@ -240,7 +237,7 @@ namespace SPA.Tools
 
         public void calculate(bool fromProjectToolbar)
         {            
-            string rc = app.TryOpenFile(fileHistoryControl.SelectedFile, false);
+            string rc = ProjectUtils.TryOpenFile(app, fileHistoryControl.SelectedFile, false);
 
             if (!string.IsNullOrEmpty(rc))
             {
@@ -450,7 +447,7 @@ namespace SPA.Tools
             cp.ShowOnePath = settings.LongestPathShowOnePath;
 
             app.SelectAll();
-            app.TryShowAllTasks();
+            ProjectUtils.TryShowAllTasks(app);
 
             if (settings.LongestPathUseSelectedTask)
             {
@@ -676,11 +673,11 @@ namespace SPA.Tools
 
             List<ErrorTasks> error_list = new List<ErrorTasks>();
 
-            PjCalculation savedCal = app.GetCalculationSetting();
+            PjCalculation savedCal = ProjectUtils.GetCalculationSetting(app);
 
             try
             {                
-                app.ToggleAutoCalculation(false);
+                ProjectUtils.ToggleAutoCalculation(app, false);
 
                 foreach (Task task in app.ActiveProject.Tasks)
                 {
@@ -714,13 +711,13 @@ namespace SPA.Tools
                     }
                 }
 
-                app.ForceProjectToForeground();
+                OfficeUtils.ForceProjectToForeground(app);
             }
             finally
             {
                 if (savedCal == PjCalculation.pjAutomatic)
                 {
-                    app.ToggleAutoCalculation(true);
+                    ProjectUtils.ToggleAutoCalculation(app, true);
                 }
             }
 
@@ -746,7 +743,7 @@ namespace SPA.Tools
             {
             };
 
-            if (!app.FilterExists(filter_name))
+            if (!ProjectUtils.FilterExists(app, filter_name))
             {
                 app.FilterEdit(filter_name, true, true, true, false, "", "Marked", "", "equals", 1, "And", false, false);
             }

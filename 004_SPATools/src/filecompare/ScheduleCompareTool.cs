@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using SAL;
 using SPAInternal;
 using SPACommon.Objects;
-using SPAInternal.RepositoryService;
 using SPAInternal.Objects;
 using SPACommon;
 
