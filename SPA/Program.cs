@@ -11,13 +11,15 @@ namespace SPA
     {
         const string Usage =
             "usage: SPA.exe <command> [arguments]\n" +
-            "commands:\n";
+            "commands:\n" +
+            "  dcma <schedule>                 DCMA 14 point assessment of a schedule\n";
 
         public static int Main(string[] args)
         {
             string command = args.Length > 0 ? args[0] : "";
             switch (command)
             {
+                case "dcma": return DcmaCommand.Run(args);
                 default:
                     Console.Error.Write(Usage);
                     return command.Length == 0 || command == "help" ? 0 : 2;
