@@ -64,6 +64,8 @@ namespace SPA.Tests
             int rows = project.Tasks.Count;
             DCMATool tool = new DCMATool(project, new DCMASettings(), null);
 
+            // a second run starts afresh: the counts below are those of one run
+            Assert.True(tool.calculate());
             Assert.True(tool.calculate());
 
             Assert.Equal(new[] { 6, 1, 5, 2 }, new[] { tool.numTotalTasks(), tool.numCompleteTasks(), tool.numIncompleteTasks(), tool.numBaselineTasks() });

@@ -86,6 +86,8 @@ namespace SPA.Tools.dcma
             fflinks = 0;
             sslinks = 0;
             sflinks = 0;
+            totalLeads = 0;
+            totalLags = 0;
             mfotasks = 0;
             msotasks = 0;
             snlttasks = 0;
