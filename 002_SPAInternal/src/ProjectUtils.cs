@@ -244,34 +244,34 @@ namespace SPAInternal
                 case CriteriaFieldType.Duration10:
                     doubleVal = ParseProjectDouble(task.Duration10);
                     break;
-                case CriteriaFieldType.Duration1Estimated:
+                case CriteriaFieldType.DurationEstimated1:
                     boolVal = ParseProjectBool(task.Duration1Estimated);
                     break;
-                case CriteriaFieldType.Duration2Estimated:
+                case CriteriaFieldType.DurationEstimated2:
                     boolVal = ParseProjectBool(task.Duration2Estimated);
                     break;
-                case CriteriaFieldType.Duration3Estimated:
+                case CriteriaFieldType.DurationEstimated3:
                     boolVal = ParseProjectBool(task.Duration3Estimated);
                     break;
-                case CriteriaFieldType.Duration4Estimated:
+                case CriteriaFieldType.DurationEstimated4:
                     boolVal = ParseProjectBool(task.Duration4Estimated);
                     break;
-                case CriteriaFieldType.Duration5Estimated:
+                case CriteriaFieldType.DurationEstimated5:
                     boolVal = ParseProjectBool(task.Duration5Estimated);
                     break;
-                case CriteriaFieldType.Duration6Estimated:
+                case CriteriaFieldType.DurationEstimated6:
                     boolVal = ParseProjectBool(task.Duration6Estimated);
                     break;
-                case CriteriaFieldType.Duration7Estimated:
+                case CriteriaFieldType.DurationEstimated7:
                     boolVal = ParseProjectBool(task.Duration7Estimated);
                     break;
-                case CriteriaFieldType.Duration8Estimated:
+                case CriteriaFieldType.DurationEstimated8:
                     boolVal = ParseProjectBool(task.Duration8Estimated);
                     break;
-                case CriteriaFieldType.Duration9Estimated:
+                case CriteriaFieldType.DurationEstimated9:
                     boolVal = ParseProjectBool(task.Duration9Estimated);
                     break;
-                case CriteriaFieldType.Duration10Estimated:
+                case CriteriaFieldType.DurationEstimated10:
                     boolVal = ParseProjectBool(task.Duration10Estimated);
                     break;
                 case CriteriaFieldType.DurationVariance:
@@ -850,7 +850,7 @@ namespace SPAInternal
         public static List<string> GetUserDefinableFlagFields()
         {
             ProjectCriteriaManager criteriaManager = new ProjectCriteriaManager();
-            List<CriteriaFieldDefinition> fieldDefinitions = criteriaManager.GetUserFieldsOfType(CriteriaInputType.Flag);
+            List<CriteriaFieldDefinition> fieldDefinitions = criteriaManager.GetUserFieldsOfType(CriteriaInputType.Boolean);
             List<string> fieldStrings = fieldDefinitions.ConvertAll<string>(p => p.FieldType.ToString()).ToList();
             return fieldStrings;
         }
@@ -858,7 +858,7 @@ namespace SPAInternal
         public static List<string> GetUserDefinableStringFields()
         {
             ProjectCriteriaManager criteriaManager = new ProjectCriteriaManager();
-            List<CriteriaFieldDefinition> fieldDefinitions = criteriaManager.GetUserFieldsOfType(CriteriaInputType.TextBox);
+            List<CriteriaFieldDefinition> fieldDefinitions = criteriaManager.GetUserFieldsOfType(CriteriaInputType.String);
             List<string> fieldStrings = fieldDefinitions.ConvertAll<string>(p => p.FieldType.ToString()).ToList();
             return fieldStrings;
         }
@@ -866,12 +866,9 @@ namespace SPAInternal
         public static List<string> GetUserDefinableNumberFields()
         {
             ProjectCriteriaManager criteriaManager = new ProjectCriteriaManager();
-            List<CriteriaFieldDefinition> fieldDefinitions = criteriaManager.GetUserFieldsOfType(CriteriaInputType.NumberBox);
+            List<CriteriaFieldDefinition> fieldDefinitions = criteriaManager.GetUserFieldsOfType(CriteriaInputType.Double);
             List<string> fieldStrings = fieldDefinitions.ConvertAll<string>(p => p.FieldType.ToString()).ToList();
             List<string> returnVal = new List<string>();
-            returnVal.AddRange(fieldStrings);
-            fieldDefinitions = criteriaManager.GetUserFieldsOfType(CriteriaInputType.Duration);
-            fieldStrings = fieldDefinitions.ConvertAll<string>(p => p.FieldType.ToString()).ToList();
             returnVal.AddRange(fieldStrings);
             return returnVal;
         }
@@ -905,7 +902,7 @@ namespace SPAInternal
                 sb.AppendLine("ProductMinorPart: " + projectFileVersionInfo.ProductMinorPart);
                 sb.AppendLine("ProductBuildPart: " + projectFileVersionInfo.ProductBuildPart);
 
-                Globals.Log.WriteLogLine(LogType.Info, sb.ToString());
+                Globals.Log.WriteLogLine(LogType.Informational, sb.ToString());
 
                 // The most recent versions are checked first
                 if (projectFileVersionInfo.FileMajorPart > 11)

@@ -432,6 +432,24 @@ namespace SPAInternal
             return newTable;
         }
 
+        /// <summary>
+        /// Starts Word; null, with the reason in LastError, when it cannot be started.
+        /// </summary>
+        public Word._Application StartWord()
+        {
+            ResetError();
+            try
+            {
+                return new Word.Application();
+            }
+            catch (System.Exception x)
+            {
+                HadError = true;
+                LastError = x.Message;
+                return null;
+            }
+        }
+
         private void ResetError()
         {
             LastError = "";

@@ -365,7 +365,7 @@ namespace SPAInternal
         {
             Score s = new Score();
 
-            if (criteria.ScoringSource == ScoringSource.Standard)
+            if (criteria.ScoringSource == ScoringSource.ProjectFile)
             {
                 // Keeps only the text after the last '|': "G1|42" gives "42", and an id without
                 // '|' is kept whole because LastIndexOf returns -1.
@@ -460,13 +460,13 @@ namespace SPAInternal
                         definition.SetInputs(inputs);
                     }
 
-                    WriteLogLine(LogType.Info, "Calling PerformCalculation");
+                    WriteLogLine(LogType.Informational, "Calling PerformCalculation");
 
                     // When the calculation returns false, the score keeps its defaults and gets no
                     // error text.
                     if (definition.PerformCalculation(tasks, projectInfo))
                     {
-                        WriteLogLine(LogType.Info, "PerformCalculation completed successfully");
+                        WriteLogLine(LogType.Informational, "PerformCalculation completed successfully");
                         s.Matched = definition.GetMatched();
                         s.Total = definition.GetTotal();
                         s.Percent = definition.GetScore();
@@ -495,16 +495,16 @@ namespace SPAInternal
         }
 
         /// <summary>
-        /// Red unless a band matches. Narrow grading centres on LeftValue: with LeftValue 50,
+        /// Red unless a band matches. Ideal grading centres on LeftValue: with LeftValue 50,
         /// MiddleValue 5 and EndValue 10, 45 to 55 is Green, 35 to under 45 and over 55 to 65 are
         /// Yellow, and the rest is Red.
         /// </summary>
         public ScorecardColors GradeScore(Criteria criteria, Score score)
         {
-            ScorecardColors color = ScorecardColors.Red;
+            ScorecardColors color = ScorecardColors.ScorecardRed;
             double sc = score.Percent;
 
-            if (criteria.Grading == GradingType.Narrow)
+            if (criteria.Grading == GradingType.Ideal)
             {
                 double center = criteria.LeftValue;
                 double range = criteria.MiddleValue;
@@ -515,20 +515,20 @@ namespace SPAInternal
                 double Left2ndMin = leftMin - endrange;
                 double Left2ndMax = leftMax + endrange;
 
-                if (sc >= leftMin && sc <= leftMax) color = ScorecardColors.Green;
-                if (sc > leftMax && sc <= Left2ndMax) color = ScorecardColors.Yellow;
-                if (sc < leftMin && sc >= Left2ndMin) color = ScorecardColors.Yellow;
+                if (sc >= leftMin && sc <= leftMax) color = ScorecardColors.ScorecardGreen;
+                if (sc > leftMax && sc <= Left2ndMax) color = ScorecardColors.ScorecardYellow;
+                if (sc < leftMin && sc >= Left2ndMin) color = ScorecardColors.ScorecardYellow;
             }
             else
             {
-                // Forward with LeftValue 10 and MiddleValue 20: 5 is Green, 15 Yellow, 25 Red; any
-                // other non-Narrow grading swaps Green and Red.
+                // LowerIsBetter with LeftValue 10 and MiddleValue 20: 5 is Green, 15 Yellow, 25 Red;
+                // any other grading but Ideal swaps Green and Red.
                 if (sc <= criteria.LeftValue)
-                    color = criteria.Grading == GradingType.Forward ? ScorecardColors.Green : ScorecardColors.Red;
+                    color = criteria.Grading == GradingType.LowerIsBetter ? ScorecardColors.ScorecardGreen : ScorecardColors.ScorecardRed;
                 else if (sc < criteria.MiddleValue)
-                    color = ScorecardColors.Yellow;
+                    color = ScorecardColors.ScorecardYellow;
                 else
-                    color = criteria.Grading == GradingType.Forward ? ScorecardColors.Red : ScorecardColors.Green;
+                    color = criteria.Grading == GradingType.LowerIsBetter ? ScorecardColors.ScorecardRed : ScorecardColors.ScorecardGreen;
             }
 
             return color;

@@ -21,14 +21,14 @@ namespace SPAInternal
             // determine type of value that will be used for scoring
             switch (crit.ScoreType)
             {
-                case ScoreType.Matched:
+                case ScoreType.TaskCount:
                     temp = score.Matched;
                     break;
-                case ScoreType.Raw:
+                case ScoreType.RawValue:
                     temp = score.Raw;
                     break;
                 default:
-                case ScoreType.Percent:
+                case ScoreType.Percentage:
                     temp = score.Percent;
                     break;
             }
@@ -40,7 +40,7 @@ namespace SPAInternal
             }
 
             //check if range grading is being used
-            if (crit.Grading == GradingType.Range)
+            if (crit.Grading == GradingType.Ideal)
             {
                 color = Color.Red;
 
@@ -66,7 +66,7 @@ namespace SPAInternal
                     color = Color.Yellow;
                 }
             }
-            else if (crit.Grading == GradingType.Nonconformances)
+            else if (crit.Grading == GradingType.BooleanGrade)
             {
                 if (temp != 0)
                 {
@@ -82,7 +82,7 @@ namespace SPAInternal
                 // green and yellow checks
                 if (temp <= crit.LeftValue)
                 {
-                    color = crit.Grading == GradingType.Greater ?
+                    color = crit.Grading == GradingType.LowerIsBetter ?
                         Color.Green : Color.Red;
                 }
                 else if (temp < crit.MiddleValue)
@@ -91,14 +91,14 @@ namespace SPAInternal
                 }
                 else
                 {
-                    color = crit.Grading == GradingType.Greater ?
+                    color = crit.Grading == GradingType.LowerIsBetter ?
                         Color.Red : Color.Green;
                 }
             }
 
             if (crit.ScoreColorCount == 2 && color == Color.Yellow)
             {
-                color = crit.Grading == GradingType.Greater ?
+                color = crit.Grading == GradingType.LowerIsBetter ?
                     Color.Green : Color.Red;
             }
 
@@ -111,14 +111,14 @@ namespace SPAInternal
             // determine type of value that will be used for scoring
             switch (crit.ScoreType)
             {
-                case ScoreType.Matched:
+                case ScoreType.TaskCount:
                     val = score.Matched;
                     break;
-                case ScoreType.Raw:
+                case ScoreType.RawValue:
                     val = score.Raw;
                     break;
                 default:
-                case ScoreType.Percent:
+                case ScoreType.Percentage:
                     val = score.Percent;
                     break;
             }

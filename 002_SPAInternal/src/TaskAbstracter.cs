@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SAL;
-using SAL.Member;
-using SAL.Maintain;
 using SPACommon;
 using SPACommon.Objects;
 using SPAInternal.Objects;
@@ -145,15 +143,15 @@ namespace SPAInternal
                 }
                 provider.ExtractionUpdate = TaskExtractionEvent;
 
-                Globals.Log.WriteLogLine(LogType.Info, "Project Name: " + projectSetItem.Name);
-                Globals.Log.WriteLogLine(LogType.Info, "Calling ConvertTasks");
+                Globals.Log.WriteLogLine(LogType.Informational, "Project Name: " + projectSetItem.Name);
+                Globals.Log.WriteLogLine(LogType.Informational, "Calling ConvertTasks");
 
                 if (!provider.ConvertTasks(tasksByFile, projectInfo, projectSetItem.ToProjectSetPackage()))
                 {
                     this.ErrorList.Add(provider.LastError);
                     return false;
                 }
-                Globals.Log.WriteLogLine(LogType.Info, "ConvertTasks completed: Converted " + tasksByFile.Count + " projects containing " + tasksByFile.Sum(p => p.Value == null ? 0 : p.Value.Count) + " tasks");
+                Globals.Log.WriteLogLine(LogType.Informational, "ConvertTasks completed: Converted " + tasksByFile.Count + " projects containing " + tasksByFile.Sum(p => p.Value == null ? 0 : p.Value.Count) + " tasks");
             }
         
             retVal = true;

@@ -77,7 +77,7 @@ namespace SPA.Tools
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            log = new SPLog(Path.Combine(settings.ApplicationFolder, "cp.log"), LogType.Information);
+            log = new SPLog(Path.Combine(settings.ApplicationFolder, "cp.log"), LogType.Informational);
 
             if (app == null)
             {
@@ -233,7 +233,7 @@ namespace SPA.Tools
             if (backgroundWorkerCriticalPathCalculation.IsBusy && !backgroundWorkerCriticalPathCalculation.CancellationPending && !cancelling)
             {
                 cancelling = true;
-                Globals.Log.WriteLogLine(LogType.Information, "Cancel clicked during LongestPath calculation");
+                Globals.Log.WriteLogLine(LogType.Informational, "Cancel clicked during LongestPath calculation");
                 backgroundWorkerCriticalPathCalculation.StopImmediately();
             }
         }
@@ -255,7 +255,7 @@ namespace SPA.Tools
             backgroundWorkerCriticalPathCalculation.RunWorkerCompleted += new RunWorkerCompletedEventHandler(backgroundWorkerCriticalPathCalculation_RunWorkerCompleted);
             backgroundWorkerCriticalPathCalculation.ProgressChanged += new ProgressChangedEventHandler(backgroundWorkerCriticalPathCalculation_ProgressChanged);
 
-            Globals.Log.WriteLogLine(LogType.Information, "Initializing Worker threads");
+            Globals.Log.WriteLogLine(LogType.Informational, "Initializing Worker threads");
 
             settings.LongestPathUseBaseline = checkBoxStep3_1.IsChecked == true;
             settings.LongestPathShowOnePath = checkBoxStep3_2.IsChecked == true;

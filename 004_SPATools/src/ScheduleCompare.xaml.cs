@@ -93,7 +93,7 @@ namespace SPA.Tools
         /// </summary>
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            log = new SPLog(appDataFolder, "schedulecompare.log", LogType.Evaluation);
+            log = new SPLog(appDataFolder, "schedulecompare.log", LogType.Verbose);
             
             // All three actions start disabled: Compare waits until both sides have a selected
             // project, and Print and Copy wait until DisplayResults has written and loaded a
@@ -173,9 +173,9 @@ namespace SPA.Tools
             }
             catch (Exception ex)
             {
-                log.WriteLogLine(LogType.Exception, "Exception in ButtonHelp_Click");
-                log.WriteLogLine(LogType.Exception, ex.Message);
-                log.WriteLogLine(LogType.Exception, ex.StackTrace);
+                log.WriteLogLine(LogType.Error, "Exception in ButtonHelp_Click");
+                log.WriteLogLine(LogType.Error, ex.Message);
+                log.WriteLogLine(LogType.Error, ex.StackTrace);
             }
         }
 

@@ -74,6 +74,14 @@ namespace SPAInternal.Objects
             set;
         }
 
+        /// <summary>
+        /// The set as a task provider receives it for extraction
+        /// </summary>
+        public SPACommon.Objects.ProjectSetPackage ToProjectSetPackage()
+        {
+            return new SPACommon.Objects.ProjectSetPackage { ProjectItems = ProjectFiles, ProjectSetName = Name, CurrentProjectPlaceHolder = CurrentProjectPlaceholder };
+        }
+
         #region SetBase Overrides
 
         /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using PluginManager.Interfaces;
 using PluginManager;
 using SAL;
 using SPACommon.Objects;

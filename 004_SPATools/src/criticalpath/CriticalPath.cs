@@ -108,7 +108,7 @@ namespace SPA.Tools.criticalpath
         public CriticalPath(Project project, string appDataFolder, BackgroundWorkerEx worker)
         {
             this.project = project;
-            log = new SPLog(appDataFolder, "cp.log", LogType.Info);
+            log = new SPLog(appDataFolder, "cp.log", LogType.Informational);
             toolUtils = new ToolUtils(excludeSummaries, appDataFolder);
             this.worker = worker;
         }
