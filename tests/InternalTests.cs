@@ -97,15 +97,22 @@ namespace SPA.Tests
         public void StopImmediatelyEndsTheWorkAsCancelled()
         {
             var worker = new BackgroundWorkerEx();
-            var completed = new ManualResetEvent(false);
+            var started = new ManualResetEvent(false);
+            var completed = new AutoResetEvent(false);
             bool cancelled = false, finished = false;
-            worker.DoWork += (s, e) => { Thread.Sleep(10000); finished = true; };
+            worker.DoWork += (s, e) => { started.Set(); Thread.Sleep(10000); finished = true; };
             worker.RunWorkerCompleted += (s, e) => { cancelled = e.Cancelled; completed.Set(); };
 
+            // stopped while working, and stopped before the work has started
             worker.RunWorkerAsync(null);
-            Thread.Sleep(200);
+            Assert.True(started.WaitOne(5000));
             worker.StopImmediately();
+            Assert.True(completed.WaitOne(5000));
+            Assert.True(cancelled);
 
+            started.Reset();
+            worker.RunWorkerAsync(null);
+            worker.StopImmediately();
             Assert.True(completed.WaitOne(5000));
             Assert.True(cancelled);
             Assert.False(finished);

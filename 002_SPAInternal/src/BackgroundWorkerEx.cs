@@ -12,6 +12,7 @@ namespace SPAInternal
     {
         private readonly object lockObject = new object();
         private Thread workerThread;
+        private bool stopRequested;
 
         public void StopImmediately()
         {
@@ -20,6 +21,11 @@ namespace SPAInternal
                 if (workerThread != null)
                 {
                     workerThread.Abort();
+                }
+                else if (IsBusy)
+                {
+                    // the work has been asked for but has not started yet
+                    stopRequested = true;
                 }
             }
         }
@@ -32,6 +38,11 @@ namespace SPAInternal
                 {
                     lock (lockObject)
                     {
+                        if (stopRequested)
+                        {
+                            e.Cancel = true;
+                            return;
+                        }
                         workerThread = Thread.CurrentThread;
                     }
                     base.OnDoWork(e);
@@ -51,6 +62,15 @@ namespace SPAInternal
                 e.Cancel = true;
                 Thread.ResetAbort();
             }
+        }
+
+        protected override void OnRunWorkerCompleted(RunWorkerCompletedEventArgs e)
+        {
+            lock (lockObject)
+            {
+                stopRequested = false;
+            }
+            base.OnRunWorkerCompleted(e);
         }
     }
 }
