@@ -99,6 +99,8 @@ namespace SPACommon
                     continue;
                 if (task.Subproject.Length > 0 || (task.ExternalTask && task.Subproject.Length > 0))
                     continue;
+                if (successors.ContainsKey(task.UniqueID))
+                    continue;
                 List<string> newSuccessors = new List<string>();
                 if (task.Successors.Length > 0)
                 {

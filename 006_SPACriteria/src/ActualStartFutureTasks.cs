@@ -128,7 +128,7 @@ namespace SPACriteria
 		{
 			ScoringStructure scoring = new ScoringStructure();
 
-			scoring.GradeType = GradingType.CountLimit;
+			scoring.GradeType = GradingType.LowerIsBetter;
 
 			scoring.Left = 0;
 			scoring.Middle = 1;
@@ -144,7 +144,7 @@ namespace SPACriteria
 
 		public ScoreType CriteriaScoreType()
 		{
-			return ScoreType.Count;
+			return ScoreType.TaskCount;
 		}
 	}
 }

@@ -312,7 +312,7 @@ namespace SPACriteria
             // Set 0-all other, 1-middle, 2-Right,3-All or none
             return new ScoringStructure()
             {
-                GradeType = GradingType.Square,
+                GradeType = GradingType.LowerIsBetter,
                 Left = 5,
                 Middle = 10,
                 Right = 0
@@ -338,7 +338,7 @@ namespace SPACriteria
         // Criteria Score Type
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.PERCENTAGE;
+            return ScoreType.Percentage;
         }
     }
 }

@@ -208,7 +208,7 @@ namespace SPACriteria
         public ScoringStructure GetDefaultScoring()
         {
             ScoringStructure defaultScore = new ScoringStructure();
-            defaultScore.GradeType = GradingType.DESCENDING_ALL_GOOD;
+            defaultScore.GradeType = GradingType.HigherIsBetter;
             defaultScore.Left = 0.85;
             defaultScore.Middle = 0.95;
             defaultScore.Right = 0;
@@ -223,7 +223,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.INDEX;
+            return ScoreType.RawValue;
         }
     }
 }

@@ -153,7 +153,7 @@ namespace SPACriteria
         {
             ScoringStructure scoring = new ScoringStructure();
 
-            scoring.GradeType = GradingType.DiminResults;
+            scoring.GradeType = GradingType.LowerIsBetter;
             scoring.Left = 0;
             scoring.Middle = 1;
             scoring.Right = 0;
@@ -168,7 +168,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.MoreIsBetter;
+            return ScoreType.TaskCount;
         }
 
     }

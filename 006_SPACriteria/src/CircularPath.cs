@@ -1,36 +1,37 @@
 using System;
 using System.Collections.Generic;
 using MSProject = Microsoft.Office.Interop.MSProject;
+using SAL;
 
 namespace SPACriteria
 {
 	class CircularPath
 	{
-		private Dictionary<int, List<MSProject.Task>> successors;
+		private Dictionary<string, List<IBelrovelTask>> successors;
 
-		private Dictionary<string, MSProject.Task> taskDict;
-		private MSProject.Tasks tasks;
+		private Dictionary<string, IBelrovelTask> taskDict;
+		private List<IBelrovelTask> tasks;
         private bool found_loop = false;
 
-        private List<MSProject.Task> thePath = new List<MSProject.Task>();
-        public List<MSProject.Task> ThePath
+        private List<IBelrovelTask> thePath = new List<IBelrovelTask>();
+        public List<IBelrovelTask> ThePath
         {
             get { return thePath; }
         }
 
-	    public bool calculatePath(MSProject.Project project)
+	    public bool calculatePath(List<IBelrovelTask> project)
 	    {
 		    doCalculation(project);
 
 		    return found_loop;
 	    }
 
-	    private void doCalculation(MSProject.Project project)
+	    private void doCalculation(List<IBelrovelTask> project)
 	    {
-            tasks = project.Tasks;
+            tasks = project;
 
-		    List<MSProject.Task> all_starts = new List<MSProject.Task>();
-		    foreach(MSProject.Task t in tasks)
+		    List<IBelrovelTask> all_starts = new List<IBelrovelTask>();
+		    foreach(IBelrovelTask t in tasks)
 		    {
                 if (t != null)
                 {
@@ -45,19 +46,19 @@ namespace SPACriteria
                 }
 		    }
 
-		    foreach(MSProject.Task start_task in all_starts)
+		    foreach(IBelrovelTask start_task in all_starts)
 		    {
 			    if (found_loop)
 			    {
 				    return;
 			    }
 
-			    surf(project, start_task, new List<MSProject.Task>());
+			    surf(project, start_task, new List<IBelrovelTask>());
 		    }
 
 	    }
 
-	    public void surf(MSProject.Project project, MSProject.Task t, List<MSProject.Task> cp_in)
+	    public void surf(List<IBelrovelTask> project, IBelrovelTask t, List<IBelrovelTask> cp_in)
 	    {
 		    if (found_loop)
 		    {
@@ -65,10 +66,10 @@ namespace SPACriteria
 		    }
 
 		    // create copy of incoming list to send to successors
-		    List<MSProject.Task> cp_local = new List<MSProject.Task>(cp_in);
+		    List<IBelrovelTask> cp_local = new List<IBelrovelTask>(cp_in);
 
 		    // cheeck ir already in list
-		    foreach(MSProject.Task t_in in cp_in)
+		    foreach(IBelrovelTask t_in in cp_in)
 		    {
 			    if (t_in.UniqueID == t.UniqueID)
 			    {
@@ -83,25 +84,25 @@ namespace SPACriteria
 
 		    cp_local.Add(t);
 		    // get successors
-		    List<MSProject.Task> suc = GetSuccessors(project, t);
+		    List<IBelrovelTask> suc = GetSuccessors(project, t);
 		    if (suc != null)
 		    {
-			    foreach(MSProject.Task t_suc in suc)
+			    foreach(IBelrovelTask t_suc in suc)
 			    {	
 				    surf(project, t_suc, cp_local);
 			    }
 		    }
 	    }
 
-	    public void debugTaskList(string name, List<MSProject.Task> taskList)
+	    public void debugTaskList(string name, List<IBelrovelTask> taskList)
 	    {
 	    }
 
-	    public List<MSProject.Task> trim(List<MSProject.Task> list, MSProject.Task task)
+	    public List<IBelrovelTask> trim(List<IBelrovelTask> list, IBelrovelTask task)
 	    {
 		    bool found = false;
-		    List<MSProject.Task> ret_list = new List<MSProject.Task>();
-            foreach (MSProject.Task t in list)
+		    List<IBelrovelTask> ret_list = new List<IBelrovelTask>();
+            foreach (IBelrovelTask t in list)
 		    {
 			    if (found)
 			    {
@@ -121,7 +122,7 @@ namespace SPACriteria
 
 	    }
 
-	    public List<MSProject.Task> GetSuccessors(MSProject.Project project, MSProject.Task task)
+	    public List<IBelrovelTask> GetSuccessors(List<IBelrovelTask> project, IBelrovelTask task)
 	    {
 		    if (successors == null)
 		    {
@@ -135,28 +136,28 @@ namespace SPACriteria
 		    return successors[task.UniqueID];
 	    }
 
-	    private void buildSuccessors(MSProject.Project project)
+	    private void buildSuccessors(List<IBelrovelTask> project)
 	    {
-		    taskDict = new Dictionary<string, MSProject.Task>();
-		    successors = new Dictionary<int, List<MSProject.Task>>();
+		    taskDict = new Dictionary<string, IBelrovelTask>();
+		    successors = new Dictionary<string, List<IBelrovelTask>>();
 
-		    MSProject.Tasks tasks = project.Tasks;
+		    List<IBelrovelTask> tasks = project;
 
-            foreach (MSProject.Task t in tasks)
+            foreach (IBelrovelTask t in tasks)
 		    {
-                if (t != null && t.Subproject.Length <= 0 && !(bool)t.ExternalTask)
+                if (t != null && t.Subproject.Length <= 0 && !t.ExternalTask)
                 {
 			        taskDict.Add(t.Project + "\\" + t.ID, t);
                 }
 		    }
 
-            foreach (MSProject.Task t in tasks)
+            foreach (IBelrovelTask t in tasks)
 		    {
                 if (t != null && t.Subproject.Length <= 0)
                 {
 				    if (t.Successors.Length != 0)
 				    {
-					    List<MSProject.Task> succ_list = new List<MSProject.Task>();
+					    List<IBelrovelTask> succ_list = new List<IBelrovelTask>();
 					    char[] comma = new char[]{','};
 					    string[] succ = t.Successors.Split(comma);
                         foreach (string s in succ)

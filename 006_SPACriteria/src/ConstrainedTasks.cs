@@ -141,7 +141,7 @@ namespace SPACriteria
         {
             ScoringStructure scoring = new ScoringStructure();
 
-            scoring.GradeType = GradingType.DiminResults;
+            scoring.GradeType = GradingType.LowerIsBetter;
             scoring.Left = 15;
             scoring.Middle = 20;
             scoring.Right = 0;
@@ -156,7 +156,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.LessIsBetter;
+            return ScoreType.Percentage;
         }
 
 

@@ -122,7 +122,7 @@ namespace SPACriteria
 		{
 			ScoringStructure scoring = new ScoringStructure();
 
-			scoring.GradeType = GradingType.LateBell;
+			scoring.GradeType = GradingType.HigherIsBetter;
 
 			scoring.Left = .000;
 			scoring.Middle = .95;
@@ -143,7 +143,7 @@ namespace SPACriteria
 
 		public ScoreType CriteriaScoreType()
 		{
-			return ScoreType.Ratio;
+			return ScoreType.RawValue;
 		}
     }
 }

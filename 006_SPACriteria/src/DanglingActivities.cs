@@ -126,8 +126,8 @@ namespace SPACriteria
             {
                 if (T != null)
                 {
-                    TaskDictionary.ContainsKey(T.UniqueID.ToString());
-                    TaskDictionary.Add(T.UniqueID.ToString(), T);
+                    if (!TaskDictionary.ContainsKey(T.UniqueID.ToString()))
+                        TaskDictionary.Add(T.UniqueID.ToString(), T);
                 }
             }
 
@@ -478,7 +478,7 @@ namespace SPACriteria
             // Set 0-all other, 1-middle, 2-Right,3-All or none,4-Inverted
             return new ScoringStructure()
             {
-                GradeType = GradingType.Inverted,
+                GradeType = GradingType.BooleanGrade,
                 Left = 0,
                 Middle = 1,
                 Right = 0
@@ -504,7 +504,7 @@ namespace SPACriteria
         // Criteria Score Type
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.NONE;
+            return ScoreType.TaskCount;
         }
     }
 }

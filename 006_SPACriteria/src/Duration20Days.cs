@@ -54,7 +54,7 @@ namespace SPACriteria
                 if (null != currTask)
                 {
                     bool bTaskComplete = utils.IsCompleteTask(currTask);
-                    if (utils.DurationEvaluation(currTask, DurationUnits.DAYS, DurationEvalutator.GreaterThan, 20, projectInformation.DayDuration) &&
+                    if (utils.DurationEvaluation(currTask, DurationUnits.Days, DurationEvalutator.GreaterThan, 20, projectInformation.DayDuration) &&
                         false == utils.IsMilestoneTask(currTask) &&
                         false == currTask.Summary &&
                         false == bTaskComplete)
@@ -133,7 +133,7 @@ namespace SPACriteria
         public ScoringStructure GetDefaultScoring()
         {
             ScoringStructure result = new ScoringStructure();
-            result.GradeType = GradingType.WHATEVER;
+            result.GradeType = GradingType.LowerIsBetter;
             result.Left = 5d;
             result.Middle = 10d;
             result.Right = 0d;
@@ -147,7 +147,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.PERCENTAGE;
+            return ScoreType.Percentage;
         }
     }
 }

@@ -55,7 +55,7 @@ namespace SPACriteria
                 if (null != currTask)
                 {
                     bool bTaskComplete = utils.IsCompleteTask(currTask);
-                    if (utils.DurationEvaluation(currTask, DurationUnits.DAYS, DurationEvalutator.LessThan, 5, projectInformation.DayDuration) &&
+                    if (utils.DurationEvaluation(currTask, DurationUnits.Days, DurationEvalutator.LessThan, 5, projectInformation.DayDuration) &&
                         false == utils.IsMilestoneTask(currTask) &&
                         false == currTask.Summary &&
                         false == bTaskComplete)
@@ -134,7 +134,7 @@ namespace SPACriteria
         public ScoringStructure GetDefaultScoring()
         {
             ScoringStructure result = new ScoringStructure();
-            result.GradeType = GradingType.WHATEVER;
+            result.GradeType = GradingType.LowerIsBetter;
             result.Left = 25d;
             result.Middle = 35d;
             result.Right = 0d;
@@ -148,7 +148,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.PERCENTAGE;
+            return ScoreType.Percentage;
         }
     }
 }

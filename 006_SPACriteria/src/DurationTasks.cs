@@ -21,8 +21,8 @@ namespace SPACriteria
         public DurationTasks()
         {
             inputs = new List<CriteriaInput>();
-            inputs.Add(new CriteriaInput("Days", CriteriaInputType.INT, 20));
-            inputs.Add(new CriteriaInput("Comparison", CriteriaInputType.CRITERIA_OPERATOR, CriteriaOperatorType.LESS_EQ));
+            inputs.Add(new CriteriaInput("Days", CriteriaInputType.Integer, 20));
+            inputs.Add(new CriteriaInput("Comparison", CriteriaInputType.Operator, CriteriaOperatorType.LessThanOrEqualTo));
         }
 
 
@@ -84,7 +84,7 @@ namespace SPACriteria
                 if (task != null)
                 {
                     bool complete = utils.IsCompleteTask(task);
-                    if (utils.DurationEvaluation(task, DurationUnits.DAY_UNITS, operatorType, inputNumber, projectInformation.DayDuration))
+                    if (utils.DurationEvaluation(task, DurationUnits.Days, operatorType, inputNumber, projectInformation.DayDuration))
                     {
                         bool summary = task.Summary;
                         bool milestone = utils.IsMilestoneTask(task);
@@ -202,7 +202,7 @@ namespace SPACriteria
         public ScoringStructure GetDefaultScoring()
         {
             ScoringStructure defaultScore = new ScoringStructure();
-            defaultScore.GradeType = GradingType.TRIANGLE;
+            defaultScore.GradeType = GradingType.LowerIsBetter;
             defaultScore.Left = 25.0;
             defaultScore.Middle = 35.0;
             defaultScore.Right = 0;
@@ -217,7 +217,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.STATUS;
+            return ScoreType.Percentage;
         }
     }
 }

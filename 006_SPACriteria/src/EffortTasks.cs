@@ -176,7 +176,7 @@ namespace SPACriteria
         public ScoringStructure GetDefaultScoring()
         {
             ScoringStructure defaultScore = new ScoringStructure();
-            defaultScore.GradeType = GradingType.DESCENDING_ALL_GOOD;
+            defaultScore.GradeType = GradingType.HigherIsBetter;
             defaultScore.Left = 60.0;
             defaultScore.Middle = 70.0;
             defaultScore.Right = 0;
@@ -191,7 +191,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.STATUS;
+            return ScoreType.Percentage;
         }
     }
 }

@@ -127,7 +127,7 @@ namespace SPACriteria
         public ScoringStructure GetDefaultScoring()
         {
             ScoringStructure result = new ScoringStructure();
-            result.GradeType = GradingType.FAILURE;
+            result.GradeType = GradingType.BooleanGrade;
             result.Left = 0d;
             result.Middle = 1d;
             result.Right = 0d;
@@ -141,7 +141,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.COUNT;
+            return ScoreType.TaskCount;
         }
     }
 }

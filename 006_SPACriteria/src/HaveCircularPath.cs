@@ -2,13 +2,14 @@ using System;
 using System.Collections.Generic;
 using MSProject = Microsoft.Office.Interop.MSProject;
 using SPACommon;
+using SAL;
 
 namespace SPACriteria
 {
-	public class HaveCircularPath
+	public class HaveCircularPath : ISPACriteria
 	{
 		private string lastError = "";
-		private List<int> markedTasks			= new List<int>();
+		private List<string> markedTasks		= new List<string>();
 		private int matchCount					= 0;
 		private int totalCount					= 0;
 		private float score						= (float)0.0;
@@ -35,19 +36,19 @@ namespace SPACriteria
 			return CriteriaGlobals.CriteriaVersion;
 		}
 
-		public string id() { return "{{BD96B8FD-CFE1-410e-8374-58D5F7C3BECD}}"; }
+		public string id() { return "{BD96B8FD-CFE1-410e-8374-58D5F7C3BECD}"; }
 
-		public bool PerformCalculation(MSProject.Project project, List<MSProject.Task> tasks)
+		public bool PerformCalculation(List<IBelrovelTask> tasks, ProjectInformation projectInformation)
 		{
 			bool ret_val = true;
             Reset();
             
 			CircularPath cp = new CircularPath();
-			bool result = cp.calculatePath(project);
+			bool result = cp.calculatePath(tasks);
 			if (result)
 			{
                 additionalInformation = "Circular Path:\n\nUnique ID (Name)\n";
-				foreach(MSProject.Task t in cp.ThePath)
+				foreach(IBelrovelTask t in cp.ThePath)
 				{
 					matchCount++;
                     additionalInformation = additionalInformation + t.UniqueID + " (" + t.Name + ")\n";
@@ -66,13 +67,14 @@ namespace SPACriteria
 		public float GetScore() { return score; }
 		public int GetMatched() { return matchCount; }
 		public int GetTotal() { return totalCount; }
-		public List<int> GetMarkedTasks() { return markedTasks; }
+		public List<string> GetMarkedTasks() { return markedTasks; }
 
 		public void Reset()
 		{
 			ResetLastError();	
 	
 			this.markedTasks.Clear();
+			this.additionalInformation = "";
 			this.score = (float)0.0;
 			this.matchCount = 0;
 			this.totalCount = 0;
@@ -112,7 +114,7 @@ namespace SPACriteria
 
 		public ScoreType CriteriaScoreType()
 		{
-			return ScoreType.Count;
+			return ScoreType.TaskCount;
 		}
     }
 }

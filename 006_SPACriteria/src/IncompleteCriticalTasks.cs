@@ -126,7 +126,7 @@ namespace SPACriteria
         public ScoringStructure GetDefaultScoring()
         {
             ScoringStructure result = new ScoringStructure();
-            result.GradeType = GradingType.BRACKET;
+            result.GradeType = GradingType.LowerIsBetter;
             result.Left = 15d;
             result.Middle = 25d;
             result.Right = 0d;
@@ -140,7 +140,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.PERCENTAGE;
+            return ScoreType.Percentage;
         }
     }
 }

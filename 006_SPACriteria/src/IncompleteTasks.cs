@@ -139,7 +139,7 @@ namespace SPACriteria
         {
             ScoringStructure scoring = new ScoringStructure();
 
-            scoring.GradeType = GradingType.MinMaxOnlyNoScore;
+            scoring.GradeType = GradingType.NoGrade;
             scoring.Left = 25;
             scoring.Middle = 50;
             scoring.Right = 0;
@@ -154,7 +154,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.LessIsBetter;
+            return ScoreType.Percentage;
         }
 
 

@@ -125,7 +125,7 @@ namespace SPACriteria
         public ScoringStructure GetDefaultScoring()
         {
             ScoringStructure result = new ScoringStructure();
-            result.GradeType = GradingType.WHATEVER;
+            result.GradeType = GradingType.LowerIsBetter;
             result.Left = 20d;
             result.Middle = 30d;
             result.Right = 0d;
@@ -139,7 +139,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.PERCENTAGE;
+            return ScoreType.Percentage;
         }
     }
 }

@@ -138,7 +138,7 @@ namespace SPACriteria
         {
             ScoringStructure scoring = new ScoringStructure();
 
-            scoring.GradeType = GradingType.DiminResults;
+            scoring.GradeType = GradingType.LowerIsBetter;
             scoring.Left = 2;
             scoring.Middle = 6;
             scoring.Right = 0;
@@ -153,7 +153,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.LessIsBetter;
+            return ScoreType.Percentage;
         }
 
 

@@ -130,7 +130,7 @@ namespace SPACriteria
         public ScoringStructure GetDefaultScoring()
         {
             ScoringStructure result = new ScoringStructure();
-            result.GradeType = GradingType.WHATEVER;
+            result.GradeType = GradingType.LowerIsBetter;
             result.Left = 2d;
             result.Middle = 6d;
             result.Right = 0d;
@@ -144,7 +144,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.PERCENTAGE;
+            return ScoreType.Percentage;
         }
     }
 }

@@ -101,7 +101,7 @@ namespace SPACriteria
 		{
 			ScoringStructure scoring = new ScoringStructure();
 
-			scoring.GradeType = GradingType.UpperLimit;
+			scoring.GradeType = GradingType.LowerIsBetter;
 
 			scoring.Left = 2;
 			scoring.Middle = 5;

@@ -2,16 +2,17 @@ using System;
 using System.Collections.Generic;
 using MSProject = Microsoft.Office.Interop.MSProject;
 using SPACommon;
+using SAL;
 
 namespace SPACriteria
 {
-    public class NegativeLag
+    public class NegativeLag : ISPACriteria
     {
         private int matchCount = 0;
         private int totalCount = 0;
         private float score = 0;
         private string lastError = "";
-        private List<int> markedTasks = new List<int>();
+        private List<string> markedTasks = new List<string>();
         string statusDate = "";
 
         #region ISPACriteria Members
@@ -41,14 +42,14 @@ namespace SPACriteria
             return "{BEC3DA93-7E15-42bb-A548-A8274D3C1424}";
         }
 
-        public bool PerformCalculation(MSProject.Project project, List<MSProject.Task> tasks)
+        public bool PerformCalculation(List<IBelrovelTask> tasks, ProjectInformation projectInformation)
         {
             bool returnStatus = true;
 
             Reset();
 
             CriteriaUtils utils = new CriteriaUtils();
-            foreach (MSProject.Task task in tasks)
+            foreach (IBelrovelTask task in tasks)
             {
                 if (task != null)
                 {
@@ -83,7 +84,7 @@ namespace SPACriteria
             return totalCount;
         }
 
-        public List<int> GetMarkedTasks()
+        public List<string> GetMarkedTasks()
         {
             return markedTasks;
         }
@@ -136,7 +137,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.NUMBER;
+            return ScoreType.TaskCount;
         }
 
         #endregion

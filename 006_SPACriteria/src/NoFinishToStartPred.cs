@@ -137,7 +137,7 @@ namespace SPACriteria
         {
             ScoringStructure scoring = new ScoringStructure();
 
-            scoring.GradeType = GradingType.DiminResults;
+            scoring.GradeType = GradingType.LowerIsBetter;
             scoring.Left = 15;
             scoring.Middle = 25;
             scoring.Right = 0;
@@ -152,7 +152,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.LessIsBetter;
+            return ScoreType.Percentage;
         }
 
 

@@ -24,10 +24,10 @@ namespace SPACriteria
         public OpenFloat()
         {
             inputs = new List<CriteriaInput>();
-            inputs.Add(new CriteriaInput("Days", CriteriaInputType.Integer, 0, CriteriaSubType.Primary));
-            inputs.Add(new CriteriaInput("Comparison", CriteriaInputType.Comparison, CriteriaOperatorType.LessThanEqual, CriteriaSubType.Primary));
-            inputs.Add(new CriteriaInput("Days", CriteriaInputType.Integer, 20, CriteriaSubType.Primary));
-            inputs.Add(new CriteriaInput("Comparison", CriteriaInputType.Comparison, CriteriaOperatorType.GreaterThanEqual, CriteriaSubType.Primary));
+            inputs.Add(new CriteriaInput("Days", CriteriaInputType.Integer, 0, CriteriaSubType.Between));
+            inputs.Add(new CriteriaInput("Comparison", CriteriaInputType.Operator, CriteriaOperatorType.LessThanOrEqualTo, CriteriaSubType.Between));
+            inputs.Add(new CriteriaInput("Days", CriteriaInputType.Integer, 20, CriteriaSubType.Between));
+            inputs.Add(new CriteriaInput("Comparison", CriteriaInputType.Operator, CriteriaOperatorType.GreaterThanOrEqualTo, CriteriaSubType.Between));
 
         }
 
@@ -70,6 +70,8 @@ namespace SPACriteria
 
             int toFloat = Convert.ToInt32(inputs[2].InputValue.ToString(), 10);
             CriteriaOperatorType toOp = (CriteriaOperatorType)inputs[3].InputValue;
+
+            Reset();
 
             CriteriaUtils cutils = new CriteriaUtils();
 
@@ -145,7 +147,7 @@ namespace SPACriteria
 
                 this.inputs = inputs;
 
-                inputs.ForEach(p => p.SubType = (p.SubType == CriteriaSubType.UNKNOWN) ? p.SubType = CriteriaSubType.Primary : p.SubType); 
+                inputs.ForEach(p => p.SubType = (p.SubType == CriteriaSubType.NotSet) ? p.SubType = CriteriaSubType.Between : p.SubType); 
 
                 
             }
@@ -155,7 +157,7 @@ namespace SPACriteria
         {
             ScoringStructure scoring = new ScoringStructure();
 
-            scoring.GradeType = GradingType.DiminResults;
+            scoring.GradeType = GradingType.LowerIsBetter;
             scoring.Left = 25;
             scoring.Middle = 35;
             scoring.Right = 0;
@@ -170,7 +172,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.MoreIsBetter;
+            return ScoreType.TaskCount;
         }
 
 

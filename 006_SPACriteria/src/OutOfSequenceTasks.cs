@@ -223,6 +223,7 @@ namespace SPACriteria
 			ResetLastError();	
 	
 			this.markedTasks.Clear();
+			this.additionalInformation = "";
 			this.score = (float)0.0;
 			this.matchCount = 0;
 			this.totalCount = 0;
@@ -246,7 +247,7 @@ namespace SPACriteria
 		{
 			ScoringStructure scoring = new ScoringStructure();
 
-			scoring.GradeType = GradingType.CountLimit;
+			scoring.GradeType = GradingType.LowerIsBetter;
 
 			scoring.Left = 0;
 			scoring.Middle = 1;
@@ -262,7 +263,7 @@ namespace SPACriteria
 
 		public ScoreType CriteriaScoreType()
 		{
-			return ScoreType.Count;
+			return ScoreType.TaskCount;
 		}
 
 		private void ResetLastError() { this.lastError = ""; }

@@ -21,8 +21,8 @@ namespace SPACriteria
         public PerformanceIndex()
         {
             inputs = new List<CriteriaInput>();
-            inputs.Add(new CriteriaInput("Numerator", CriteriaInputType.FIELD_TYPE, CriteriaFieldType.EVA_BCWP));
-            inputs.Add(new CriteriaInput("Denominator", CriteriaInputType.FIELD_TYPE, CriteriaFieldType.EVA_BCWS));
+            inputs.Add(new CriteriaInput("Numerator", CriteriaInputType.Field, CriteriaFieldType.BCWP));
+            inputs.Add(new CriteriaInput("Denominator", CriteriaInputType.Field, CriteriaFieldType.BCWS));
         }
 
         ///////////////////////////////////////////////////////
@@ -220,7 +220,7 @@ namespace SPACriteria
         public ScoringStructure GetDefaultScoring()
         {
             ScoringStructure defaultScore = new ScoringStructure();
-            defaultScore.GradeType = GradingType.DESCENDING_ALL_GOOD;
+            defaultScore.GradeType = GradingType.HigherIsBetter;
             defaultScore.Left = 0.85;
             defaultScore.Middle = 0.95;
             defaultScore.Right = 0;
@@ -235,7 +235,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.INDEX;
+            return ScoreType.RawValue;
         }
     }
 }

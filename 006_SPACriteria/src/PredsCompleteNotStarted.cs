@@ -163,7 +163,7 @@ namespace SPACriteria
         public ScoringStructure GetDefaultScoring()
         {
             ScoringStructure result = new ScoringStructure();
-            result.GradeType = GradingType.WHATEVER;
+            result.GradeType = GradingType.LowerIsBetter;
             result.Left = 10d;
             result.Middle = 15d;
             result.Right = 0d;
@@ -177,7 +177,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.PERCENTAGE;
+            return ScoreType.Percentage;
         }
     }
 }

@@ -121,7 +121,7 @@ namespace SPACriteria
         {
             ScoringStructure scoring = new ScoringStructure();
 
-            scoring.GradeType = GradingType.TrafficLights;
+            scoring.GradeType = GradingType.BooleanGrade;
             scoring.Left = 0;
             scoring.Middle = 1;
             scoring.Right = 0;
@@ -139,7 +139,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.MoreIsBetter;
+            return ScoreType.TaskCount;
         }
 
     }

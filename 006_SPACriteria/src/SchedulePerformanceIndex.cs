@@ -190,7 +190,7 @@ namespace SPACriteria
         public ScoringStructure GetDefaultScoring()
         {
             ScoringStructure defaultScore = new ScoringStructure();
-            defaultScore.GradeType = GradingType.DESCENDING_ALL_GOOD;
+            defaultScore.GradeType = GradingType.HigherIsBetter;
 
             defaultScore.Left = 0.0;
             defaultScore.Middle = 0.95;
@@ -210,7 +210,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.INDEX;
+            return ScoreType.RawValue;
         }
     }
 }

@@ -228,7 +228,7 @@ namespace SPACriteria
         public ScoringStructure GetDefaultScoring()
         {
             ScoringStructure defaultScore = new ScoringStructure();
-            defaultScore.GradeType = GradingType.TRIANGLE;
+            defaultScore.GradeType = GradingType.LowerIsBetter;
             defaultScore.Left = 5.0;
             defaultScore.Middle = 10.0;
             defaultScore.Right = 0;
@@ -243,7 +243,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.STATUS;
+            return ScoreType.Percentage;
         }
     }
 }

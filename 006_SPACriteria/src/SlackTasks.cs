@@ -17,9 +17,9 @@ namespace SPACriteria
         public SlackTasks()
         {
             inputs = new List<CriteriaInput>();
-            inputs.Add(new CriteriaInput("Comparison", CriteriaInputType.OPERATOR, CriteriaOperatorType.GREATER_THAN));
-            inputs.Add(new CriteriaInput("Days", CriteriaInputType.INTEGER, 20));
-            inputs.Add(new CriteriaInput("Actual Finish = NA", CriteriaInputType.BOOLEAN, false));
+            inputs.Add(new CriteriaInput("Comparison", CriteriaInputType.Operator, CriteriaOperatorType.GreaterThan));
+            inputs.Add(new CriteriaInput("Days", CriteriaInputType.Integer, 20));
+            inputs.Add(new CriteriaInput("Actual Finish = NA", CriteriaInputType.Boolean, false));
             
         }
         
@@ -56,7 +56,7 @@ namespace SPACriteria
             bool success = true;
 
             int numDays = 0;
-            CriteriaOperatorType operatorType = CriteriaOperatorType.LESS_THAN;
+            CriteriaOperatorType operatorType = CriteriaOperatorType.LessThan;
             foreach (CriteriaInput input in inputs)
             {
                 if (input.InputName == "Comparison")
@@ -168,7 +168,7 @@ namespace SPACriteria
         public ScoringStructure GetDefaultScoring()
         {
             ScoringStructure result = new ScoringStructure();
-            result.GradeType = GradingType.WHATEVER;
+            result.GradeType = GradingType.LowerIsBetter;
             result.Left = 10d;
             result.Middle = 15d;
             result.Right = 0d;
@@ -182,7 +182,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.PERCENTAGE;
+            return ScoreType.Percentage;
         }
     }
 }

@@ -128,7 +128,7 @@ namespace SPACriteria
         {
             ScoringStructure scoring = new ScoringStructure();
 
-            scoring.GradeType = GradingType.DiminResults;
+            scoring.GradeType = GradingType.LowerIsBetter;
             scoring.Left = 20;
             scoring.Middle = 30;
             scoring.Right = 0;
@@ -143,7 +143,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.LessIsBetter;
+            return ScoreType.Percentage;
         }
 
 

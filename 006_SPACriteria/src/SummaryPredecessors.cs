@@ -172,7 +172,7 @@ namespace SPACriteria
         public ScoringStructure GetDefaultScoring()
         {
             ScoringStructure defaultScore = new ScoringStructure();
-            defaultScore.GradeType = GradingType.DESCENDING;
+            defaultScore.GradeType = GradingType.LowerIsBetter;
             defaultScore.Left = 0.0;
             defaultScore.Middle = 1.0;
             defaultScore.Right = 0;
@@ -187,7 +187,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.NUMBER;
+            return ScoreType.TaskCount;
         }
     }
 }

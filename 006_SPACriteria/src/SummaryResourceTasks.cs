@@ -131,7 +131,7 @@ namespace SPACriteria
         {
             ScoringStructure scoring = new ScoringStructure();
 
-            scoring.GradeType = GradingType.TrafficLights;
+            scoring.GradeType = GradingType.BooleanGrade;
             scoring.Left = 0;
             scoring.Middle = 1;
             scoring.Right = 0;
@@ -146,7 +146,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.MoreIsBetter;
+            return ScoreType.TaskCount;
         }
 
     }

@@ -108,7 +108,7 @@ namespace SPACriteria
 
 		public ScoreType CriteriaScoreType()
 		{
-			return ScoreType.Count;
+			return ScoreType.TaskCount;
 		}
 	}
 }

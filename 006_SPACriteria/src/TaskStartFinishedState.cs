@@ -5,7 +5,7 @@ using SAL;
 
 namespace SPACriteria
 {
-    public class TaskStartFinishedState
+    public class TaskStartFinishedState : ISPACriteria
     {
         private float score = 0f;
         private int matchCount = 0;
@@ -18,15 +18,15 @@ namespace SPACriteria
         public TaskStartFinishedState()
         {
             inputs = new List<CriteriaInput>();
-            inputs.Add(new CriteriaInput("Started", CriteriaInputType.BOOLEAN, false));
-            inputs.Add(new CriteriaInput("Finished", CriteriaInputType.BOOLEAN, false));
-            inputs.Add(new CriteriaInput("Starts", CriteriaInputType.BOOLEAN, true));
-            inputs.Add(new CriteriaInput("Within", CriteriaInputType.OPERATOR, CriteriaOperatorType.GREATER_THAN_OR_EQUALS));
-            inputs.Add(new CriteriaInput("Days", CriteriaInputType.INTEGER, 0));
+            inputs.Add(new CriteriaInput("Started", CriteriaInputType.Boolean, false));
+            inputs.Add(new CriteriaInput("Finished", CriteriaInputType.Boolean, false));
+            inputs.Add(new CriteriaInput("Starts", CriteriaInputType.Boolean, true));
+            inputs.Add(new CriteriaInput("Within", CriteriaInputType.Operator, CriteriaOperatorType.GreaterThanOrEqualTo));
+            inputs.Add(new CriteriaInput("Days", CriteriaInputType.Integer, 0));
 
-            inputs.Add(new CriteriaInput("Finishes", CriteriaInputType.BOOLEAN, false));
-            inputs.Add(new CriteriaInput("Within", CriteriaInputType.OPERATOR, CriteriaOperatorType.GREATER_THAN_OR_EQUALS));
-            inputs.Add(new CriteriaInput("Days", CriteriaInputType.INTEGER, 0));
+            inputs.Add(new CriteriaInput("Finishes", CriteriaInputType.Boolean, false));
+            inputs.Add(new CriteriaInput("Within", CriteriaInputType.Operator, CriteriaOperatorType.GreaterThanOrEqualTo));
+            inputs.Add(new CriteriaInput("Days", CriteriaInputType.Integer, 0));
 
         }
 
@@ -60,8 +60,9 @@ namespace SPACriteria
             return lastError;
         }
 
-        public bool PerformCalculation(List<IBelrovelTask> tasks)
+        public bool PerformCalculation(List<IBelrovelTask> tasks, ProjectInformation projectInformation)
         {            
+            Reset();
             bool started = System.Convert.ToBoolean(inputs[0].InputValue.ToString());
             bool finished = System.Convert.ToBoolean(inputs[1].InputValue.ToString());
             bool starts = System.Convert.ToBoolean(inputs[2].InputValue.ToString());
@@ -159,7 +160,7 @@ namespace SPACriteria
         public ScoringStructure GetDefaultScoring()
         {
             ScoringStructure result = new ScoringStructure();
-            result.GradeType = GradingType.WHATEVER;
+            result.GradeType = GradingType.LowerIsBetter;
             result.Left = 25;
             result.Middle = 35;
             result.Right = 0.0;
@@ -173,7 +174,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.COUNT;
+            return ScoreType.TaskCount;
         }
 
         private void ResetLastError()

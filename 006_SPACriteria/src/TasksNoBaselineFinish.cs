@@ -191,7 +191,7 @@ namespace SPACriteria
 
         public ScoreType CriteriaScoreType()
         {
-            return ScoreType.STATUS;
+            return ScoreType.TaskCount;
         }
     }
 }

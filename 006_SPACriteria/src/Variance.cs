@@ -6,7 +6,7 @@ using SPACommon;
 
 namespace SPACriteria
 {
-	class Variance
+	public class Variance : ISPACriteria
 	{
 		private string lastError = "";
 		private List<string> markedTasks = new List<string>();
@@ -36,23 +36,22 @@ namespace SPACriteria
 
 		public string id() { return "{5DC8F2AE-FD88-46ec-902C-DA15D5997830}"; }
 
-		public bool PerformCalculation(MSProject.Project project, List<MSProject.Task> tasks)
+		public bool PerformCalculation(List<IBelrovelTask> tasks, ProjectInformation projectInformation)
 		{
 			bool ret_val = true;
 			Reset();
 
-			object statusDate = project.StatusDate;
+			System.DateTime statusDate = projectInformation.StatusDate;
 			System.DateTime dataDate = System.DateTime.Now;
-			if (statusDate is System.DateTime)
+			if (statusDate != System.DateTime.MinValue)
 			{
-				dataDate = (System.DateTime)statusDate;
+				dataDate = statusDate;
 			}
 
 			CriteriaUtils utils = new CriteriaUtils();
 			
-			foreach(MSProject.Task pt in tasks)
+			foreach(SAL.IBelrovelTask t in tasks)
 			{
-                SAL.IBelrovelTask t = (SAL.IBelrovelTask)pt;
                 bool different = false;
 
                 DateTime baselineStart = t.BaselineStart;
@@ -158,7 +157,7 @@ namespace SPACriteria
 		{
 			ScoringStructure scoring = new ScoringStructure();
 
-			scoring.GradeType = GradingType.UpperLimit;
+			scoring.GradeType = GradingType.LowerIsBetter;
 
 			scoring.Left = 2;
 			scoring.Middle = 5;
@@ -175,6 +174,11 @@ namespace SPACriteria
 		public bool IsCountOnly()
 		{
 			return false;
+		}
+
+		public ScoreType CriteriaScoreType()
+		{
+			return ScoreType.Percentage;
 		}
     }
 }
