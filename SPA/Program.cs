@@ -12,7 +12,8 @@ namespace SPA
         const string Usage =
             "usage: SPA.exe <command> [arguments]\n" +
             "commands:\n" +
-            "  dcma <schedule>                 DCMA 14 point assessment of a schedule\n";
+            "  dcma <schedule>                 DCMA 14 point assessment of a schedule\n" +
+            "  longest-path <schedule> [--to <task id>] [--mark [<path>]]  driving path(s) of a schedule or a task\n";
 
         public static int Main(string[] args)
         {
@@ -20,6 +21,7 @@ namespace SPA
             switch (command)
             {
                 case "dcma": return DcmaCommand.Run(args);
+                case "longest-path": return LongestPathCommand.Run(args);
                 default:
                     Console.Error.Write(Usage);
                     return command.Length == 0 || command == "help" ? 0 : 2;

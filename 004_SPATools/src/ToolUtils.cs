@@ -248,7 +248,7 @@ namespace SPA.Tools
                                 }
                                 else if (tag.Contains("\\"))
                                 {
-                                    succUID = convertSuccessor(tag);
+                                    succUID = convertSuccessor(succUID);
                                 }
 
                                 if (uniqueTable.ContainsKey(succUID) && !succ.Contains(uniqueTable[succUID]))

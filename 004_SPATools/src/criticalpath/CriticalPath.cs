@@ -34,7 +34,6 @@ namespace SPA.Tools.criticalpath
         private BackgroundWorkerEx worker;
         private bool showOnePath;
         private List<List<string>> paths;
-        private StringBuilder sbPathDebug = new StringBuilder();
         private List<List<string>> criticalPaths = new List<List<string>>();
         private int smallestSlack = 100000;
         private bool excludeSummaries = true;
@@ -162,6 +161,7 @@ namespace SPA.Tools.criticalpath
                 log.WriteLogLine(LogType.Error, ex.Message);
                 log.WriteLogLine(LogType.Error, ex.StackTrace);
             }
+            longestNodes.RemoveAll(uid => longestNodes.Exists(end => cpref[end].Contains(uid)));
 
             totalPaths = 0;
             foreach (string uid in longestNodes)
@@ -357,7 +357,7 @@ namespace SPA.Tools.criticalpath
                         }
                         break;
                     case "SF":
-                        calc = myCpLen + lag;
+                        calc = myCpLen - getDuration(uid) + lag;
 
                         if (cplen.ContainsKey(nuid) && calc < cplen[nuid])
                             continue;
@@ -386,7 +386,7 @@ namespace SPA.Tools.criticalpath
                         cpref[nuid] = tempRef;
                     }
 
-                    cpstats[nuid] = cpstats[uid];
+                    cpstats[nuid] = replacer == "0" ? 1 : cpstats[uid];
                 }
                 else if (calc >= cplen[nuid]) // see if we should replace the path
                 {
@@ -550,9 +550,7 @@ namespace SPA.Tools.criticalpath
             {
                 Task tt = toolUtils.task(uid);
                 result.Add(toolUtils.task(uid));
-                sbPathDebug.AppendFormat("{0}\t{1}\t{2}{3}", uid, getDuration(uid), cplen[uid], Environment.NewLine);
             }
-            File.WriteAllText(@"C:\path.txt", sbPathDebug.ToString());
             return result;
         }
 
