@@ -11,13 +11,15 @@ namespace SPA
     {
         const string Usage =
             "usage: SPA.exe <command> [arguments]\n" +
-            "commands:\n";
+            "commands:\n" +
+            "  analyze <schedule> [<schedule>...]   score the schedules against every criteria plug-in\n";
 
         public static int Main(string[] args)
         {
             string command = args.Length > 0 ? args[0] : "";
             switch (command)
             {
+                case "analyze": return AnalyzeCommand.Run(args);
                 default:
                     Console.Error.Write(Usage);
                     return command.Length == 0 || command == "help" ? 0 : 2;
