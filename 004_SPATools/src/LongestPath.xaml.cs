@@ -20,16 +20,13 @@ using WFDialogResult = System.Windows.Forms.DialogResult;
 
 using Microsoft.Office.Interop.MSProject;
 using SPAInternal;
-using SPAInternal.CAL;
 using SPAInternal.Objects;
 using SPA.Tools.criticalpath;
-using SPA.Tools.Reports;
 using SPA.Tools.Controls;
 using SPA.Tools.Properties;
 using pculib;
 
 using Application = Microsoft.Office.Interop.MSProject.Application;
-using SPTaskSummary = SPA.Tools.Objects.TaskSummary;
 
 using ActiproSoftware.Windows;
 using ActiproSoftware.Windows.Controls; 
@@ -77,7 +74,7 @@ namespace SPA.Tools
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            log = new SPLog(Path.Combine(settings.ApplicationFolder, "cp.log"), LogType.Information);
+            log = new SPLog(Path.Combine(settings.ApplicationFolder, "cp.log"), LogType.Informational);
 
             if (app == null)
             {
@@ -141,7 +138,7 @@ namespace SPA.Tools
 
             haveActiveTask = false;
 
-            Selection selection = app.TryGetActiveSelection();
+            Selection selection = ProjectUtils.TryGetActiveSelection(app);
 
             if (selection != null && selection.Tasks != null && selection.Tasks.Count == 1)
             {
@@ -214,8 +211,8 @@ namespace SPA.Tools
                 PCUtil util = new PCUtil();
                 app = util.LaunchProject();
 
-                app.TryOpenFile(fileHistoryControl.SelectedFile, false);
-                app.TryShowAllTasks();
+                ProjectUtils.TryOpenFile(app, fileHistoryControl.SelectedFile, false);
+                ProjectUtils.TryShowAllTasks(app);
 
                 Cursor = Cursors.Wait;
                 cancelling = false;
@@ -233,14 +230,14 @@ namespace SPA.Tools
             if (backgroundWorkerCriticalPathCalculation.IsBusy && !backgroundWorkerCriticalPathCalculation.CancellationPending && !cancelling)
             {
                 cancelling = true;
-                Globals.Log.WriteLogLine(LogType.Information, "Cancel clicked during LongestPath calculation");
+                Globals.Log.WriteLogLine(LogType.Informational, "Cancel clicked during LongestPath calculation");
                 backgroundWorkerCriticalPathCalculation.StopImmediately();
             }
         }
 
         public void calculate(bool fromProjectToolbar)
         {            
-            string rc = app.TryOpenFile(fileHistoryControl.SelectedFile, false);
+            string rc = ProjectUtils.TryOpenFile(app, fileHistoryControl.SelectedFile, false);
 
             if (!string.IsNullOrEmpty(rc))
             {
@@ -255,7 +252,7 @@ namespace SPA.Tools
             backgroundWorkerCriticalPathCalculation.RunWorkerCompleted += new RunWorkerCompletedEventHandler(backgroundWorkerCriticalPathCalculation_RunWorkerCompleted);
             backgroundWorkerCriticalPathCalculation.ProgressChanged += new ProgressChangedEventHandler(backgroundWorkerCriticalPathCalculation_ProgressChanged);
 
-            Globals.Log.WriteLogLine(LogType.Information, "Initializing Worker threads");
+            Globals.Log.WriteLogLine(LogType.Informational, "Initializing Worker threads");
 
             settings.LongestPathUseBaseline = checkBoxStep3_1.IsChecked == true;
             settings.LongestPathShowOnePath = checkBoxStep3_2.IsChecked == true;
@@ -450,7 +447,7 @@ namespace SPA.Tools
             cp.ShowOnePath = settings.LongestPathShowOnePath;
 
             app.SelectAll();
-            app.TryShowAllTasks();
+            ProjectUtils.TryShowAllTasks(app);
 
             if (settings.LongestPathUseSelectedTask)
             {
@@ -676,11 +673,11 @@ namespace SPA.Tools
 
             List<ErrorTasks> error_list = new List<ErrorTasks>();
 
-            PjCalculation savedCal = app.GetCalculationSetting();
+            PjCalculation savedCal = ProjectUtils.GetCalculationSetting(app);
 
             try
             {                
-                app.ToggleAutoCalculation(false);
+                ProjectUtils.ToggleAutoCalculation(app, false);
 
                 foreach (Task task in app.ActiveProject.Tasks)
                 {
@@ -714,13 +711,13 @@ namespace SPA.Tools
                     }
                 }
 
-                app.ForceProjectToForeground();
+                OfficeUtils.ForceProjectToForeground(app);
             }
             finally
             {
                 if (savedCal == PjCalculation.pjAutomatic)
                 {
-                    app.ToggleAutoCalculation(true);
+                    ProjectUtils.ToggleAutoCalculation(app, true);
                 }
             }
 
@@ -746,7 +743,7 @@ namespace SPA.Tools
             {
             };
 
-            if (!app.FilterExists(filter_name))
+            if (!ProjectUtils.FilterExists(app, filter_name))
             {
                 app.FilterEdit(filter_name, true, true, true, false, "", "Marked", "", "equals", 1, "And", false, false);
             }
