@@ -11,12 +11,6 @@ using Xunit;
 
 namespace SPA.Tests
 {
-    // The one MS Project stand-in of the process keeps the active project: these tests run alone.
-    [CollectionDefinition("MS Project", DisableParallelization = true)]
-    public class MSProjectCollection
-    {
-    }
-
     [Collection("MS Project")]
     public class AnalyzeTests
     {
