@@ -14,6 +14,7 @@ namespace SPA
             "commands:\n" +
             "  analyze <schedule> [<schedule>...]   score the schedules against every criteria plug-in\n" +
             "  dcma <schedule>                 DCMA 14 point assessment of a schedule\n" +
+            "  scorecard <schedule>            show the schedule's scores in a scorecard window\n" +
             "  longest-path <schedule> [--to <task id>] [--mark [<path>]]  driving path(s) of a schedule or a task\n";
 
         public static int Main(string[] args)
@@ -23,6 +24,7 @@ namespace SPA
             {
                 case "analyze": return AnalyzeCommand.Run(args);
                 case "dcma": return DcmaCommand.Run(args);
+                case "scorecard": return ScorecardCommand.Run(args);
                 case "longest-path": return LongestPathCommand.Run(args);
                 default:
                     Console.Error.Write(Usage);
