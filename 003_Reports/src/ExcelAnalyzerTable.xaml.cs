@@ -63,6 +63,54 @@ namespace Reports
         }
 
         #region CreateSingleProjectExcelWorkbook
+        /// <summary>
+        /// A new workbook for the project: a header row, then one row per criterion in sort order,
+        /// and, when asked for, a task sheet per criterion that matched tasks.
+        /// </summary>
+        private bool GenerateExcelForProjectKey(ReportOutput reportOutput, ExtractedTaskInformation key)
+        {
+            try
+            {
+                if (app == null)
+                {
+                    app = new Excel.Application();
+                }
+                Excel.Workbook workbook = app.Workbooks.Add(missing);
+                Excel.Worksheet worksheet = workbook.ActiveSheet as Excel.Worksheet;
+                worksheet.Name = ReportUtils.GetUniqueTaskSheetName(workbook, reportOutput.ReportName);
+                SetupColumnHeaders(worksheet);
+
+                bool autofit = checkBoxAutoSizeColumns.IsChecked == true;
+                List<ReportOutputItem> items = reportOutput.OutputItems.OrderBy(i => i.SortOrder).ToList();
+                for (int row = 0; row < items.Count; row++)
+                {
+                    SetCell(worksheet, row + 2, 1, new CellInformation { CellText = (row + 1).ToString() }, autofit);
+                    List<CellInformation> cells = CreateReportItemCells(items[row], key);
+                    for (int column = 0; column < cells.Count; column++)
+                    {
+                        SetCell(worksheet, row + 2, column + 2, cells[column], autofit);
+                    }
+                }
+
+                if (checkBoxCreateTaskSheets.IsChecked == true)
+                {
+                    foreach (ReportOutputItem item in items.Where(i => i.Score[key].MatchedTasks.Count > 0))
+                    {
+                        reportUtils.CreateExcelTaskWorksheet(app, item.Score[key].MatchedTasks, item.Criteria.Name);
+                    }
+                }
+
+                app.Visible = true;
+                OfficeUtils.ForceExcelToForeground(app);
+                return true;
+            }
+            catch (Exception x)
+            {
+                MessageBox.Show(this, x.Message, Title);
+                return false;
+            }
+        }
+
         private List<CellInformation> CreateReportItemCells(ReportOutputItem reportOutputItem, ExtractedTaskInformation key)
         {
             List<CellInformation> cells = new List<CellInformation>();
@@ -125,7 +173,7 @@ namespace Reports
 
             switch (criteria.Grading)
             {
-                case GradingType.Boolean:
+                case GradingType.BooleanGrade:
                     {
                         if (color == this.greenBackground)
                         {
@@ -137,16 +185,16 @@ namespace Reports
                         }
                         if (color == this.redBackground)
                         {
-                            rangeText = "> 1";
+                            rangeText = "> 0";
                         }
                     }
                     break;
-                case GradingType.GreaterThan:
-                case GradingType.LessThan:
+                case GradingType.HigherIsBetter:
+                case GradingType.LowerIsBetter:
                     {
                         if (color == this.greenBackground)
                         {
-                            if (criteria.Grading == GradingType.GreaterThan)
+                            if (criteria.Grading == GradingType.HigherIsBetter)
                             {
                                 rangeText = GetPercentString(criteria.MiddleValue) + " - 100%";
                             }
@@ -168,7 +216,7 @@ namespace Reports
                         }
                         if (color == this.redBackground)
                         {
-                            if (criteria.Grading == GradingType.GreaterThan)
+                            if (criteria.Grading == GradingType.HigherIsBetter)
                             {
                                 rangeText = "0% - " + GetPercentString(criteria.LeftValue);
                             }
@@ -180,7 +228,7 @@ namespace Reports
 
                     }
                     break;
-                case GradingType.MiddleValue:
+                case GradingType.Ideal:
                     {
                         double leftValue = criteria.LeftValue;
                         double middleValue = criteria.MiddleValue;
@@ -188,6 +236,7 @@ namespace Reports
                         double lowGreenValue = leftValue - middleValue;
                         double highGreenValue = leftValue + middleValue;
                         double endValue = highGreenValue + rightValue;
+                        double lowEndValue = lowGreenValue - rightValue;
                         if (color == this.greenBackground)
                         {
                             rangeText = GetPercentString(lowGreenValue) + "-" + GetPercentString(highGreenValue);
@@ -196,11 +245,11 @@ namespace Reports
                         {
                             if (color == this.yellowBackground)
                             {
-                                rangeText = GetPercentString(middleValue) + "-" + GetPercentString(rightValue) + "," + GetPercentString(highGreenValue) + "-" + GetPercentString(endValue);
+                                rangeText = GetPercentString(lowEndValue) + "-" + GetPercentString(lowGreenValue) + "," + GetPercentString(highGreenValue) + "-" + GetPercentString(endValue);
                             }
                             if (color == this.redBackground)
                             {
-                                rangeText = "0%-" + GetPercentString(rightValue) + "," + GetPercentString(highGreenValue) + "-100%";
+                                rangeText = "0%-" + GetPercentString(lowEndValue) + "," + GetPercentString(endValue) + "-100%";
                             }
 
                         }
@@ -212,12 +261,12 @@ namespace Reports
                             }
                             if (color == this.redBackground)
                             {
-                                rangeText = "0%-" + GetPercentString(rightValue) + "," + GetPercentString(highGreenValue) + "-100%";
+                                rangeText = "0%-" + GetPercentString(lowGreenValue) + "," + GetPercentString(highGreenValue) + "-100%";
                             }
                         }
                         break;
                     }
-                case GradingType.Numeric:
+                case GradingType.NoGrade:
                     {
                         rangeText = "N/A";
                         break;

@@ -2,9 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using SAL;
 using SPACommon;
-using SPACommon.Util;
 using SPAInternal;
-using SPACommon.Interfaces;
 namespace Reports
 {
     public partial class HardConstraints:  Window 

@@ -1,0 +1,140 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Reports;
+using SAL;
+using SPACommon;
+using SPACommon.Objects;
+using SPAInternal;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace SPA.Tests
+{
+    public class ReportsTests
+    {
+        static readonly DateTime StatusDate = new DateTime(2024, 3, 1);
+
+        static BelrovelTask NewTask(string id, ConstraintType constraint = ConstraintType.ASAP, double slackDays = 0)
+        {
+            return new BelrovelTask
+            {
+                ID = id, UniqueID = "Plan|" + (100 + int.Parse(id)), Name = "Task " + id, ConstraintType = constraint,
+                Start = StatusDate.AddDays(int.Parse(id)), Finish = StatusDate.AddDays(10 + int.Parse(id)), StatusDate = StatusDate,
+                ActualStart = DateTime.MinValue, ActualFinish = DateTime.MinValue, TotalSlack = slackDays * 480
+            };
+        }
+
+        static Dictionary<ExtractedTaskInformation, List<IBelrovelTask>> TasksOf(params IBelrovelTask[] tasks)
+        {
+            var key = new ExtractedTaskInformation { ProjectItemData = new ProjectItemData { Name = "Plan.xml" } };
+            return new Dictionary<ExtractedTaskInformation, List<IBelrovelTask>> { { key, tasks.ToList() } };
+        }
+
+        static string Cell(Excel.Worksheet sheet, int row, int column)
+        {
+            return ((Excel.Range)sheet.Cells[row, column]).Value2 as string;
+        }
+
+        [Fact]
+        public void HardConstraintsReportPutsEachTaskInItsGroupsTable()
+        {
+            var report = new HardContraintsReport();
+            var tasks = TasksOf(NewTask("1", ConstraintType.MustFinishOn), NewTask("2", ConstraintType.MustStartOn),
+                NewTask("3", ConstraintType.StartNoLaterThan), NewTask("4", ConstraintType.FinishNoLaterThan),
+                NewTask("5", ConstraintType.FinishNoLaterThan), NewTask("6"), NewTask("7", ConstraintType.StartNoEarlierThan));
+            Assert.True(report.RunReport(tasks, null, null), report.LastError);
+            Assert.True(report.DisplayReport(), report.LastError);
+
+            string file = Path.GetTempFileName();
+            object fileName = file;
+            new Word.Application().ActiveDocument.SaveAs(ref fileName);
+            string html = File.ReadAllText(file);
+            File.Delete(file);
+
+            Assert.Contains("<p>Hard Constraints Report</p>", html);
+            Assert.Contains("Project Filename: Plan.xml", html);
+            string[] tables = html.Split(new[] { "<table" }, StringSplitOptions.None).Skip(1).ToArray();
+            Assert.Equal(5, tables.Length);
+            Assert.Contains("<td>Must Finish On (Date)</td><td><a href=\"#table1\">1</a>", tables[0]);
+            Assert.Contains("<td>Finish No Later Than (Date)</td><td><a href=\"#table4\">2</a>", tables[0]);
+            string[][] groups = { new[] { "1" }, new[] { "2" }, new[] { "3" }, new[] { "4", "5" } };
+            for (int g = 0; g < 4; g++)
+            {
+                Assert.StartsWith(" id=\"table" + (g + 1) + "\"", tables[g + 1]);
+                for (int t = 1; t <= 7; t++)
+                {
+                    bool inGroup = groups[g].Contains(t.ToString());
+                    Assert.Equal(inGroup, tables[g + 1].Contains("<td>Task " + t + "</td><td>" + t + "</td><td>" + (100 + t) + "</td>"));
+                }
+            }
+            // the date column is the finish for the finish constraints, the start for the others
+            Assert.Contains(StatusDate.AddDays(11).ToShortDateString(), tables[1]);
+            Assert.Contains(StatusDate.AddDays(2).ToShortDateString(), tables[2]);
+        }
+
+        [Fact]
+        public void FloatDistributionCountsTasksIntoTheirSlackRanges()
+        {
+            var started = NewTask("1", slackDays: 0);
+            started.ActualStart = StatusDate.AddDays(-5);
+            var late = NewTask("2", slackDays: 45);
+            late.Start = StatusDate.AddDays(120);
+            var summary = NewTask("9", slackDays: 0);
+            summary.Summary = true;
+            var tasks = TasksOf(started, NewTask("3", slackDays: -2), NewTask("4", slackDays: 0.5), NewTask("5", slackDays: 10),
+                NewTask("6", slackDays: 11), NewTask("7", slackDays: 44), late, summary);
+
+            var report = new FloatDistribution();
+            Assert.True(report.RunReport(tasks, null, null), report.LastError);
+            Assert.True(report.DisplayReport(), report.LastError);
+
+            Excel.Workbook workbook = new Excel.Application().ActiveWorkbook;
+            Excel.Worksheet sheet = workbook.Sheets.Cast<Excel.Worksheet>().Single();
+            Assert.Equal("Float Distribution", sheet.Name);
+            string[][] expected =
+            {
+                new[] { "Total Slack (days)", "Started", "Not Finished", "Starting in 90 Days", "Starting after 90 Days" },
+                new[] { "< 0", "0", "1", "1", "0" },
+                new[] { "0", "1", "1", "0", "0" },
+                new[] { "1 - 10", "0", "2", "2", "0" },
+                new[] { "11 - 20", "0", "1", "1", "0" },
+                new[] { "21 - 44", "0", "1", "1", "0" },
+                new[] { "> 44", "0", "1", "0", "1" },
+                new[] { "Total", "1", "7", "5", "1" },
+            };
+            for (int row = 0; row < expected.Length; row++)
+            {
+                Assert.Equal(expected[row], Enumerable.Range(1, 5).Select(c => Cell(sheet, row + 1, c)));
+            }
+            Assert.Equal("28.6", Cell(sheet, 4, 7));
+            Assert.Equal("14.3", Cell(sheet, 8, 6));
+        }
+
+        [Fact]
+        public void TaskSheetHasAHeaderRowAndOneRowPerTaskWithNAForAnUnsetDate()
+        {
+            Excel._Application app = new Excel.Application();
+            app.Workbooks.Add(Type.Missing);
+            var start = new DateTime(2024, 1, 2);
+            var tasks = new List<TaskInformation>
+            {
+                new TaskInformation { TaskId = "3|Plan", TaskName = "Design", Duration = 960, DayDuration = 8, StartDate = start,
+                    FinishDate = DateTime.MinValue, Predecessors = "1", ResourceNames = "Ann" },
+                new TaskInformation { TaskId = "4", TaskName = "Build", Duration = 480, DayDuration = 8, StartDate = DateTime.MinValue,
+                    FinishDate = start }
+            };
+
+            Excel.Worksheet sheet = new ReportUtils().CreateExcelTaskWorksheet(app, tasks, "Late/Tasks");
+
+            Assert.Equal("LateTasks", sheet.Name);
+            Func<int, string[]> row = r => Enumerable.Range(1, 7).Select(c => Cell(sheet, r, c)).ToArray();
+            Assert.Equal(new[] { "Task ID", "Name", "Duration", "Start", "Finish", "Predecessors", "Resource Names" }, row(1));
+            Assert.Equal(new[] { "3", "Design", "2 days", start.ToShortDateString(), "N/A", "1", "Ann" }, row(2));
+            Assert.Equal(new[] { "4", "Build", "1 days", "N/A", start.ToShortDateString(), null, null }, row(3));
+            Assert.Equal(new string[7], row(4));
+        }
+    }
+}
