@@ -60,9 +60,10 @@ namespace SPAInternal
                     Win32Helper.SetForegroundWindow(new IntPtr(handle));
                 }
             }
-            catch (DllNotFoundException)
+            catch (TypeLoadException)
             {
-                // no Win32 desktop to bring a window to the front of
+                // no Win32 desktop to bring a window to the front of (no user32, or one without
+                // these calls, as Mono maps it)
             }
         }
     }
