@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Reports;
 using SAL;
 using SPACommon;
@@ -9,20 +10,19 @@ using SPACommon.Objects;
 using SPAInternal;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
-using Word = Microsoft.Office.Interop.Word;
 
 namespace SPA.Tests
 {
+    [Collection("MS Project")]
     public class ReportsTests
     {
         static readonly DateTime StatusDate = new DateTime(2024, 3, 1);
 
-        static BelrovelTask NewTask(string id, ConstraintType constraint = ConstraintType.ASAP, double slackDays = 0)
+        static BelrovelTask NewTask(string id, double slackDays)
         {
             return new BelrovelTask
             {
-                ID = id, UniqueID = "Plan|" + (100 + int.Parse(id)), Name = "Task " + id, ConstraintType = constraint,
-                Start = StatusDate.AddDays(int.Parse(id)), Finish = StatusDate.AddDays(10 + int.Parse(id)), StatusDate = StatusDate,
+                ID = id, UniqueID = "Plan|" + id, Name = "Task " + id, Start = StatusDate.AddDays(int.Parse(id)), StatusDate = StatusDate,
                 ActualStart = DateTime.MinValue, ActualFinish = DateTime.MinValue, TotalSlack = slackDays * 480
             };
         }
@@ -33,6 +33,11 @@ namespace SPA.Tests
             return new Dictionary<ExtractedTaskInformation, List<IBelrovelTask>> { { key, tasks.ToList() } };
         }
 
+        static string Data(string name, [CallerFilePath] string source = "")
+        {
+            return Path.Combine(Path.GetDirectoryName(source), "data", name);
+        }
+
         static string Cell(Excel.Worksheet sheet, int row, int column)
         {
             return ((Excel.Range)sheet.Cells[row, column]).Value2 as string;
@@ -41,51 +46,60 @@ namespace SPA.Tests
         [Fact]
         public void HardConstraintsReportPutsEachTaskInItsGroupsTable()
         {
-            var report = new HardContraintsReport();
-            var tasks = TasksOf(NewTask("1", ConstraintType.MustFinishOn), NewTask("2", ConstraintType.MustStartOn),
-                NewTask("3", ConstraintType.StartNoLaterThan), NewTask("4", ConstraintType.FinishNoLaterThan),
-                NewTask("5", ConstraintType.FinishNoLaterThan), NewTask("6"), NewTask("7", ConstraintType.StartNoEarlierThan));
-            Assert.True(report.RunReport(tasks, null, null), report.LastError);
-            Assert.True(report.DisplayReport(), report.LastError);
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            string schedule = Path.Combine(folder, "constraints.xml");
+            File.Copy(Data("constraints.xml"), schedule);
+            TextWriter saved = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            int rc;
+            try
+            {
+                rc = ReportCommand.Run(new[] { "report", "hard-constraints", schedule });
+            }
+            finally
+            {
+                Console.SetOut(saved);
+            }
 
-            string file = Path.GetTempFileName();
-            object fileName = file;
-            new Word.Application().ActiveDocument.SaveAs(ref fileName);
+            Assert.Equal(0, rc);
+            string file = output.ToString().Trim();
+            Assert.Equal(Path.Combine(folder, "constraints-hard-constraints.html"), file);
             string html = File.ReadAllText(file);
-            File.Delete(file);
-
-            Assert.Contains("<p>Hard Constraints Report</p>", html);
-            Assert.Contains("Project Filename: Plan.xml", html);
+            Directory.Delete(folder, true);
+            Assert.Contains("<p>Hard Constraints Report</p>\n<p>Project Filename: " + schedule + "</p>\n<p>Project Status Date:"
+                + new DateTime(2024, 3, 1).ToShortDateString() + "</p>", html);
             string[] tables = html.Split(new[] { "<table" }, StringSplitOptions.None).Skip(1).ToArray();
             Assert.Equal(5, tables.Length);
             Assert.Contains("<td>Must Finish On (Date)</td><td><a href=\"#table1\">1</a>", tables[0]);
             Assert.Contains("<td>Finish No Later Than (Date)</td><td><a href=\"#table4\">2</a>", tables[0]);
-            string[][] groups = { new[] { "1" }, new[] { "2" }, new[] { "3" }, new[] { "4", "5" } };
+            // the rows of each group's table: name, ID, unique ID, and the finish for the finish constraints, else the start
+            string[] names = { "Works", "Pour slab", "Erect frame", "Roof", "Clad", "Glaze", "Landscape", "Handover" };
+            int[][] groups = { new[] { 2 }, new[] { 3 }, new[] { 4 }, new[] { 5, 6 } };
             for (int g = 0; g < 4; g++)
             {
                 Assert.StartsWith(" id=\"table" + (g + 1) + "\"", tables[g + 1]);
-                for (int t = 1; t <= 7; t++)
+                for (int id = 1; id <= 8; id++)
                 {
-                    bool inGroup = groups[g].Contains(t.ToString());
-                    Assert.Equal(inGroup, tables[g + 1].Contains("<td>Task " + t + "</td><td>" + t + "</td><td>" + (100 + t) + "</td>"));
+                    Assert.Equal(groups[g].Contains(id), tables[g + 1].Contains("<td>" + names[id - 1] + "</td><td>" + id + "</td><td>" + (9 + id) + "</td>"));
                 }
             }
-            // the date column is the finish for the finish constraints, the start for the others
-            Assert.Contains(StatusDate.AddDays(11).ToShortDateString(), tables[1]);
-            Assert.Contains(StatusDate.AddDays(2).ToShortDateString(), tables[2]);
+            Assert.Contains("<td>Pour slab</td><td>2</td><td>11</td><td>" + new DateTime(2024, 3, 8).ToShortDateString() + "</td>", tables[1]);
+            Assert.Contains("<td>Roof</td><td>4</td><td>13</td><td>" + new DateTime(2024, 3, 18).ToShortDateString() + "</td>", tables[3]);
         }
 
         [Fact]
         public void FloatDistributionCountsTasksIntoTheirSlackRanges()
         {
-            var started = NewTask("1", slackDays: 0);
+            var started = NewTask("1", 0);
             started.ActualStart = StatusDate.AddDays(-5);
-            var late = NewTask("2", slackDays: 45);
+            var late = NewTask("2", 45);
             late.Start = StatusDate.AddDays(120);
-            var summary = NewTask("9", slackDays: 0);
+            var summary = NewTask("9", 0);
             summary.Summary = true;
-            var tasks = TasksOf(started, NewTask("3", slackDays: -2), NewTask("4", slackDays: 0.5), NewTask("5", slackDays: 10),
-                NewTask("6", slackDays: 11), NewTask("7", slackDays: 44), late, summary);
+            var tasks = TasksOf(started, NewTask("3", -2), NewTask("4", 0.5), NewTask("5", 10),
+                NewTask("6", 11), NewTask("7", 44), late, summary);
 
             var report = new FloatDistribution();
             Assert.True(report.RunReport(tasks, null, null), report.LastError);
