@@ -13,8 +13,8 @@ namespace SPA
             "usage: SPA.exe <command> [arguments]\n" +
             "commands:\n" +
             "  dcma <schedule>                 DCMA 14 point assessment of a schedule\n" +
-            "  report <hard-constraints|float-distribution> <schedule>\n" +
-            "                                  runs the report on the schedule, saves it, prints the file\n";
+            "  longest-path <schedule> [--to <task id>] [--mark [<path>]]  driving path(s) of a schedule or a task\n" +
+            "  report <hard-constraints|float-distribution> <schedule>  the report of a schedule, saved; prints the file\n";
 
         public static int Main(string[] args)
         {
@@ -22,6 +22,7 @@ namespace SPA
             switch (command)
             {
                 case "dcma": return DcmaCommand.Run(args);
+                case "longest-path": return LongestPathCommand.Run(args);
                 case "report": return ReportCommand.Run(args);
                 default:
                     Console.Error.Write(Usage);

@@ -62,8 +62,7 @@ namespace SPAInternal
             }
             catch (TypeLoadException)
             {
-                // no Win32 desktop to bring a window to the front of (no user32, or one without
-                // these calls, as Mono maps it)
+                // no Win32 desktop to bring a window to the front of (no user32, or one without these calls)
             }
         }
     }
