@@ -12,7 +12,9 @@ namespace SPA
         const string Usage =
             "usage: SPA.exe <command> [arguments]\n" +
             "commands:\n" +
-            "  dcma <schedule>                 DCMA 14 point assessment of a schedule\n";
+            "  dcma <schedule>                 DCMA 14 point assessment of a schedule\n" +
+            "  compare <schedule1> <schedule2> [--field1 <field>] [--field2 <field>] [--filter <category>]\n" +
+            "                                  schedule compare: each category and its tasks\n";
 
         public static int Main(string[] args)
         {
@@ -20,6 +22,7 @@ namespace SPA
             switch (command)
             {
                 case "dcma": return DcmaCommand.Run(args);
+                case "compare": return CompareCommand.Run(args);
                 default:
                     Console.Error.Write(Usage);
                     return command.Length == 0 || command == "help" ? 0 : 2;

@@ -237,6 +237,7 @@ namespace SPA.Tools.filecompare
             PostProgress((int)AmountCompleted, "");
 
             //get tasks from project 2
+            extractedTasks.Clear();
             if (abstracter.ExtractTasks(extractedTasks, tempProjInfos, new List<ProjectSetItem>() { project2 }))
             {
                 foreach (IBelrovelTask task in extractedTasks.Values.FirstOrDefault())
@@ -253,6 +254,11 @@ namespace SPA.Tools.filecompare
                     }
                 }
                 
+            }
+            else
+            {
+                abstracter.ErrorList.ForEach(p => LastError += p + " ");
+                return false;
             }
 
             AmountCompleted = 30d;
