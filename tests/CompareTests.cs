@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using SPA.Tools.filecompare;
+using SPACommon;
+using SPAInternal;
+using SPAInternal.Objects;
+using Xunit;
+
+namespace SPA.Tests
+{
+    // compare1.xml and compare2.xml: Training removed, Handover added, Docs starts (and so finishes) two days
+    // later, Deploy is a day longer (and so finishes later), Test's link from Build is now start-to-start
+    // (and so Build's successors read differently)
+    [Collection("MS Project")]
+    public class CompareTests
+    {
+        static string Data(string name, [CallerFilePath] string source = "")
+        {
+            return Path.Combine(Path.GetDirectoryName(source), "data", name);
+        }
+
+        static ProjectSetItem Schedule(string name)
+        {
+            return new ProjectHistoryItem { FriendlyName = Data(name), ProjectIdentifier = Data(name), TaskProviderId = Globals.ProjectTaskProviderId }.ToProjectSetItem();
+        }
+
+        static int Run(out string output, params string[] args)
+        {
+            TextWriter savedOut = Console.Out, savedError = Console.Error;
+            StringWriter writer = new StringWriter();
+            Console.SetOut(writer);
+            Console.SetError(writer);
+            try
+            {
+                return CompareCommand.Run(new[] { "compare" }.Concat(args).ToArray());
+            }
+            finally
+            {
+                Console.SetOut(savedOut);
+                Console.SetError(savedError);
+                output = writer.ToString();
+            }
+        }
+
+        [Fact]
+        public void CompareCommandPrintsEachCategoryAndFiltersScheduleOne()
+        {
+            string output;
+            Assert.Equal(0, Run(out output, Data("compare1.xml"), Data("compare2.xml"), "--filter", "StartChanged"));
+            Assert.Contains("AddedTasks                 1", output);
+            Assert.Contains("RemovedTasks               1", output);
+            Assert.Contains("DurationChanged            1", output);
+            Assert.Contains("ResourceChanged            0", output);
+            Assert.Contains("Filter StartChanged in compare1", output);
+            Assert.EndsWith("3  Docs" + Environment.NewLine, output);
+
+            // a duplicate identifier (Number1 is 0 in every task) and an unreadable file: the tool's error
+            Assert.Equal(1, Run(out output, Data("compare1.xml"), Data("compare2.xml"), "--field1", "Number1"));
+            Assert.Contains("Key field for task: Build", output);
+            Assert.Equal(1, Run(out output, Data("compare1.xml"), Data("missing.xml")));
+            Assert.Contains("missing.xml", output);
+        }
+
+        [Fact]
+        public void EachDifferenceLandsInItsCategoryAndNothingElse()
+        {
+            ScheduleCompareTool tool = new ScheduleCompareTool(Schedule("compare1.xml"), Schedule("compare2.xml"), CriteriaFieldType.UniqueID, CriteriaFieldType.UniqueID, null);
+            Assert.True(tool.Calculate(), tool.LastError);
+
+            Func<List<object>, string> names = keys => string.Join(",", keys.Select(k => tool.P2Tasks[k].Name));
+            Assert.Equal(new[] { 6, 6 }, new[] { tool.P1Tasks.Count, tool.P2Tasks.Count });
+            Assert.Equal("Handover", string.Join(",", tool.AddedTasks.Values.Select(t => t.Name)));
+            Assert.Equal("Training", string.Join(",", tool.RemovedTasks.Values.Select(t => t.Name)));
+            Assert.Equal("Docs", names(tool.StartChangedKeys));
+            Assert.Equal("Docs,Deploy", names(tool.FinishChangedKeys));
+            Assert.Equal("Deploy", names(tool.DurationChangedKeys));
+            Assert.Equal("Test", names(tool.PredecessorChanges));
+            Assert.Equal("Build", names(tool.SuccessorChanges));
+            Assert.All(new[] { tool.DidNotStartKeys, tool.DidNotFinishKeys, tool.ShouldNotHaveStartedKeys, tool.ShouldNotHaveFinishedKeys,
+                tool.ResourceChanges, tool.WorkHourChanges, tool.BaselineStartChanges, tool.BaselineFinishChanges, tool.BaselineCostChanges,
+                tool.BaselineDurationChanges, tool.ActualStartChanges, tool.ActualFinishChanges }, Assert.Empty);
+        }
+    }
+}
