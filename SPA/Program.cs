@@ -13,6 +13,7 @@ namespace SPA
             "usage: SPA.exe <command> [arguments]\n" +
             "commands:\n" +
             "  dcma <schedule>                 DCMA 14 point assessment of a schedule\n" +
+            "  longest-path <schedule> [--to <task id>] [--mark [<path>]]  driving path(s) of a schedule or a task\n" +
             "  compare <schedule1> <schedule2> [--field1 <field>] [--field2 <field>] [--filter <category>]\n" +
             "                                  schedule compare: each category and its tasks\n";
 
@@ -22,6 +23,7 @@ namespace SPA
             switch (command)
             {
                 case "dcma": return DcmaCommand.Run(args);
+                case "longest-path": return LongestPathCommand.Run(args);
                 case "compare": return CompareCommand.Run(args);
                 default:
                     Console.Error.Write(Usage);
