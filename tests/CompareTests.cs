@@ -83,5 +83,33 @@ namespace SPA.Tests
                 tool.ResourceChanges, tool.WorkHourChanges, tool.BaselineStartChanges, tool.BaselineFinishChanges, tool.BaselineCostChanges,
                 tool.BaselineDurationChanges, tool.ActualStartChanges, tool.ActualFinishChanges }, Assert.Empty);
         }
+
+        [Fact]
+        public void StatusDateCategoriesWeighScheduleOnePlanAgainstScheduleTwoActuals()
+        {
+            // schedule 2: compare1.xml updated on 10 January; Build started on time, Docs not at all,
+            // Test and Deploy (planned from 22 January) already started, Deploy even finished
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            File.WriteAllText(file, File.ReadAllText(Data("compare1.xml")).Replace("2024-01-05T17:00\" HoursPerDay", "2024-01-10T17:00\" HoursPerDay")
+                .Replace("Name=\"Build\"", "Name=\"Build\" ActualStart=\"2024-01-08T08:00\"")
+                .Replace("Name=\"Test\"", "Name=\"Test\" ActualStart=\"2024-01-10T08:00\"")
+                .Replace("Name=\"Deploy\"", "Name=\"Deploy\" ActualStart=\"2024-01-09T08:00\" ActualFinish=\"2024-01-10T17:00\""));
+            try
+            {
+                ProjectSetItem schedule2 = new ProjectHistoryItem { FriendlyName = file, ProjectIdentifier = file, TaskProviderId = Globals.ProjectTaskProviderId }.ToProjectSetItem();
+                ScheduleCompareTool tool = new ScheduleCompareTool(Schedule("compare1.xml"), schedule2, CriteriaFieldType.UniqueID, CriteriaFieldType.UniqueID, null);
+                Assert.True(tool.Calculate(), tool.LastError);
+
+                Func<List<object>, string> names = keys => string.Join(",", keys.Select(k => tool.P2Tasks[k].Name));
+                Assert.Equal("Docs,Training", names(tool.DidNotStartKeys));
+                Assert.Equal("Docs,Training", names(tool.DidNotFinishKeys));
+                Assert.Equal("Test,Deploy", names(tool.ShouldNotHaveStartedKeys));
+                Assert.Equal("Deploy", names(tool.ShouldNotHaveFinishedKeys));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }

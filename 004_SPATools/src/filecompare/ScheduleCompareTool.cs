@@ -201,8 +201,8 @@ namespace SPA.Tools.filecompare
                 ActualFinishChanges = new List<object>();
 
             TaskAbstracter abstracter = new TaskAbstracter();
-            Project1Information = abstracter.GetProjectInformation(project1).Values.FirstOrDefault();
-            Project2Information = abstracter.GetProjectInformation(project2).Values.FirstOrDefault();
+            Project1Information = abstracter.GetProjectInformation(project1)?.Values.FirstOrDefault();
+            Project2Information = abstracter.GetProjectInformation(project2)?.Values.FirstOrDefault();
 
             abstracter.TaskExtractionEvent += TaskExtractionUpdate;
             Dictionary<ExtractedTaskInformation, List<IBelrovelTask>> extractedTasks = new Dictionary<ExtractedTaskInformation, List<IBelrovelTask>>();
@@ -451,7 +451,7 @@ namespace SPA.Tools.filecompare
             switch (uniqueFieldType)
             {
                 case CriteriaFieldType.UniqueID:
-                    val = task.UniqueID;
+                    val = task.UniqueID.Substring(task.UniqueID.LastIndexOf('|') + 1);
                     break;
                 case CriteriaFieldType.Number1:
                     val = task.Number1;
@@ -604,7 +604,7 @@ namespace SPA.Tools.filecompare
                     val = task.Text9;
                     break;
                 default:
-                    val = task.UniqueID;
+                    val = task.UniqueID.Substring(task.UniqueID.LastIndexOf('|') + 1);
                     break;
             }
 
