@@ -12,6 +12,7 @@ namespace SPA
         const string Usage =
             "usage: SPA.exe <command> [arguments]\n" +
             "commands:\n" +
+            "  analyze <schedule> [<schedule>...]   score the schedules against every criteria plug-in\n" +
             "  dcma <schedule>                 DCMA 14 point assessment of a schedule\n" +
             "  longest-path <schedule> [--to <task id>] [--mark [<path>]]  driving path(s) of a schedule or a task\n" +
             "  compare <schedule1> <schedule2> [--field1 <field>] [--field2 <field>] [--filter <category>]\n" +
@@ -22,6 +23,7 @@ namespace SPA
             string command = args.Length > 0 ? args[0] : "";
             switch (command)
             {
+                case "analyze": return AnalyzeCommand.Run(args);
                 case "dcma": return DcmaCommand.Run(args);
                 case "longest-path": return LongestPathCommand.Run(args);
                 case "compare": return CompareCommand.Run(args);
