@@ -201,8 +201,8 @@ namespace SPA.Tools.filecompare
                 ActualFinishChanges = new List<object>();
 
             TaskAbstracter abstracter = new TaskAbstracter();
-            Project1Information = abstracter.GetProjectInformation(project1).Values.FirstOrDefault();
-            Project2Information = abstracter.GetProjectInformation(project2).Values.FirstOrDefault();
+            Project1Information = abstracter.GetProjectInformation(project1)?.Values.FirstOrDefault();
+            Project2Information = abstracter.GetProjectInformation(project2)?.Values.FirstOrDefault();
 
             abstracter.TaskExtractionEvent += TaskExtractionUpdate;
             Dictionary<ExtractedTaskInformation, List<IBelrovelTask>> extractedTasks = new Dictionary<ExtractedTaskInformation, List<IBelrovelTask>>();
@@ -237,6 +237,7 @@ namespace SPA.Tools.filecompare
             PostProgress((int)AmountCompleted, "");
 
             //get tasks from project 2
+            extractedTasks.Clear();
             if (abstracter.ExtractTasks(extractedTasks, tempProjInfos, new List<ProjectSetItem>() { project2 }))
             {
                 foreach (IBelrovelTask task in extractedTasks.Values.FirstOrDefault())
@@ -253,6 +254,11 @@ namespace SPA.Tools.filecompare
                     }
                 }
                 
+            }
+            else
+            {
+                abstracter.ErrorList.ForEach(p => LastError += p + " ");
+                return false;
             }
 
             AmountCompleted = 30d;
@@ -445,7 +451,7 @@ namespace SPA.Tools.filecompare
             switch (uniqueFieldType)
             {
                 case CriteriaFieldType.UniqueID:
-                    val = task.UniqueID;
+                    val = task.UniqueID.Substring(task.UniqueID.LastIndexOf('|') + 1);
                     break;
                 case CriteriaFieldType.Number1:
                     val = task.Number1;
@@ -598,7 +604,7 @@ namespace SPA.Tools.filecompare
                     val = task.Text9;
                     break;
                 default:
-                    val = task.UniqueID;
+                    val = task.UniqueID.Substring(task.UniqueID.LastIndexOf('|') + 1);
                     break;
             }
 
