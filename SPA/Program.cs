@@ -15,7 +15,10 @@ namespace SPA
             "  analyze <schedule> [<schedule>...]   score the schedules against every criteria plug-in\n" +
             "  dcma <schedule>                 DCMA 14 point assessment of a schedule\n" +
             "  scorecard <schedule>            show the schedule's scores in a scorecard window\n" +
-            "  longest-path <schedule> [--to <task id>] [--mark [<path>]]  driving path(s) of a schedule or a task\n";
+            "  longest-path <schedule> [--to <task id>] [--mark [<path>]]  driving path(s) of a schedule or a task\n" +
+            "  report <hard-constraints|float-distribution> <schedule>  the report of a schedule, saved; prints the file\n" +
+            "  compare <schedule1> <schedule2> [--field1 <field>] [--field2 <field>] [--filter <category>]\n" +
+            "                                  schedule compare: each category and its tasks\n";
 
         public static int Main(string[] args)
         {
@@ -26,6 +29,8 @@ namespace SPA
                 case "dcma": return DcmaCommand.Run(args);
                 case "scorecard": return ScorecardCommand.Run(args);
                 case "longest-path": return LongestPathCommand.Run(args);
+                case "report": return ReportCommand.Run(args);
+                case "compare": return CompareCommand.Run(args);
                 default:
                     Console.Error.Write(Usage);
                     return command.Length == 0 || command == "help" ? 0 : 2;
