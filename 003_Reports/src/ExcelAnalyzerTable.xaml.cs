@@ -185,7 +185,7 @@ namespace Reports
                         }
                         if (color == this.redBackground)
                         {
-                            rangeText = "> 0";
+                            rangeText = "> 1";
                         }
                     }
                     break;
@@ -236,7 +236,6 @@ namespace Reports
                         double lowGreenValue = leftValue - middleValue;
                         double highGreenValue = leftValue + middleValue;
                         double endValue = highGreenValue + rightValue;
-                        double lowEndValue = lowGreenValue - rightValue;
                         if (color == this.greenBackground)
                         {
                             rangeText = GetPercentString(lowGreenValue) + "-" + GetPercentString(highGreenValue);
@@ -245,11 +244,11 @@ namespace Reports
                         {
                             if (color == this.yellowBackground)
                             {
-                                rangeText = GetPercentString(lowEndValue) + "-" + GetPercentString(lowGreenValue) + "," + GetPercentString(highGreenValue) + "-" + GetPercentString(endValue);
+                                rangeText = GetPercentString(middleValue) + "-" + GetPercentString(rightValue) + "," + GetPercentString(highGreenValue) + "-" + GetPercentString(endValue);
                             }
                             if (color == this.redBackground)
                             {
-                                rangeText = "0%-" + GetPercentString(lowEndValue) + "," + GetPercentString(endValue) + "-100%";
+                                rangeText = "0%-" + GetPercentString(rightValue) + "," + GetPercentString(highGreenValue) + "-100%";
                             }
 
                         }
@@ -261,7 +260,7 @@ namespace Reports
                             }
                             if (color == this.redBackground)
                             {
-                                rangeText = "0%-" + GetPercentString(lowGreenValue) + "," + GetPercentString(highGreenValue) + "-100%";
+                                rangeText = "0%-" + GetPercentString(rightValue) + "," + GetPercentString(highGreenValue) + "-100%";
                             }
                         }
                         break;
