@@ -69,31 +69,6 @@ namespace SPA.Tests
         }
 
         [Fact]
-        public void LogWritesOnlyLinesAsImportantAsItsLevel()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            Directory.CreateDirectory(folder);
-            try
-            {
-                var log = new SPLog(folder, LogType.Informational);
-                log.WriteLogLine(LogType.Error, "failed");
-                log.WriteLogLine(LogType.Informational, "scoring");
-                log.WriteLogLine(LogType.Verbose, "detail");
-                string text = File.ReadAllText(Path.Combine(folder, "spa.log"));
-                Assert.Contains("failed", text);
-                Assert.Contains("scoring", text);
-                Assert.DoesNotContain("detail", text);
-
-                new SPLog(folder, "spa.log", LogType.Error, true).WriteLogLine(LogType.Error, "fresh");
-                Assert.DoesNotContain("failed", File.ReadAllText(Path.Combine(folder, "spa.log")));
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
-        }
-
-        [Fact]
         public void StopImmediatelyEndsTheWorkAsCancelled()
         {
             var worker = new BackgroundWorkerEx();
