@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Microsoft.Office.Interop.MSProject;
 using pculib;
 using SAL;
@@ -56,14 +55,12 @@ namespace SPA
 
             // the window turns the two picked history entries into project sets
             ProjectSetItem project1 = Schedule(args[1]), project2 = Schedule(args[2]);
-            BackgroundWorkerEx worker = new BackgroundWorkerEx { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
-            ScheduleCompareTool tool = new ScheduleCompareTool(project1, project2, field1, field2, worker);
-            RunWorkerCompletedEventArgs result = null;
-            ManualResetEvent done = new ManualResetEvent(false);
-            worker.DoWork += (s, e) => e.Result = tool.Calculate();
-            worker.RunWorkerCompleted += (s, e) => { result = e; done.Set(); };
-            worker.RunWorkerAsync();
-            done.WaitOne();
+            ScheduleCompareTool tool = null;
+            RunWorkerCompletedEventArgs result = Program.RunOnWorker(worker =>
+            {
+                tool = new ScheduleCompareTool(project1, project2, field1, field2, worker);
+                return tool.Calculate();
+            });
             if (result.Error != null)
             {
                 Console.Error.WriteLine("An error occurred during comparison: " + result.Error.ToFormattedExceptionString());

@@ -1,9 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.IO;
-using System.Threading;
 using Microsoft.Office.Interop.MSProject;
-using pculib;
 using SPA.Tools.dcma;
 using SPAInternal;
 
@@ -22,22 +20,18 @@ namespace SPA
                 Console.Error.WriteLine(args.Length != 2 ? "usage: SPA.exe dcma <schedule>" : "no such file: " + args[1]);
                 return 2;
             }
-            _MSProject app = new PCUtil().LaunchProject();
-            string error = ProjectUtils.TryOpenFile(app, Path.GetFullPath(args[1]), false);
-            if (!string.IsNullOrEmpty(error))
+            Application app = Program.OpenSchedule(args[1]);
+            if (app == null)
             {
-                Console.Error.WriteLine("cannot open " + args[1] + ": " + error);
                 return 1;
             }
 
-            BackgroundWorkerEx worker = new BackgroundWorkerEx { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
-            DCMATool tool = new DCMATool(ProjectUtils.TryGetActiveProject(app), new DCMASettings(), worker);
-            RunWorkerCompletedEventArgs result = null;
-            ManualResetEvent done = new ManualResetEvent(false);
-            worker.DoWork += (s, e) => e.Result = tool.calculate();
-            worker.RunWorkerCompleted += (s, e) => { result = e; done.Set(); };
-            worker.RunWorkerAsync();
-            done.WaitOne();
+            DCMATool tool = null;
+            RunWorkerCompletedEventArgs result = Program.RunOnWorker(worker =>
+            {
+                tool = new DCMATool(ProjectUtils.TryGetActiveProject(app), new DCMASettings(), worker);
+                return tool.calculate();
+            });
             if (result.Error != null)
             {
                 Console.Error.WriteLine("the assessment failed: " + result.Error.ToFormattedExceptionString());

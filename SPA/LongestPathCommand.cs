@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
-using System.Threading;
 using Microsoft.Office.Interop.MSProject;
-using pculib;
 using SPA.Tools.criticalpath;
 using SPAInternal;
 
@@ -43,11 +41,9 @@ namespace SPA
                     ? "usage: SPA.exe longest-path <schedule> [--to <task id>] [--mark [<path number>]]" : "no such file: " + args[1]);
                 return 2;
             }
-            Application app = new PCUtil().LaunchProject();
-            string error = ProjectUtils.TryOpenFile(app, Path.GetFullPath(args[1]), false);
-            if (!string.IsNullOrEmpty(error))
+            Application app = Program.OpenSchedule(args[1]);
+            if (app == null)
             {
-                Console.Error.WriteLine("cannot open " + args[1] + ": " + error);
                 return 1;
             }
             ProjectUtils.TryShowAllTasks(app);
@@ -69,23 +65,17 @@ namespace SPA
             };
 
             // the window's worker
-            BackgroundWorkerEx worker = new BackgroundWorkerEx { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
             CriticalPath cp = null;
-            RunWorkerCompletedEventArgs result = null;
-            ManualResetEvent done = new ManualResetEvent(false);
-            worker.DoWork += (s, e) =>
+            RunWorkerCompletedEventArgs result = Program.RunOnWorker(worker =>
             {
                 cp = new CriticalPath(app.ActiveProject, settings.ApplicationFolder, worker);
                 cp.ShowOnePath = settings.LongestPathShowOnePath;
                 DateTime start = Convert.ToDateTime(app.ActiveProject.Start);
                 app.SelectAll();
                 ProjectUtils.TryShowAllTasks(app);
-                e.Result = settings.LongestPathUseSelectedTask ? cp.calculatePath(start, selectedTask)
+                return settings.LongestPathUseSelectedTask ? cp.calculatePath(start, selectedTask)
                     : cp.calculatePath(start, (DateTime)app.ActiveProject.Finish);
-            };
-            worker.RunWorkerCompleted += (s, e) => { result = e; done.Set(); };
-            worker.RunWorkerAsync();
-            done.WaitOne();
+            });
             if (result.Error != null)
             {
                 Console.Error.WriteLine("the trace failed: " + result.Error.ToFormattedExceptionString());

@@ -1,4 +1,10 @@
 using System;
+using System.ComponentModel;
+using System.IO;
+using System.Threading;
+using Microsoft.Office.Interop.MSProject;
+using pculib;
+using SPAInternal;
 
 namespace SPA
 {
@@ -35,6 +41,37 @@ namespace SPA
                     Console.Error.Write(Usage);
                     return command.Length == 0 || command == "help" ? 0 : 2;
             }
+        }
+
+        /// <summary>
+        /// Opens the schedule in the running MS Project, as the tools' windows do; null, with the
+        /// error told, when it cannot be opened.
+        /// </summary>
+        internal static Application OpenSchedule(string file)
+        {
+            Application app = new PCUtil().LaunchProject();
+            string error = ProjectUtils.TryOpenFile(app, Path.GetFullPath(file), false);
+            if (!string.IsNullOrEmpty(error))
+            {
+                Console.Error.WriteLine("cannot open " + file + ": " + error);
+                return null;
+            }
+            return app;
+        }
+
+        /// <summary>
+        /// Runs the work on a worker, as the tools' windows do, and waits until it has completed.
+        /// </summary>
+        internal static RunWorkerCompletedEventArgs RunOnWorker(Func<BackgroundWorkerEx, object> work)
+        {
+            BackgroundWorkerEx worker = new BackgroundWorkerEx { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
+            RunWorkerCompletedEventArgs result = null;
+            ManualResetEvent done = new ManualResetEvent(false);
+            worker.DoWork += (s, e) => e.Result = work(worker);
+            worker.RunWorkerCompleted += (s, e) => { result = e; done.Set(); };
+            worker.RunWorkerAsync();
+            done.WaitOne();
+            return result;
         }
     }
 }
