@@ -30,6 +30,11 @@ namespace SPAInternal
 
         private static Dictionary<CriteriaFieldType, CriteriaInputType> fieldInputTypes;
 
+        /// <summary>
+        /// The criteria fields that BelrovelTask has a property of the same name for.
+        /// </summary>
+        private static List<KeyValuePair<CriteriaFieldType, PropertyInfo>> taskProperties;
+
         private pc._MSProject app;
         private List<ErrorTask> errorTasks = new List<ErrorTask>();
 
@@ -325,16 +330,22 @@ namespace SPAInternal
 
         private BelrovelTask ConvertTask(pc.Task task, string fileName, DateTime statusDate)
         {
+            if (taskProperties == null)
+            {
+                taskProperties = Enum.GetValues(typeof(CriteriaFieldType)).Cast<CriteriaFieldType>()
+                    .Select(f => new KeyValuePair<CriteriaFieldType, PropertyInfo>(f, typeof(BelrovelTask).GetProperty(f.ToString())))
+                    .Where(p => p.Value != null).ToList();
+            }
             BelrovelTask belrovelTask = new BelrovelTask();
-            foreach (CriteriaFieldType field in Enum.GetValues(typeof(CriteriaFieldType)))
+            foreach (KeyValuePair<CriteriaFieldType, PropertyInfo> field in taskProperties)
             {
                 double doubleVal;
                 string stringVal;
                 bool boolVal;
                 int intVal;
                 DateTime dateTimeVal;
-                PropertyInfo property = typeof(BelrovelTask).GetProperty(field.ToString());
-                if (property == null || !ProjectUtils.GetProjectFieldValue(field, task, out doubleVal, out stringVal, out boolVal, out intVal, out dateTimeVal))
+                PropertyInfo property = field.Value;
+                if (!ProjectUtils.GetProjectFieldValue(field.Key, task, out doubleVal, out stringVal, out boolVal, out intVal, out dateTimeVal))
                 {
                     continue;
                 }
