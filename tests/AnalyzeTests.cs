@@ -2,23 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using SAL;
 using SPACommon;
 using SPACommon.Objects;
 using SPAInternal;
 using Xunit;
+using static SPA.Tests.TestFiles;
 
 namespace SPA.Tests
 {
     [Collection("MS Project")]
     public class AnalyzeTests
     {
-        static string Data(string name, [CallerFilePath] string source = "")
-        {
-            return Path.Combine(Path.GetDirectoryName(source), "data", name);
-        }
-
         static Dictionary<ExtractedTaskInformation, List<IBelrovelTask>> Extract(string file, out ProjectInformation info)
         {
             Dictionary<string, ProjectInformation> projectInfo;

@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using SPA.Tools.filecompare;
 using SPACommon;
 using SPAInternal;
 using SPAInternal.Objects;
 using Xunit;
+using static SPA.Tests.TestFiles;
 
 namespace SPA.Tests
 {
@@ -17,39 +17,16 @@ namespace SPA.Tests
     [Collection("MS Project")]
     public class CompareTests
     {
-        static string Data(string name, [CallerFilePath] string source = "")
-        {
-            return Path.Combine(Path.GetDirectoryName(source), "data", name);
-        }
-
         static ProjectSetItem Schedule(string name)
         {
             return new ProjectHistoryItem { FriendlyName = Data(name), ProjectIdentifier = Data(name), TaskProviderId = Globals.ProjectTaskProviderId }.ToProjectSetItem();
-        }
-
-        static int Run(out string output, params string[] args)
-        {
-            TextWriter savedOut = Console.Out, savedError = Console.Error;
-            StringWriter writer = new StringWriter();
-            Console.SetOut(writer);
-            Console.SetError(writer);
-            try
-            {
-                return CompareCommand.Run(new[] { "compare" }.Concat(args).ToArray());
-            }
-            finally
-            {
-                Console.SetOut(savedOut);
-                Console.SetError(savedError);
-                output = writer.ToString();
-            }
         }
 
         [Fact]
         public void CompareCommandPrintsEachCategoryAndFiltersScheduleOne()
         {
             string output;
-            Assert.Equal(0, Run(out output, Data("compare1.xml"), Data("compare2.xml"), "--filter", "StartChanged"));
+            Assert.Equal(0, RunProgram(out output, "compare", Data("compare1.xml"), Data("compare2.xml"), "--filter", "StartChanged"));
             Assert.Contains("AddedTasks                 1", output);
             Assert.Contains("RemovedTasks               1", output);
             Assert.Contains("DurationChanged            1", output);
@@ -58,9 +35,9 @@ namespace SPA.Tests
             Assert.EndsWith("3  Docs" + Environment.NewLine, output);
 
             // a duplicate identifier (Number1 is 0 in every task) and an unreadable file: the tool's error
-            Assert.Equal(1, Run(out output, Data("compare1.xml"), Data("compare2.xml"), "--field1", "Number1"));
+            Assert.Equal(1, RunProgram(out output, "compare", Data("compare1.xml"), Data("compare2.xml"), "--field1", "Number1"));
             Assert.Contains("Key field for task: Build", output);
-            Assert.Equal(1, Run(out output, Data("compare1.xml"), Data("missing.xml")));
+            Assert.Equal(1, RunProgram(out output, "compare", Data("compare1.xml"), Data("missing.xml")));
             Assert.Contains("missing.xml", output);
         }
 

@@ -1,12 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Microsoft.Office.Interop.MSProject;
 using pculib;
 using SPA.Tools.criticalpath;
 using SPAInternal;
 using Xunit;
+using static SPA.Tests.TestFiles;
 
 namespace SPA.Tests
 {
@@ -14,11 +14,6 @@ namespace SPA.Tests
     [Collection("MS Project")]
     public class LongestPathTests
     {
-        static string Data(string name, [CallerFilePath] string source = "")
-        {
-            return Path.Combine(Path.GetDirectoryName(source), "data", name);
-        }
-
         static CriticalPath Open(string file)
         {
             _MSProject app = new PCUtil().LaunchProject();
@@ -34,22 +29,6 @@ namespace SPA.Tests
         static string[] Paths(CriticalPath cp)
         {
             return cp.CriticalPaths.Select(path => string.Join(" ", path)).ToArray();
-        }
-
-        static string Run(out int rc, params string[] args)
-        {
-            TextWriter saved = Console.Out;
-            StringWriter output = new StringWriter();
-            Console.SetOut(output);
-            try
-            {
-                rc = LongestPathCommand.Run(new[] { "longest-path" }.Concat(args).ToArray());
-            }
-            finally
-            {
-                Console.SetOut(saved);
-            }
-            return output.ToString();
         }
 
         [Fact]
@@ -91,17 +70,15 @@ namespace SPA.Tests
         [Fact]
         public void LongestPathCommandPrintsThePathsAndMarksOne()
         {
-            int rc;
-            string text = Run(out rc, Data("longestpath.xml"), "--mark", "2");
-            Assert.Equal(0, rc);
+            string text;
+            Assert.Equal(0, RunProgram(out text, "longest-path", Data("longestpath.xml"), "--mark", "2"));
             Assert.Contains("Paths found: 2  length: 8.00 days", text);
             Assert.Contains("Path #2:\n     2  Kick-off                       2024-01-01 08:00  2024-01-01 08:00\n     5  Survey  ",
                 text.Replace("\r", ""));
             Assert.EndsWith("Marked path #2; the filter \"SPA: Marked Tasks\" selects:\n     2  Kick-off\n     5  Survey\n     6  Groundwork\n     8  Handover\n",
                 text.Replace("\r", ""));
 
-            text = Run(out rc, Data("longestpath.xml"), "--to", "4");
-            Assert.Equal(0, rc);
+            Assert.Equal(0, RunProgram(out text, "longest-path", Data("longestpath.xml"), "--to", "4"));
             Assert.Contains("Paths found: 1  length: 8.00 days", text);
             Assert.DoesNotContain("Handover", text);
         }
@@ -109,24 +86,15 @@ namespace SPA.Tests
         [Fact]
         public void LongestPathCommandReportsALoopAMissingTaskAndABadFile()
         {
-            TextWriter saved = Console.Error;
-            StringWriter errors = new StringWriter();
-            Console.SetError(errors);
-            int loop, missing, file;
-            try
+            string loop, missing, file;
+            Assert.Equal(new[] { 1, 1, 2 }, new[]
             {
-                Run(out loop, Data("longestpath-loop.xml"), "--to", "4");
-                Run(out missing, Data("longestpath.xml"), "--to", "99");
-                Run(out file, Data("missing.xml"));
-            }
-            finally
-            {
-                Console.SetError(saved);
-            }
-
-            Assert.Equal(new[] { 1, 1, 2 }, new[] { loop, missing, file });
-            Assert.Contains("A longest path could not be calculated for the selected task.", errors.ToString());
-            Assert.Contains("no task with ID 99", errors.ToString());
+                RunProgram(out loop, "longest-path", Data("longestpath-loop.xml"), "--to", "4"),
+                RunProgram(out missing, "longest-path", Data("longestpath.xml"), "--to", "99"),
+                RunProgram(out file, "longest-path", Data("missing.xml"))
+            });
+            Assert.Contains("A longest path could not be calculated for the selected task.", loop);
+            Assert.Contains("no task with ID 99", missing);
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Renderers;
 using SAL;
@@ -11,17 +10,13 @@ using SPACommon;
 using SPACommon.Objects;
 using SPAInternal;
 using Xunit;
+using static SPA.Tests.TestFiles;
 
 namespace SPA.Tests
 {
     [Collection("MS Project")]
     public class RenderersTests
     {
-        static string Data(string name, [CallerFilePath] string source = "")
-        {
-            return Path.Combine(Path.GetDirectoryName(source), "data", name);
-        }
-
         // The schedule scored as the scorecard command scores it, and the panel rendered from it.
         static ReportOutput Render(ScorecardPanel panel)
         {

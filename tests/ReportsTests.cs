@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Reports;
 using SAL;
 using SPACommon;
 using SPACommon.Objects;
 using SPAInternal;
 using Xunit;
+using static SPA.Tests.TestFiles;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace SPA.Tests
@@ -33,11 +33,6 @@ namespace SPA.Tests
             return new Dictionary<ExtractedTaskInformation, List<IBelrovelTask>> { { key, tasks.ToList() } };
         }
 
-        static string Data(string name, [CallerFilePath] string source = "")
-        {
-            return Path.Combine(Path.GetDirectoryName(source), "data", name);
-        }
-
         static string Cell(Excel.Worksheet sheet, int row, int column)
         {
             return ((Excel.Range)sheet.Cells[row, column]).Value2 as string;
@@ -50,21 +45,9 @@ namespace SPA.Tests
             Directory.CreateDirectory(folder);
             string schedule = Path.Combine(folder, "constraints.xml");
             File.Copy(Data("constraints.xml"), schedule);
-            TextWriter saved = Console.Out;
-            StringWriter output = new StringWriter();
-            Console.SetOut(output);
-            int rc;
-            try
-            {
-                rc = ReportCommand.Run(new[] { "report", "hard-constraints", schedule });
-            }
-            finally
-            {
-                Console.SetOut(saved);
-            }
-
-            Assert.Equal(0, rc);
-            string file = output.ToString().Trim();
+            string output;
+            Assert.Equal(0, RunProgram(out output, "report", "hard-constraints", schedule));
+            string file = output.Trim();
             Assert.Equal(Path.Combine(folder, "constraints-hard-constraints.html"), file);
             string html = File.ReadAllText(file);
             Directory.Delete(folder, true);

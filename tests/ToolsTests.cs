@@ -1,12 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Microsoft.Office.Interop.MSProject;
 using pculib;
 using SPA.Tools.dcma;
 using SPAInternal;
 using Xunit;
+using static SPA.Tests.TestFiles;
 
 namespace SPA.Tests
 {
@@ -19,11 +19,6 @@ namespace SPA.Tests
     [Collection("MS Project")]
     public class ToolsTests
     {
-        static string Data(string name, [CallerFilePath] string source = "")
-        {
-            return Path.Combine(Path.GetDirectoryName(source), "data", name);
-        }
-
         static Project Open(string file)
         {
             _MSProject app = new PCUtil().LaunchProject();
@@ -34,21 +29,8 @@ namespace SPA.Tests
         [Fact]
         public void DcmaCommandPrintsEachCheckOfTheSchedule()
         {
-            TextWriter saved = Console.Out;
-            StringWriter output = new StringWriter();
-            Console.SetOut(output);
-            int rc;
-            try
-            {
-                rc = DcmaCommand.Run(new[] { "dcma", Data("dcma.xml") });
-            }
-            finally
-            {
-                Console.SetOut(saved);
-            }
-
-            Assert.Equal(0, rc);
-            string text = output.ToString();
+            string text;
+            Assert.Equal(0, RunProgram(out text, "dcma", Data("dcma.xml")));
             Assert.Contains("Total tasks: 6  complete: 1  incomplete: 5", text);
             Assert.Contains(" 1 Logic (missing predecessor or successor)    1    20.0%", text);
             Assert.Contains("13 CPLI: 0.95", text);
