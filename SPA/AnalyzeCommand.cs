@@ -23,19 +23,12 @@ namespace SPA
                 Console.Error.WriteLine("usage: SPA.exe analyze <schedule> [<schedule>...]");
                 return 2;
             }
+            List<Criteria> criteria;
             Dictionary<string, ProjectInformation> projectInfo;
             Dictionary<ExtractedTaskInformation, List<IBelrovelTask>> tasks;
-            string error = ExtractTasks(args.Skip(1), out projectInfo, out tasks);
-            if (error != null)
+            ScoringEngine engine = ExtractAndScore(args.Skip(1), out criteria, out projectInfo, out tasks);
+            if (engine == null)
             {
-                Console.Error.WriteLine(error);
-                return 1;
-            }
-            List<Criteria> criteria = CreateCriteria();
-            ScoringEngine engine = Score(criteria, tasks, projectInfo);
-            if (!string.IsNullOrEmpty(engine.LastError))
-            {
-                Console.Error.WriteLine("scoring failed: " + engine.LastError);
                 return 1;
             }
 
@@ -54,6 +47,30 @@ namespace SPA
                 }
             }
             return 0;
+        }
+
+        /// <summary>
+        /// The job's steps below, one after the other: the engine holding the scores, or null, with
+        /// the error told, when a file cannot be read or the scoring fails.
+        /// </summary>
+        public static ScoringEngine ExtractAndScore(IEnumerable<string> files, out List<Criteria> criteria,
+            out Dictionary<string, ProjectInformation> projectInfo, out Dictionary<ExtractedTaskInformation, List<IBelrovelTask>> tasks)
+        {
+            criteria = null;
+            string error = ExtractTasks(files, out projectInfo, out tasks);
+            if (error != null)
+            {
+                Console.Error.WriteLine(error);
+                return null;
+            }
+            criteria = CreateCriteria();
+            ScoringEngine engine = Score(criteria, tasks, projectInfo);
+            if (!string.IsNullOrEmpty(engine.LastError))
+            {
+                Console.Error.WriteLine("scoring failed: " + engine.LastError);
+                return null;
+            }
+            return engine;
         }
 
         /// <summary>

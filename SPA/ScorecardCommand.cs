@@ -25,19 +25,12 @@ namespace SPA
                 Console.Error.WriteLine("usage: SPA.exe scorecard <schedule>");
                 return 2;
             }
+            List<Criteria> criteria;
             Dictionary<string, ProjectInformation> projectInfo;
             Dictionary<ExtractedTaskInformation, List<IBelrovelTask>> tasks;
-            string error = AnalyzeCommand.ExtractTasks(new[] { args[1] }, out projectInfo, out tasks);
-            if (error != null)
+            ScoringEngine engine = AnalyzeCommand.ExtractAndScore(new[] { args[1] }, out criteria, out projectInfo, out tasks);
+            if (engine == null)
             {
-                Console.Error.WriteLine(error);
-                return 1;
-            }
-            List<Criteria> criteria = AnalyzeCommand.CreateCriteria();
-            ScoringEngine engine = AnalyzeCommand.Score(criteria, tasks, projectInfo);
-            if (!string.IsNullOrEmpty(engine.LastError))
-            {
-                Console.Error.WriteLine("scoring failed: " + engine.LastError);
                 return 1;
             }
 
