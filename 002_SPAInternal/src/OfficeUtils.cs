@@ -31,7 +31,7 @@ namespace SPAInternal
             ForceToForeground("OpusApp");
         }
 
-        public static void ForceProjectToForeground(this pc._MSProject app)
+        public static void ForceProjectToForeground(pc._MSProject app)
         {
             ForceToForeground("JWinproj-WhimperMainClass");
         }
