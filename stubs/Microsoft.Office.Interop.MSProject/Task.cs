@@ -20,11 +20,11 @@ namespace Microsoft.Office.Interop.MSProject
         static Task()
         {
             Declare(Kind.Text, "Name Notes OutlineNumber Predecessors Successors UniqueIDPredecessors UniqueIDSuccessors Project ResourceGroup ResourceInitials ResourceNames Subproject WBS WBSPredecessors WBSSuccessors", "Text", 30, "OutlineCode", 10);
-            Declare(Kind.Flag, "Summary Milestone ExternalTask Marked Critical BaselineDurationEstimated LevelIndividualAssignments LevelingCanSplit LinkedFields Overallocated Recurring Rollup EffortDriven Estimated ResponsePending UpdateNeeded", "Flag", 20, "Duration{0}Estimated", 10);
-            Declare(Kind.Date, "Start Finish EarlyStart EarlyFinish LateStart LateFinish ActualStart ActualFinish BaselineStart BaselineFinish Created PreleveledStart PreleveledFinish Resume Stop ConstraintDate Deadline", "Date", 10, "Start", 10, "Finish", 10);
+            Declare(Kind.Flag, "Summary Milestone ExternalTask Marked Critical BaselineDurationEstimated LevelIndividualAssignments LevelingCanSplit LinkedFields Overallocated Recurring Rollup", "Flag", 20, "Duration{0}Estimated", 10);
+            Declare(Kind.Date, "Start Finish EarlyStart EarlyFinish LateStart LateFinish ActualStart ActualFinish BaselineStart BaselineFinish Created PreleveledStart PreleveledFinish Resume Stop ConstraintDate", "Date", 10, "Start", 10, "Finish", 10);
             Declare(Kind.Minutes, "Duration BaselineDuration ActualDuration RemainingDuration DurationVariance TotalSlack FreeSlack StartSlack FinishSlack StartVariance FinishVariance LevelingDelay", "Duration", 10);
-            Declare(Kind.Number, "ACWP BCWP BCWS Cost ActualCost BaselineCost CostVariance OvertimeCost ActualOvertimeCost RemainingCost RemainingOvertimeCost FixedCost VAC Work BaselineWork ActualWork RegularWork OvertimeWork ActualOvertimeWork RemainingWork RemainingOvertimeWork WorkVariance", "Cost", 10, "Number", 20);
-            Declare(Kind.Integer, "UniqueID OutlineLevel Priority PercentComplete PercentWorkComplete FixedCostAccrual");
+            Declare(Kind.Number, "ACWP BCWP BCWS Cost ActualCost BaselineCost CostVariance OvertimeCost ActualOvertimeCost RemainingCost RemainingOvertimeCost VAC Work BaselineWork ActualWork RegularWork OvertimeWork ActualOvertimeWork RemainingWork RemainingOvertimeWork WorkVariance", "Cost", 10, "Number", 20);
+            Declare(Kind.Integer, "UniqueID OutlineLevel Priority PercentComplete PercentWorkComplete");
             Declare(Kind.Constraint, "ConstraintType");
         }
 
@@ -285,13 +285,6 @@ namespace Microsoft.Office.Interop.MSProject
         public object PercentComplete { get { return Get(); } }
         public object PercentWorkComplete { get { return Get(); } }
         public object Cost { get { return Get(); } }
-        public object FixedCost { get { return Get(); } }
-        public object FixedCostAccrual { get { return Get(); } }
-        public object Deadline { get { return Get(); } }
-        public object EffortDriven { get { return Get(); } }
-        public object Estimated { get { return Get(); } }
-        public object ResponsePending { get { return Get(); } }
-        public object UpdateNeeded { get { return Get(); } }
 
         public string Text1 { get { return (string)Get(); } }
         public string Text2 { get { return (string)Get(); } }
