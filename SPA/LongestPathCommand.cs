@@ -9,9 +9,9 @@ using SPAInternal;
 namespace SPA
 {
     /// <summary>
-    /// longest-path &lt;schedule&gt; [--to &lt;task id&gt;] [--mark [&lt;path&gt;]]: opens the schedule in MS Project
-    /// and runs the trace as the longest path window does (from the project start to the project end,
-    /// or to the task), prints the paths found, and with --mark marks a path's tasks and applies
+    /// longest-path &lt;schedule&gt; [--to &lt;task id&gt;] [--baseline] [--one-path] [--mark [&lt;path&gt;]]: opens the
+    /// schedule in MS Project and runs the trace as the longest path window does (from the project start to the
+    /// project end, or to the task; on baseline values, one path only: the window's Use Baseline and Show One Path Only), prints the paths found, and with --mark marks a path's tasks and applies
     /// the marked tasks filter as the window's path link does.
     /// </summary>
     public static class LongestPathCommand
@@ -19,10 +19,15 @@ namespace SPA
         public static int Run(string[] args)
         {
             int toId = -1, markPath = -1, number, i;
+            bool useBaseline = false, showOnePath = false;
             for (i = 2; i < args.Length; i++)
             {
                 if (args[i] == "--to" && i + 1 < args.Length && int.TryParse(args[i + 1], out toId))
                     i++;
+                else if (args[i] == "--baseline")
+                    useBaseline = true;
+                else if (args[i] == "--one-path")
+                    showOnePath = true;
                 else if (args[i] == "--mark")
                 {
                     markPath = 1;
@@ -38,7 +43,7 @@ namespace SPA
             if (args.Length < 2 || i < args.Length || !File.Exists(args[1]))
             {
                 Console.Error.WriteLine(args.Length < 2 || i < args.Length
-                    ? "usage: SPA.exe longest-path <schedule> [--to <task id>] [--mark [<path number>]]" : "no such file: " + args[1]);
+                    ? "usage: SPA.exe longest-path <schedule> [--to <task id>] [--baseline] [--one-path] [--mark [<path number>]]" : "no such file: " + args[1]);
                 return 2;
             }
             Application app = Program.OpenSchedule(args[1]);
@@ -61,7 +66,8 @@ namespace SPA
             LongestPathSettings settings = new LongestPathSettings
             {
                 ApplicationFolder = Globals.AppDataFolder, ApplicationTitle = Globals.ApplicationTitle,
-                LongestPathUseProjectStart = true, LongestPathUseProjectEnd = selectedTask == null, LongestPathUseSelectedTask = selectedTask != null
+                LongestPathUseProjectStart = true, LongestPathUseProjectEnd = selectedTask == null, LongestPathUseSelectedTask = selectedTask != null,
+                LongestPathUseBaseline = useBaseline, LongestPathShowOnePath = showOnePath
             };
 
             // the window's worker
@@ -70,6 +76,7 @@ namespace SPA
             {
                 cp = new CriticalPath(app.ActiveProject, settings.ApplicationFolder, worker);
                 cp.ShowOnePath = settings.LongestPathShowOnePath;
+                cp.UseBaseline = settings.LongestPathUseBaseline;
                 DateTime start = Convert.ToDateTime(app.ActiveProject.Start);
                 app.SelectAll();
                 ProjectUtils.TryShowAllTasks(app);

@@ -67,6 +67,19 @@ namespace SPA.Tests
             Assert.Equal(2400, cp.LongestPathLength);
         }
 
+        [Theory]
+        [InlineData("tiedchain.xml", new[] { "2 3", "2 4 5 6 7" })] // (unique ids) an end that runs on into another tied end is dropped, whatever its row
+        [InlineData("ffcount.xml", new[] { "7 8" })] // a longer FF link that the task's own duration outweighs counts one path
+        [InlineData("tie0.xml", new[] { "1 2 4", "2 4" })] // a tie with a task's own duration counts a path
+        public void ThePathCountIsThePathsListed(string file, string[] paths)
+        {
+            CriticalPath cp = Open(file);
+            Project project = new PCUtil().LaunchProject().ActiveProject;
+            Assert.Equal(0, cp.calculatePath((DateTime)project.Start, (DateTime)project.Finish));
+            Assert.Equal(paths, Paths(cp));
+            Assert.Equal(paths.Length, cp.TotalPaths);
+        }
+
         [Fact]
         public void LongestPathCommandPrintsThePathsAndMarksOne()
         {
@@ -81,6 +94,23 @@ namespace SPA.Tests
             Assert.Equal(0, RunProgram(out text, "longest-path", Data("longestpath.xml"), "--to", "4"));
             Assert.Contains("Paths found: 1  length: 8.00 days", text);
             Assert.DoesNotContain("Handover", text);
+        }
+
+        [Fact]
+        public void LongestPathCommandTracesOnTheBaselineAndShowsOnePath()
+        {
+            string text;
+            Assert.Equal(0, RunProgram(out text, "longest-path", Data("longestpath-baseline.xml")));
+            Assert.Contains("Design", text);
+            Assert.Equal(0, RunProgram(out text, "longest-path", Data("longestpath-baseline.xml"), "--baseline"));
+            Assert.Contains("Survey", text);
+            Assert.DoesNotContain("Design", text);
+            Assert.Equal(1, RunProgram(out text, "longest-path", Data("longestpath.xml"), "--baseline"));
+            Assert.Contains("The project baseline start date was not set.", text);
+
+            Assert.Equal(0, RunProgram(out text, "longest-path", Data("longestpath.xml"), "--one-path"));
+            Assert.Contains("Paths found: 1  length: 8.00 days", text);
+            Assert.DoesNotContain("Path #2", text);
         }
 
         [Fact]

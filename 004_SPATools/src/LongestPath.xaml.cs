@@ -445,6 +445,7 @@ namespace SPA.Tools
             }
             
             cp.ShowOnePath = settings.LongestPathShowOnePath;
+            cp.UseBaseline = settings.LongestPathUseBaseline;
 
             app.SelectAll();
             ProjectUtils.TryShowAllTasks(app);

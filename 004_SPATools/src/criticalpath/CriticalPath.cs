@@ -161,7 +161,8 @@ namespace SPA.Tools.criticalpath
                 log.WriteLogLine(LogType.Error, ex.Message);
                 log.WriteLogLine(LogType.Error, ex.StackTrace);
             }
-            longestNodes.RemoveAll(uid => longestNodes.Exists(end => cpref[end].Contains(uid)));
+            List<string> ends = new List<string>(longestNodes);
+            longestNodes.RemoveAll(uid => ends.Exists(end => cpref[end].Contains(uid)));
 
             totalPaths = 0;
             foreach (string uid in longestNodes)
@@ -404,9 +405,7 @@ namespace SPA.Tools.criticalpath
                         long runningCPStatsValue = 0;
                         foreach (string cpref_uid in cpref[nuid])
                         {
-                            if (cpref_uid == "0")
-                                continue;
-                            runningCPStatsValue += cpstats[cpref_uid];
+                            runningCPStatsValue += cpref_uid == "0" ? 1 : cpstats[cpref_uid];
 
                         }
                         cpstats[nuid] = runningCPStatsValue;
@@ -422,8 +421,7 @@ namespace SPA.Tools.criticalpath
                             cpref[nuid].Clear();
                             cpref[nuid].Add(replacer);
                         }
-                        if (replacer != "0")
-                            cpstats[nuid] = cpstats[replacer];
+                        cpstats[nuid] = replacer == "0" ? 1 : cpstats[replacer];
                     }
                 }
             }
