@@ -73,7 +73,7 @@ namespace SPA
             ITaskProvider provider = TaskProviderPluginManager.Instance.GetTaskProviderById(e.Key.TaskProviderId);
             if (provider.PerformFilterOnTasks(e.Score.MatchedIds))
             {
-                Console.WriteLine("filter {0}: {1} tasks", e.Criteria.Name, e.Score.MatchedIds.Count);
+                Console.WriteLine("filter {0}: {1} tasks", e.Criteria.Name, e.Score.MatchedIds.Distinct().Count());
             }
             else
             {

@@ -28,11 +28,16 @@ namespace Microsoft.Office.Interop.MSProject
 
     public class Application : _MSProject
     {
-        internal const int failed = -2147467259;
-        readonly List<Project> projects = new List<Project>();
+        internal const int Failed = -2147467259;
+        private readonly List<Project> projects = new List<Project>();
 
         public Project ActiveProject { get; private set; }
-        public PjCalculation Calculation { get; private set; } = PjCalculation.pjAutomatic;
+        public PjCalculation Calculation { get; private set; }
+
+        public Application()
+        {
+            Calculation = PjCalculation.pjAutomatic;
+        }
 
         public Selection ActiveSelection
         {
@@ -43,7 +48,9 @@ namespace Microsoft.Office.Interop.MSProject
         public void FileOpen(object Name, object ReadOnly, params object[] options)
         {
             if (!File.Exists(Convert.ToString(Name)))
-                throw new COMException("The file " + Name + " was not found.", failed);
+            {
+                throw new COMException("The file " + Name + " was not found.", Failed);
+            }
             string fullName = Path.GetFullPath(Convert.ToString(Name));
             Project project = projects.FirstOrDefault(p => p.FullName == fullName);
             if (project == null)
@@ -63,16 +70,20 @@ namespace Microsoft.Office.Interop.MSProject
             Filter filter;
             bool exists = project.Filters.TryGetValue(Name, out filter);
             if (Create ? exists && !OverwriteExisting : !exists)
-                throw new COMException(Create ? "The filter " + Name + " exists already." : "The filter " + Name + " does not exist.", failed);
+            {
+                throw new COMException(Create ? "The filter " + Name + " exists already." : "The filter " + Name + " does not exist.", Failed);
+            }
             if (Create)
+            {
                 filter = new Filter();
+            }
             try
             {
                 filter.Add(string.IsNullOrEmpty(FieldName) ? NewFieldName : FieldName, Test, Convert.ToString(Value, CultureInfo.InvariantCulture), Create ? "" : Operation);
             }
             catch (FormatException e)
             {
-                throw new COMException(e.Message, failed);
+                throw new COMException(e.Message, Failed);
             }
             filter.ShowSummaryTasks = ShowSummaryTasks;
             project.Filters[Name] = filter;
@@ -83,14 +94,18 @@ namespace Microsoft.Office.Interop.MSProject
             Project project = Active();
             Filter filter;
             if (!project.Filters.TryGetValue(Name, out filter))
-                throw new COMException("The filter " + Name + " does not exist.", failed);
+            {
+                throw new COMException("The filter " + Name + " does not exist.", Failed);
+            }
             project.Apply(filter);
         }
 
         public void SelectAll()
         {
             if (ActiveProject != null)
+            {
                 ActiveProject.Selected = ActiveProject.Shown.ToList();
+            }
         }
 
         // Views and outline display have no meaning here: these do nothing.
@@ -109,13 +124,17 @@ namespace Microsoft.Office.Interop.MSProject
         public void OptionsCalculation(object Automatic, params object[] options)
         {
             if (Automatic is bool)
+            {
                 Calculation = (bool)Automatic ? PjCalculation.pjAutomatic : PjCalculation.pjManual;
+            }
         }
 
-        Project Active()
+        private Project Active()
         {
             if (ActiveProject == null)
-                throw new COMException("No project is open.", failed);
+            {
+                throw new COMException("No project is open.", Failed);
+            }
             return ActiveProject;
         }
     }
@@ -123,10 +142,10 @@ namespace Microsoft.Office.Interop.MSProject
     // A task filter: tests on task fields joined by And/Or, read from left to right.
     internal class Filter
     {
-        static readonly string[] tests = { "equals", "does not equal", "is greater than", "is greater than or equal to",
+        private static readonly string[] tests = { "equals", "does not equal", "is greater than", "is greater than or equal to",
             "is less than", "is less than or equal to", "contains", "does not contain" };
 
-        readonly List<object[]> criteria = new List<object[]>();
+        private readonly List<object[]> criteria = new List<object[]>();
         public bool ShowSummaryTasks;
 
         internal static Filter Load(XElement element)
@@ -135,7 +154,9 @@ namespace Microsoft.Office.Interop.MSProject
             foreach (XElement criterion in element.Elements())
             {
                 if (criterion.Name.LocalName != "Criterion")
+                {
                     throw new FormatException("unknown element <" + criterion.Name.LocalName + "> in a filter");
+                }
                 filter.Add((string)criterion.Attribute("Field") ?? "", (string)criterion.Attribute("Test") ?? "equals",
                     (string)criterion.Attribute("Value") ?? "", filter.criteria.Count == 0 ? "" : (string)criterion.Attribute("Operation") ?? "And");
             }
@@ -150,11 +171,17 @@ namespace Microsoft.Office.Interop.MSProject
             test = test.ToLowerInvariant();
             operation = operation.ToLowerInvariant();
             if (!field.Equals("ID", StringComparison.OrdinalIgnoreCase) && !Task.Fields.TryGetValue(field, out kind))
+            {
                 throw new FormatException("unknown field '" + field + "' in a filter");
+            }
             if (!tests.Contains(test))
+            {
                 throw new FormatException("unknown filter test '" + test + "'");
+            }
             if (criteria.Count > 0 && operation != "and" && operation != "or")
+            {
                 throw new FormatException("unknown filter operation '" + operation + "'");
+            }
             criteria.Add(new object[] { field, test, test.Contains("contain") ? value : Task.Parse(kind, value), operation });
         }
 
@@ -169,19 +196,29 @@ namespace Microsoft.Office.Interop.MSProject
             return result;
         }
 
-        static bool Test(object field, string test, object value)
+        private static bool Test(object field, string test, object value)
         {
             int order;
             if (test.Contains("contain"))
+            {
                 return field.ToString().IndexOf((string)value, StringComparison.OrdinalIgnoreCase) >= 0 == (test == "contains");
+            }
             if (field is string && value is string)
+            {
                 order = string.Compare((string)field, (string)value, StringComparison.OrdinalIgnoreCase);
+            }
             else if (field is string || value is string)
+            {
                 order = field is string ? -1 : 1;   // "NA" against a date
+            }
             else if (field is bool || field is DateTime)
+            {
                 order = ((IComparable)field).CompareTo(value);
+            }
             else
+            {
                 order = Convert.ToDouble(field).CompareTo(Convert.ToDouble(value));
+            }
             switch (test)
             {
                 case "equals": return order == 0;

@@ -12,14 +12,14 @@ namespace Microsoft.Office.Interop.MSProject
 {
     public class Project
     {
-        static readonly string[] projectDates = { "StatusDate", "Start", "Finish", "BaselineStart", "BaselineFinish" };
+        private static readonly string[] projectDates = { "StatusDate", "Start", "Finish", "BaselineStart", "BaselineFinish" };
 
-        readonly List<Task> rows = new List<Task>();
-        readonly Dictionary<string, object> values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+        private readonly List<Task> rows = new List<Task>();
+        private readonly Dictionary<string, object> values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
         internal readonly Dictionary<string, Filter> Filters = new Dictionary<string, Filter>(StringComparer.OrdinalIgnoreCase);
         internal List<Task> Shown;
         internal List<Task> Selected;
-        readonly HashSet<int> uniqueIDs = new HashSet<int>();
+        private readonly HashSet<int> uniqueIDs = new HashSet<int>();
 
         public Application Application { get; private set; }
         public string Name { get; private set; }
@@ -47,7 +47,7 @@ namespace Microsoft.Office.Interop.MSProject
             get { return values["Finish"] is DateTime ? values["Finish"] : Span("Finish", d => d.Max()); }
         }
 
-        object Span(string field, Func<IEnumerable<DateTime>, DateTime> pick)
+        private object Span(string field, Func<IEnumerable<DateTime>, DateTime> pick)
         {
             List<DateTime> dates = rows.Where(t => t != null && t.Get(field) is DateTime).Select(t => (DateTime)t.Get(field)).ToList();
             return dates.Count == 0 ? (object)"NA" : pick(dates);
@@ -62,24 +62,36 @@ namespace Microsoft.Office.Interop.MSProject
             {
                 XElement root = XElement.Load(fileName, LoadOptions.SetLineInfo);
                 if (root.Name.LocalName != "Project")
+                {
                     throw new FormatException("the root element is not <Project>");
+                }
                 project.LoadAttributes(element = root);
                 project.Filters.Add("All Tasks", new Filter { ShowSummaryTasks = true });
                 foreach (XElement child in root.Elements())
                 {
                     element = child;
                     if (child.Name.LocalName == "Task")
+                    {
                         project.rows.Add(project.LoadTask(child));
+                    }
                     else if (child.Name.LocalName == "Filter")
+                    {
                         project.Filters[(string)child.Attribute("Name") ?? ""] = Filter.Load(child);
+                    }
                     else
+                    {
                         throw new FormatException("unknown element <" + child.Name.LocalName + ">");
+                    }
                 }
             }
-            catch (Exception e) when (e is FormatException || e is OverflowException || e is System.Xml.XmlException || e is IOException || e is UnauthorizedAccessException)
+            catch (Exception e)
             {
+                if (!(e is FormatException || e is OverflowException || e is System.Xml.XmlException || e is IOException || e is UnauthorizedAccessException))
+                {
+                    throw;
+                }
                 int line = element == null ? 0 : ((System.Xml.IXmlLineInfo)element).LineNumber;
-                throw new COMException(fileName + (line > 0 ? ", line " + line : "") + ": " + e.Message, Application.failed);
+                throw new COMException(fileName + (line > 0 ? ", line " + line : "") + ": " + e.Message, Application.Failed);
             }
             project.Renumber();
             project.Shown = project.rows.Where(t => t != null).ToList();
@@ -87,53 +99,77 @@ namespace Microsoft.Office.Interop.MSProject
             return project;
         }
 
-        void LoadAttributes(XElement root)
+        private void LoadAttributes(XElement root)
         {
             Name = Path.GetFileName(FullName);
             HoursPerDay = 8;
             foreach (string date in projectDates)
+            {
                 values[date] = "NA";
+            }
             values["Duration"] = values["BaselineDuration"] = 0;
             foreach (XAttribute attribute in root.Attributes())
             {
                 string name = attribute.Name.LocalName;
                 if (name == "Name")
+                {
                     Name = attribute.Value;
+                }
                 else if (name == "HoursPerDay")
+                {
                     HoursPerDay = (double)Task.Parse(Task.Kind.Number, attribute.Value);
+                }
                 else if (name == "MinutesPerDay")
+                {
                     HoursPerDay = (double)Task.Parse(Task.Kind.Number, attribute.Value) / 60;
+                }
                 else if (projectDates.Contains(name))
+                {
                     values[name] = Task.Parse(Task.Kind.Date, attribute.Value);
+                }
                 else if (name == "Duration" || name == "BaselineDuration")
+                {
                     values[name] = Task.Parse(Task.Kind.Minutes, attribute.Value);
+                }
                 else
+                {
                     throw new FormatException("unknown project attribute '" + name + "'");
+                }
             }
         }
 
         // A <Task> without UniqueID is a blank row: it takes an ID and reads as null.
-        Task LoadTask(XElement element)
+        private Task LoadTask(XElement element)
         {
             if (element.Attribute("UniqueID") == null)
             {
                 if (element.HasAttributes)
+                {
                     throw new FormatException("a task needs a UniqueID");
+                }
                 return null;
             }
             Task task = new Task(this);
             foreach (XAttribute attribute in element.Attributes())
+            {
                 task.Load(attribute.Name.LocalName, attribute.Value);
+            }
             if (!uniqueIDs.Add(task.UniqueID))
+            {
                 throw new FormatException("UniqueID " + task.UniqueID + " is used twice");
+            }
             return task;
         }
 
-        void Renumber()
+        private void Renumber()
         {
             for (int i = 0; i < rows.Count; i++)
+            {
                 if (rows[i] != null)
+                {
                     rows[i].id = i + 1;
+                }
+            }
         }
 
         // A new task goes at the end, one day long (as MS Project makes it) from the project start.
@@ -168,7 +204,9 @@ namespace Microsoft.Office.Interop.MSProject
                     int level = Level(task);
                     outline.RemoveAll(t => Level(t) >= level);
                     if (matching.Contains(task))
+                    {
                         matching.UnionWith(outline);
+                    }
                     outline.Add(task);
                 }
             }
@@ -176,7 +214,7 @@ namespace Microsoft.Office.Interop.MSProject
             Selected = Shown.ToList();
         }
 
-        static int Level(Task task)
+        private static int Level(Task task)
         {
             return Math.Max(1, (int)task.Get("OutlineLevel"));
         }
@@ -184,8 +222,8 @@ namespace Microsoft.Office.Interop.MSProject
 
     public class Tasks : IEnumerable
     {
-        readonly Project project;
-        readonly List<Task> rows;
+        private readonly Project project;
+        private readonly List<Task> rows;
 
         internal Tasks(Project project, List<Task> rows)
         {
@@ -218,7 +256,7 @@ namespace Microsoft.Office.Interop.MSProject
 
     public class List : IEnumerable
     {
-        readonly List<string> items;
+        private readonly List<string> items;
 
         internal List(IEnumerable<string> items)
         {

@@ -14,7 +14,7 @@ namespace Microsoft.Office.Interop.MSProject
 
         internal static readonly Dictionary<string, Kind> Fields = new Dictionary<string, Kind>(StringComparer.OrdinalIgnoreCase);
 
-        static readonly string[] constraintNames = { "As Soon As Possible", "As Late As Possible", "Must Start On", "Must Finish On",
+        private static readonly string[] constraintNames = { "As Soon As Possible", "As Late As Possible", "Must Start On", "Must Finish On",
             "Start No Earlier Than", "Start No Later Than", "Finish No Earlier Than", "Finish No Later Than" };
 
         static Task()
@@ -29,24 +29,30 @@ namespace Microsoft.Office.Interop.MSProject
         }
 
         // names, then pairs of (numbered name, count): "Text", 30 gives Text1 ... Text30
-        static void Declare(Kind kind, string names, params object[] numbered)
+        private static void Declare(Kind kind, string names, params object[] numbered)
         {
             foreach (string name in names.Split(' '))
+            {
                 Fields.Add(name, kind);
+            }
             for (int i = 0; i < numbered.Length; i += 2)
             {
                 string format = (string)numbered[i];
                 if (!format.Contains("{0}"))
+                {
                     format += "{0}";
+                }
                 for (int n = 1; n <= (int)numbered[i + 1]; n++)
+                {
                     Fields.Add(string.Format(format, n), kind);
+                }
             }
         }
 
-        readonly Dictionary<string, object> values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
-        readonly Project project;
+        private readonly Dictionary<string, object> values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+        private readonly Project project;
         internal int id;
-        DateTime? scheduledFrom;
+        private DateTime? scheduledFrom;
 
         internal Task(Project project)
         {
@@ -58,7 +64,9 @@ namespace Microsoft.Office.Interop.MSProject
         {
             Kind kind;
             if (!Fields.TryGetValue(field, out kind))
+            {
                 throw new FormatException("unknown task field '" + field + "'");
+            }
             values[field] = Parse(kind, text);
         }
 
@@ -71,13 +79,19 @@ namespace Microsoft.Office.Interop.MSProject
                     return text;
                 case Kind.Flag:
                     if (text.Equals("Yes", StringComparison.OrdinalIgnoreCase) || text.Equals("true", StringComparison.OrdinalIgnoreCase) || text == "1")
+                    {
                         return true;
+                    }
                     if (text.Equals("No", StringComparison.OrdinalIgnoreCase) || text.Equals("false", StringComparison.OrdinalIgnoreCase) || text == "0" || text == "")
+                    {
                         return false;
+                    }
                     throw new FormatException("'" + text + "' is not Yes/No");
                 case Kind.Date:
                     if (text == "" || text.Equals("NA", StringComparison.OrdinalIgnoreCase))
+                    {
                         return "NA";
+                    }
                     return DateTime.Parse(text, CultureInfo.InvariantCulture);
                 case Kind.Minutes:
                     return text == "" ? 0 : (int)Math.Round(double.Parse(text, CultureInfo.InvariantCulture));
@@ -90,21 +104,29 @@ namespace Microsoft.Office.Interop.MSProject
             }
         }
 
-        static int ParseConstraint(string text)
+        private static int ParseConstraint(string text)
         {
             int number;
             PjConstraint constraint;
             if (int.TryParse(text, out number) && number >= 0 && number < constraintNames.Length)
+            {
                 return number;
+            }
             for (int i = 0; i < constraintNames.Length; i++)
+            {
                 if (constraintNames[i].Equals(text, StringComparison.OrdinalIgnoreCase))
+                {
                     return i;
+                }
+            }
             if (!int.TryParse(text, out number) && (Enum.TryParse(text, true, out constraint) || Enum.TryParse("pj" + text, true, out constraint)))
+            {
                 return (int)constraint;
+            }
             throw new FormatException("'" + text + "' is not a constraint type");
         }
 
-        static object Empty(Kind kind)
+        private static object Empty(Kind kind)
         {
             switch (kind)
             {
@@ -121,55 +143,77 @@ namespace Microsoft.Office.Interop.MSProject
         {
             object value;
             if (field.Equals("ID", StringComparison.OrdinalIgnoreCase))
+            {
                 return id;
+            }
             if (values.TryGetValue(field, out value))
+            {
                 return value;
+            }
             if (field == "Project")
+            {
                 return project.TaskProjectName;
+            }
             return Empty(Fields[field]);
         }
 
-        void Set(object value, [CallerMemberName] string field = null)
+        private void Set(object value, [CallerMemberName] string field = null)
         {
             Kind kind = Fields[field];
             try
             {
                 if (value is string || kind == Kind.Date && !(value is DateTime))
+                {
                     value = Parse(kind, Convert.ToString(value, CultureInfo.InvariantCulture));
+                }
                 else if (kind == Kind.Minutes || kind == Kind.Constraint)
+                {
                     value = Convert.ToInt32(value);
+                }
                 else if (kind == Kind.Flag)
+                {
                     value = Convert.ToBoolean(value);
+                }
             }
             catch (FormatException e)
             {
-                throw new COMException(field + ": " + e.Message, Application.failed);
+                throw new COMException(field + ": " + e.Message, Application.Failed);
             }
             values[field] = value;
             if (kind == Kind.Minutes || kind == Kind.Constraint || kind == Kind.Date)
+            {
                 Reschedule();
+            }
         }
 
         // No scheduling engine: a write of Duration or a constraint moves this one task alone.
         // It starts where it started (a new task at the project start), on its constraint date
         // for "Must Start On", no earlier than it for "Start No Earlier Than", and finishes after
         // Duration minutes of working time (Monday to Friday from 8:00, a break at 12:00).
-        void Reschedule()
+        private void Reschedule()
         {
             if (scheduledFrom == null)
+            {
                 scheduledFrom = Start is DateTime ? (DateTime)Start : project.Start as DateTime?;
+            }
             if (scheduledFrom == null)
+            {
                 return;
+            }
             DateTime start = scheduledFrom.Value;
             int constraint = (int)Get("ConstraintType");
             if (ConstraintDate is DateTime && (constraint == (int)PjConstraint.pjMSO || constraint == (int)PjConstraint.pjSNET && (DateTime)ConstraintDate > start))
+            {
                 start = (DateTime)ConstraintDate;
+            }
             DateTime finish = start;
             int minutesPerDay = (int)Math.Round(project.HoursPerDay * 60);
             for (int left = (int)Duration; left > 0 && minutesPerDay > 0; finish = finish.Date.AddDays(1))
             {
                 if (finish.DayOfWeek == DayOfWeek.Saturday || finish.DayOfWeek == DayOfWeek.Sunday)
+                {
                     continue;
+                }
                 DateTime morning = finish.Date.AddHours(8);
                 DateTime[] periods = minutesPerDay > 240
                     ? new[] { morning, morning.AddHours(4), morning.AddHours(5), morning.AddHours(5).AddMinutes(minutesPerDay - 240) }
@@ -181,10 +225,14 @@ namespace Microsoft.Office.Interop.MSProject
                     int used = Math.Min(available, left);
                     left -= used;
                     if (used > 0)
+                    {
                         finish = from.AddMinutes(used);
+                    }
                 }
                 if (left == 0)
+                {
                     break;
+                }
             }
             values["Start"] = values["EarlyStart"] = start;
             values["Finish"] = values["EarlyFinish"] = finish;
@@ -280,7 +328,7 @@ namespace Microsoft.Office.Interop.MSProject
         public object RemainingOvertimeWork { get { return Get(); } }
         public object WorkVariance { get { return Get(); } }
 
-        // Read by the MS Project task provider (DESIGN.md) to fill a BelrovelTask.
+        // Read by the MS Project task provider (SPAInternal.ProjectTaskProvider) to fill a BelrovelTask.
         public object OutlineLevel { get { return Get(); } }
         public object PercentComplete { get { return Get(); } }
         public object PercentWorkComplete { get { return Get(); } }

@@ -62,17 +62,16 @@ namespace SPAInternal.Objects
             // Settings are read only for a provider that declares custom settings and only when
             // the caller asks. A new TaskProviderSettingsManager loads them on every such call,
             // and Initialize runs only when IsConfigured accepts the stored entry for this
-            // provider's Id, or the provider's defaults when none is stored yet (first run).
+            // provider's Id.
             if (provider != null && provider.HasCustomSettings)
             {
                 if (loadSettings)
                 {
                     TaskProviderSettingsManager tpsm = new TaskProviderSettingsManager();
                     tpsm.LoadProviderSettings();
-                    Dictionary<string, string> settings = tpsm.ProviderSettings.ContainsKey(provider.Id) ? tpsm.ProviderSettings[provider.Id] : provider.GetDefaultSettings();
-                    if (provider.IsConfigured(settings))
+                    if (provider.IsConfigured(tpsm.ProviderSettings[provider.Id]))
                     {
-                        provider.Initialize(settings);
+                        provider.Initialize(tpsm.ProviderSettings[provider.Id]);
                     }
                 }
             }
