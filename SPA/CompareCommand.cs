@@ -98,8 +98,7 @@ namespace SPA
 
             // the window's filter: the schedule 1 tasks whose identifier is in the category, by UniqueID
             List<object> keys = categoryKeys[Array.IndexOf(Categories, filter)];
-            CriteriaFieldType fieldType = filter == "RemovedTasks" ? field1 : field2;
-            List<string> uids = tool.P1Tasks.Values.Where(t => t != null && keys.Contains(tool.GetUniqueFieldTypeValue(fieldType, t))).Select(t => t.UniqueID).ToList();
+            List<string> uids = tool.P1Tasks.Values.Where(t => t != null && keys.Contains(tool.GetUniqueFieldTypeValue(field1, t))).Select(t => t.UniqueID).ToList();
             ITaskProvider taskProvider = TaskProviderPluginManager.Instance.GetTaskProviderById(project1.TaskProviderId);
             if (taskProvider == null || !taskProvider.PerformFilterOnTasks(uids))
                 return Fail("the filter failed: " + (taskProvider == null ? "no task provider" : taskProvider.LastError));

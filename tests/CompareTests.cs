@@ -34,6 +34,10 @@ namespace SPA.Tests
             Assert.Contains("Filter StartChanged in compare1", output);
             Assert.EndsWith("3  Docs" + Environment.NewLine, output);
 
+            // schedules keyed on different fields: schedule 1's tasks are scanned with schedule 1's field
+            Assert.Equal(0, RunProgram(out output, "compare", Data("n1.xml"), Data("n2.xml"), "--field1", "Number3", "--field2", "Number5", "--filter", "DidNotFinish"));
+            Assert.EndsWith("Filter DidNotFinish in n1.xml:" + Environment.NewLine + "    2  Beta" + Environment.NewLine, output);
+
             // a duplicate identifier (Number1 is 0 in every task) and an unreadable file: the tool's error
             Assert.Equal(1, RunProgram(out output, "compare", Data("compare1.xml"), Data("compare2.xml"), "--field1", "Number1"));
             Assert.Contains("Key field for task: Build", output);

@@ -213,6 +213,8 @@ namespace SPA.Tools
             // DoCompare, the report details and the filter all use these same two projects.
             project1 = p1.ToProjectSetItem();
             project2 = p2.ToProjectSetItem();
+            file1Access = File.GetLastWriteTime(p1.ProjectIdentifier);
+            file2Access = File.GetLastWriteTime(p2.ProjectIdentifier);
 
             // A new worker is built for each run, so handlers from an earlier run are never
             // attached to it; progress and completion go to this window's handlers.
@@ -1423,7 +1425,7 @@ namespace SPA.Tools
         /// <summary>
         /// Turns a report category into a task filter in schedule 1's task provider. It takes the
         /// category's identifier values, scans every schedule 1 task, computes each task's
-        /// identifier value with the chosen field, and collects the UniqueID of each task whose
+        /// identifier value with schedule 1's field, and collects the UniqueID of each task whose
         /// value is in the category; project1's provider then filters on those IDs. The wait cursor
         /// is shown during the scan.
         /// </summary>
@@ -1433,11 +1435,10 @@ namespace SPA.Tools
             List<ErrorTasks> errors = new List<ErrorTasks>();
 
             List<object> filterObjects = new List<object>();
-            // This is the defaut FieldType (if it's good enought for compare, it's good enough for the filter)
-            CriteriaFieldType fieldType = (CriteriaFieldType)comboBoxFile2.SelectedValue;
-            // Schedule 2's identifier field is the default, and only RemovedTasks switches to
-            // schedule 1's field, since those keys came from schedule 1. A name that matches no
-            // branch leaves the list empty, so the provider receives an empty list.
+            // The scan is over schedule 1's tasks, and the category keys of matched tasks are schedule 1's
+            // identifier values, so schedule 1's field computes each task's identifier. A name that
+            // matches no branch leaves the list empty, so the provider receives an empty list.
+            CriteriaFieldType fieldType = (CriteriaFieldType)comboBoxFile1.SelectedValue;
             if (type == "AddedTasks")
             {
                 // Added and removed tasks are keyed collections, so their keys are copied into a
