@@ -110,6 +110,33 @@ namespace SPA.Tests
         }
 
         [Fact]
+        public void ANonFSLinkCountsWhereverItStandsAndNothingToCountScoresNought()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml"), complete = Path.ChangeExtension(file, ".complete.xml");
+            string tasks = "<Project StatusDate=\"2024-03-01T17:00\"><Task UniqueID=\"11\" Name=\"A\" Duration=\"480\" {0} />"
+                + "<Task UniqueID=\"12\" Name=\"B\" Duration=\"480\" {0} /><Task UniqueID=\"13\" Name=\"C\" Duration=\"480\" UniqueIDPredecessors=\"11FF+2 days,12\" {0} /></Project>";
+            File.WriteAllText(file, string.Format(tasks, ""));
+            File.WriteAllText(complete, string.Format(tasks, "ActualStart=\"2024-01-01\" ActualFinish=\"2024-01-02\""));
+            try
+            {
+                DCMATool tool = new DCMATool(Open(file), new DCMASettings(), null);
+                Assert.True(tool.calculate());
+                Assert.Equal(new[] { 13 }, tool.RelTypeTasks.Keys);
+
+                // every task complete: no incomplete task and no link to weigh
+                string text;
+                Assert.Equal(0, RunProgram(out text, "dcma", complete));
+                Assert.DoesNotContain("NaN", text);
+                Assert.Contains(" 1 Logic (missing predecessor or successor)    0     0.0%", text);
+            }
+            finally
+            {
+                File.Delete(file);
+                File.Delete(complete);
+            }
+        }
+
+        [Fact]
         public void DcmaNeedsAStatusDate()
         {
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");

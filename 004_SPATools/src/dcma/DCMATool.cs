@@ -401,6 +401,7 @@ namespace SPA.Tools.dcma
                             {
                                 String preds = task.UniqueIDPredecessors;
                                 char[] spl = { ',' };
+                                bool nonFSLinkFound = false;
 
                                 string[] splits = preds.Split(spl);
                                 foreach (string thisPred in splits)
@@ -436,10 +437,11 @@ namespace SPA.Tools.dcma
                                             sflinks++;
                                             break;
                                     }
+                                    nonFSLinkFound = nonFSLinkFound || priorLinkType != "FS";
                                     
                                 }
                                 //Done combing links
-                                if (priorLinkType != "FS")
+                                if (nonFSLinkFound)
                                 {
                                     relTypeTasks.Add(task.UniqueID, task);                                    
                                 }
@@ -810,6 +812,10 @@ namespace SPA.Tools.dcma
         {
             get
             {
+                if (!missingLogicScore.IsANumber())
+                {
+                    return 0;
+                }
                 return missingLogicScore;
             }
         }
@@ -842,6 +848,10 @@ namespace SPA.Tools.dcma
         {
             get
             {
+                if (!haveLagScore.IsANumber())
+                {
+                    return 0;
+                }
                 return haveLagScore;
             }
         }
@@ -850,6 +860,10 @@ namespace SPA.Tools.dcma
         {
             get
             {
+                if (!haveLeadScore.IsANumber())
+                {
+                    return 0;
+                }
                 return haveLeadScore;
             }
         }
@@ -978,6 +992,10 @@ namespace SPA.Tools.dcma
         {
             get
             {
+                if (!highDurationScore.IsANumber())
+                {
+                    return 0;
+                }
                 return highDurationScore;
             }
         }
