@@ -63,12 +63,7 @@ namespace SPA
                 Console.Error.WriteLine("no task with ID " + toId + " in " + args[1]);
                 return 1;
             }
-            LongestPathSettings settings = new LongestPathSettings
-            {
-                ApplicationFolder = Globals.AppDataFolder, ApplicationTitle = Globals.ApplicationTitle,
-                LongestPathUseProjectStart = true, LongestPathUseProjectEnd = selectedTask == null, LongestPathUseSelectedTask = selectedTask != null,
-                LongestPathUseBaseline = useBaseline, LongestPathShowOnePath = showOnePath
-            };
+            LongestPathSettings settings = CreateSettings(selectedTask != null, useBaseline, showOnePath);
 
             // the window's worker
             CriticalPath cp = null;
@@ -110,6 +105,19 @@ namespace SPA
             if (markPath != -1)
                 return Mark(app, cp, paths, markPath);
             return 0;
+        }
+
+        /// <summary>
+        /// The window's settings: from the project start, to the project end or the selected task.
+        /// </summary>
+        internal static LongestPathSettings CreateSettings(bool toSelectedTask, bool useBaseline, bool showOnePath)
+        {
+            return new LongestPathSettings
+            {
+                ApplicationFolder = Globals.AppDataFolder, ApplicationTitle = Globals.ApplicationTitle,
+                LongestPathUseProjectStart = true, LongestPathUseProjectEnd = !toSelectedTask, LongestPathUseSelectedTask = toSelectedTask,
+                LongestPathUseBaseline = useBaseline, LongestPathShowOnePath = showOnePath
+            };
         }
 
         // the window's path link: mark the path's tasks alone, then the marked tasks filter

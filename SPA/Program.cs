@@ -21,10 +21,12 @@ namespace SPA
             "  analyze <schedule> [<schedule>...]   score the schedules against every criteria plug-in\n" +
             "  dcma <schedule>                 DCMA 14 point assessment of a schedule\n" +
             "  scorecard <schedule>            show the schedule's scores in a scorecard window\n" +
-            "  longest-path <schedule> [--to <task id>] [--mark [<path>]]  driving path(s) of a schedule or a task\n" +
+            "  longest-path <schedule> [--to <task id>] [--baseline] [--one-path] [--mark [<path>]]\n" +
+            "                                  driving path(s) of a schedule or a task\n" +
             "  report <hard-constraints|float-distribution> <schedule>  the report of a schedule, saved; prints the file\n" +
             "  compare <schedule1> <schedule2> [--field1 <field>] [--field2 <field>] [--filter <category>]\n" +
-            "                                  schedule compare: each category and its tasks\n";
+            "                                  schedule compare: each category and its tasks\n" +
+            "  window <longest-path [<schedule>]|compare|excel-analyzer <schedule>>  open the tool's window (Windows only)\n";
 
         public static int Main(string[] args)
         {
@@ -37,6 +39,7 @@ namespace SPA
                 case "longest-path": return LongestPathCommand.Run(args);
                 case "report": return ReportCommand.Run(args);
                 case "compare": return CompareCommand.Run(args);
+                case "window": return WindowCommand.Run(args);
                 default:
                     Console.Error.Write(Usage);
                     return command.Length == 0 || command == "help" ? 0 : 2;

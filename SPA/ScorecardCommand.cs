@@ -25,16 +25,11 @@ namespace SPA
                 Console.Error.WriteLine("usage: SPA.exe scorecard <schedule>");
                 return 2;
             }
-            List<Criteria> criteria;
-            Dictionary<string, ProjectInformation> projectInfo;
-            Dictionary<ExtractedTaskInformation, List<IBelrovelTask>> tasks;
-            ScoringEngine engine = AnalyzeCommand.ExtractAndScore(new[] { args[1] }, out criteria, out projectInfo, out tasks);
-            if (engine == null)
+            ReportOutput reportOutput = ScoreSchedule(args[1]);
+            if (reportOutput == null)
             {
                 return 1;
             }
-
-            ReportOutput reportOutput = CreateReportOutput(criteria, engine.Scores);
             ScorecardPanel panel = new ScorecardPanel { Dock = DockStyle.Fill };
             Form form = new Form { Text = Globals.ApplicationTitle + " - Scorecard", Width = 560, Height = 640 };
             form.Controls.Add(panel);
@@ -43,6 +38,19 @@ namespace SPA
             Console.WriteLine("{0}: {1} criteria scored, shown until the window is closed", args[1], reportOutput.OutputItems.Count);
             Application.Run(form);
             return 0;
+        }
+
+        /// <summary>
+        /// The schedule scored as analyze scores it, in a report output; null, with the error told,
+        /// when it cannot be scored.
+        /// </summary>
+        internal static ReportOutput ScoreSchedule(string file)
+        {
+            List<Criteria> criteria;
+            Dictionary<string, ProjectInformation> projectInfo;
+            Dictionary<ExtractedTaskInformation, List<IBelrovelTask>> tasks;
+            ScoringEngine engine = AnalyzeCommand.ExtractAndScore(new[] { file }, out criteria, out projectInfo, out tasks);
+            return engine == null ? null : CreateReportOutput(criteria, engine.Scores);
         }
 
         /// <summary>
