@@ -10,9 +10,10 @@ namespace SPA
 {
     /// <summary>
     /// longest-path &lt;schedule&gt; [--to &lt;task id&gt;] [--baseline] [--one-path] [--mark [&lt;path&gt;]]: opens the
-    /// schedule in MS Project and runs the trace as the longest path window does (from the project start to the
-    /// project end, or to the task; on baseline values, one path only: the window's Use Baseline and Show One Path Only), prints the paths found, and with --mark marks a path's tasks and applies
-    /// the marked tasks filter as the window's path link does.
+    /// schedule in MS Project and runs the trace as the longest path window does (from the project start to
+    /// the project end, or to the task; --baseline and --one-path are the window's Use Baseline and Show One
+    /// Path Only), prints the paths found, and with --mark marks a path's tasks and applies the marked tasks
+    /// filter as the window's path link does.
     /// </summary>
     public static class LongestPathCommand
     {

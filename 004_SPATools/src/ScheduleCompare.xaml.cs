@@ -1447,7 +1447,6 @@ namespace SPA.Tools
             }
             else if (type == "RemovedTasks")
             {
-                fieldType = (CriteriaFieldType)comboBoxFile1.SelectedValue;
                 filterObjects = tool.RemovedTasks.Keys.ToList();
             }
             else if (type == "DidNotFinish")
