@@ -85,6 +85,8 @@ namespace SPA.Tests
             Assert.True(CriteriaUtils.SlackConditionMet(task, 44, CriteriaOperatorType.GreaterThan, 8));
             Assert.False(CriteriaUtils.SlackConditionMet(task, 45, CriteriaOperatorType.LessThan, 8));
             Assert.True(CriteriaUtils.SlackConditionMet(task, 45, CriteriaOperatorType.EqualTo, 8));
+            task.TotalSlack = 45 * 600;
+            Assert.True(CriteriaUtils.SlackConditionMet(task, 45, CriteriaOperatorType.EqualTo, 10));
 
             Assert.Equal(10, utils.DurationValueIn(DurationUnits.Days, task, 8), 6);
             Assert.Equal(80, utils.DurationValueIn(DurationUnits.Hours, task, 8), 6);
@@ -131,6 +133,24 @@ namespace SPA.Tests
 
             Assert.Equal(new[] { "Sub|5" }, helper.Successors["Main|1"]);
             Assert.Equal(TaskRelationship.StartToStart, helper.getTaskRelationship("Main|1", "Sub|5"));
+        }
+
+        [Fact]
+        public void CopiesCarryTheirSourcesValuesAndOwnTheirLists()
+        {
+            var converted = new BelrovelTask();
+            Assert.True(converted.Convert(NewTask("7", 960), "Main", new Dictionary<string, string>()));
+            Assert.Equal("Task 7", converted.Name);
+            Assert.Equal(960, converted.Duration);
+
+            var criteria = new SPACommon.Objects.Criteria();
+            criteria.CriteriaInputs.Add(new CriteriaInput("Days", CriteriaInputType.Integer, 5));
+            criteria.Filters.Add(new SPACommon.Objects.Filter { Name = "LOE" });
+            var copy = new SPACommon.Objects.Criteria(criteria);
+            Assert.Equal("Days", Assert.Single(copy.CriteriaInputs).InputName);
+            Assert.Equal("LOE", Assert.Single(copy.Filters).Name);
+            copy.PrerequisiteCriteria.Add(new SPACommon.Objects.PrerequisiteCriteriaItem());
+            Assert.Empty(criteria.PrerequisiteCriteria);
         }
 
         public class Holder

@@ -518,6 +518,7 @@ namespace SPACommon
             if (o is IBelrovelTask)
             {
                 taskObject = (IBelrovelTask)o;
+                CopyFields();
                 return true;
             }
             return false;

@@ -300,10 +300,8 @@ namespace SPACommon
 
 			if (!double.IsNaN(slack))
 			{
-				int val = 0;
-				int.TryParse(slack.ToString(), out val);
 				//Convert to days
-				val /= 480;
+				int val = (int)(slack / (dayDuration * 60));
 
 				switch (opType)
 				{

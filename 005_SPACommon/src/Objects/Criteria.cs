@@ -274,7 +274,9 @@ namespace SPACommon.Objects
             scoringSource = x.scoringSource;
             criteriaId = x.criteriaId;
             filterId = x.filterId;
-            prerequisiteCriteria = x.prerequisiteCriteria;
+            prerequisiteCriteria = new List<PrerequisiteCriteriaItem>(x.prerequisiteCriteria);
+            filters = new List<Filter>(x.Filters);
+            criteriaInputs = new List<CriteriaInput>(x.CriteriaInputs);
 
             scoreColorCount = x.scoreColorCount;
             scoreType = x.scoreType;
