@@ -35,6 +35,7 @@ namespace SPA.Tests
         public void RenderScorecardShowsOneStripPerItemInSortOrder()
         {
             var panel = new ScorecardPanel { Width = 500 };
+            Render(panel);
             ReportOutput output = Render(panel);
             ExtractedTaskInformation key = output.ProjectKeys.Single();
 

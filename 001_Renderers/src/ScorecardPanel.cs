@@ -34,7 +34,12 @@ namespace Renderers
             Key = key;
             SuspendLayout();
 
+            foreach (Control control in Controls.Cast<Control>().ToList())
+            {
+                control.Dispose();
+            }
             Controls.Clear();
+            ScoreStrips.Clear();
 
             const int heightOfHeadingPanel = 44;
             int currentY = heightOfHeadingPanel;
