@@ -10,6 +10,7 @@ using SPAInternal;
 using Xunit;
 using static SPA.Tests.TestFiles;
 using Excel = Microsoft.Office.Interop.Excel;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace SPA.Tests
 {
@@ -70,6 +71,16 @@ namespace SPA.Tests
             }
             Assert.Contains("<td>Pour slab</td><td>2</td><td>11</td><td>" + new DateTime(2024, 3, 8).ToShortDateString() + "</td>", tables[1]);
             Assert.Contains("<td>Roof</td><td>4</td><td>13</td><td>" + new DateTime(2024, 3, 18).ToShortDateString() + "</td>", tables[3]);
+
+            // two schedules give two documents, each naming its own file
+            Dictionary<string, ProjectInformation> projectInfo;
+            Dictionary<ExtractedTaskInformation, List<IBelrovelTask>> tasks;
+            Assert.Null(AnalyzeCommand.ExtractTasks(new[] { Data("constraints.xml"), Data("analyze.xml") }, out projectInfo, out tasks));
+            Assert.True(new HardContraintsReport().RunReport(tasks, null, null));
+            object saved = Path.GetTempFileName();
+            new Word.Application().ActiveDocument.SaveAs(ref saved);
+            Assert.Contains("<p>Project Filename: " + Data("analyze.xml") + "</p>", File.ReadAllText((string)saved));
+            File.Delete((string)saved);
         }
 
         [Fact]

@@ -142,7 +142,6 @@ namespace Reports
             CellInformation yourScoreCell = new CellInformation
             {
                 CellText = ScoringHelper.GetScoringValue(reportOutputItem.Criteria, reportOutputItem.Score[key]).ToString("f2"),
-                BackgroundColor = scoreColor,
                 ForegroundColor = foregroundColor,
                 Bold = false
             };
@@ -236,6 +235,7 @@ namespace Reports
                         double lowGreenValue = leftValue - middleValue;
                         double highGreenValue = leftValue + middleValue;
                         double endValue = highGreenValue + rightValue;
+                        double lowEndValue = lowGreenValue - rightValue;
                         if (color == this.greenBackground)
                         {
                             rangeText = GetPercentString(lowGreenValue) + "-" + GetPercentString(highGreenValue);
@@ -244,11 +244,11 @@ namespace Reports
                         {
                             if (color == this.yellowBackground)
                             {
-                                rangeText = GetPercentString(middleValue) + "-" + GetPercentString(rightValue) + "," + GetPercentString(highGreenValue) + "-" + GetPercentString(endValue);
+                                rangeText = GetPercentString(lowEndValue) + "-" + GetPercentString(lowGreenValue) + "," + GetPercentString(highGreenValue) + "-" + GetPercentString(endValue);
                             }
                             if (color == this.redBackground)
                             {
-                                rangeText = "0%-" + GetPercentString(rightValue) + "," + GetPercentString(highGreenValue) + "-100%";
+                                rangeText = "0%-" + GetPercentString(lowEndValue) + "," + GetPercentString(endValue) + "-100%";
                             }
 
                         }
@@ -260,7 +260,7 @@ namespace Reports
                             }
                             if (color == this.redBackground)
                             {
-                                rangeText = "0%-" + GetPercentString(rightValue) + "," + GetPercentString(highGreenValue) + "-100%";
+                                rangeText = "0%-" + GetPercentString(lowGreenValue) + "," + GetPercentString(highGreenValue) + "-100%";
                             }
                         }
                         break;

@@ -87,7 +87,7 @@ namespace Reports
                     foreach(ExtractedTaskInformation info in tasks.Keys)
                     {
                         List<IBelrovelTask> taskList = tasks[info];
-                        if(!Generate(taskList, taskList[0].StatusDate, fileName))
+                        if(!Generate(taskList, taskList[0].StatusDate, info.ProjectItemData.Name))
                         {
                             return false;
                         }
