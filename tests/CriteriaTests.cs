@@ -112,6 +112,10 @@ namespace SPA.Tests
             c = Run(id, NewTask("1", succs: "2"), NewTask("2", preds: "1"));
             Assert.Equal(0, c.GetMatched());
             Assert.Equal("", c.AdditionalInformation());
+
+            // links with a type or lag close a loop too
+            c = Run(id, NewTask("1", succs: "2"), NewTask("2", preds: "1,3SS", succs: "3FS+1 day"), NewTask("3", preds: "2FS+1 day", succs: "2SS"));
+            Assert.Equal(new[] { "Main|2", "Main|3", "Main|2" }, c.GetMarkedTasks());
         }
 
         [Fact]

@@ -162,14 +162,17 @@ namespace SPACriteria
 					    string[] succ = t.Successors.Split(comma);
                         foreach (string s in succ)
 					    {
-						    string tag = s;
+						    // the task number alone, without a link type or lag such as "FS+2 days"
+						    int end = s.LastIndexOf('\\') + 1;
+						    while (end < s.Length && Char.IsDigit(s[end])) { end++; }
+						    string tag = s.Substring(0, end);
 						    if (!s.Contains(@"\"))
 						    {
 							    tag = t.Project + @"\" + tag;
 						    }
 						    else if (s.Contains(@"\"))
 						    {
-							    tag = convertSuccessor(s);
+							    tag = convertSuccessor(tag);
 						    }
 
 						    if (taskDict.ContainsKey(tag))
