@@ -182,6 +182,19 @@ namespace SPA.Tests
         }
 
         [Fact]
+        public void ANotStartedTaskWhosePredecessorsAreFinishedShouldStart()
+        {
+            var done = NewTask("1", succs: "2");
+            done.Start = done.ActualStart = new DateTime(2020, 1, 6);
+            done.ActualFinish = new DateTime(2020, 1, 17);
+            var next = NewTask("2", preds: "1");
+            next.Start = new DateTime(2020, 3, 9);
+
+            ISPACriteria c = Run("{648D90A5-B09D-4931-9C9F-CAF10F850995}", done, next);
+            Assert.Equal(new[] { "Main|1", "Main|2" }, c.GetMarkedTasks());
+        }
+
+        [Fact]
         public void OutOfSequenceLinksAreListedOncePerRun()
         {
             var started = NewTask("2", preds: "1");

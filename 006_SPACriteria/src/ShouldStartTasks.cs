@@ -108,7 +108,7 @@ namespace SPACriteria
                                 }
                             }
 
-                            if (predecessorsComplete && actualStart != DateTime.MinValue)
+                            if (predecessorsComplete && actualStart == DateTime.MinValue)
                             {
                                 taskMarked = true;
                                 matchCount++;
