@@ -171,6 +171,7 @@ namespace SPA.Tests
             Run(openFloat.id(), tasks);
             Assert.Equal(new[] { "Main|1" }, openFloat.GetMarkedTasks());
             Assert.Equal(3, openFloat.GetTotal());
+            Assert.Equal(100f / 3, openFloat.GetScore(), 3);
 
             ISPACriteria state = CriteriaPluginManager.Instance.GetCriteriaById("{03A1384F-98B4-4cfc-BC28-839A4C97FC29}");
             state.GetInputs()[0].InputValue = true;
@@ -179,6 +180,7 @@ namespace SPA.Tests
             Run(state.id(), tasks);
             Assert.Equal(new[] { "Main|2" }, state.GetMarkedTasks());
             Assert.Equal(5, state.GetTotal());
+            Assert.Equal(20f, state.GetScore(), 3);
         }
 
         [Fact]

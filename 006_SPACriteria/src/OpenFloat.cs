@@ -93,6 +93,11 @@ namespace SPACriteria
                 }
             }
                
+            if (this.totalCount > 0)
+            {
+                this.score = (float)this.matchCount / (float)this.totalCount * 100;
+            }
+
             return true;
         }
 

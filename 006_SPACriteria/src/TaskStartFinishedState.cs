@@ -106,6 +106,10 @@ namespace SPACriteria
                 }
             }
 
+            if (totalCount > 0)
+            {
+                score = (float)((float)matchCount / (float)totalCount) * 100;
+            }
 
             return true;
         }
