@@ -184,6 +184,34 @@ namespace SPA.Tests
         }
 
         [Fact]
+        public void CountCriteriaScoreThePercentageTheyDescribe()
+        {
+            var future = NewTask("1");
+            future.ActualStart = new DateTime(2999, 1, 4);
+            var finishedEarly = NewTask("2");
+            finishedEarly.ActualStart = new DateTime(2020, 2, 10);
+            finishedEarly.ActualFinish = new DateTime(2020, 2, 5);
+            var baselined = NewTask("3");
+            baselined.BaselineStart = baselined.BaselineFinish = new DateTime(2020, 2, 3);
+            var summary = NewTask("4", preds: "3");
+            summary.Summary = true;
+            summary.Resources = new List<IResource> { null };
+            var plainSummary = NewTask("5");
+            plainSummary.Summary = true;
+            var tasks = new IBelrovelTask[] { future, finishedEarly, baselined, summary, plainSummary };
+
+            foreach (var expected in new Dictionary<string, float> {
+                { "{DAFC5796-91F5-4409-9BB8-D9B29874AEFE}", 50 }, { "{B16177D2-4704-4030-B48E-B5ACC76BFD6D}", 50 },
+                { "{412F29BA-5A84-48e0-8717-0EBD2BECE04F}", 100f / 3 }, { "{A10B0F77-090A-40f5-9793-3436AC061766}", 100f / 3 },
+                { "{0EB8EC48-5FDF-4373-B22E-D6B14800C4AB}", 100f / 3 } })
+            {
+                ISPACriteria c = Run(expected.Key, tasks);
+                Assert.Equal(1, c.GetMatched());
+                Assert.Equal(expected.Value, c.GetScore(), 3);
+            }
+        }
+
+        [Fact]
         public void ANotStartedTaskWhosePredecessorsAreFinishedShouldStart()
         {
             var done = NewTask("1", succs: "2");

@@ -91,7 +91,7 @@ namespace SPACriteria
 			return ret_val;
 		}
 	
-		public float GetScore() { return matchCount; }
+		public float GetScore() { return score; }
 		public int GetMatched() { return matchCount; }
 		public int GetTotal() { return totalCount; }
 		public List<string> GetMarkedTasks() { return markedTasks; }

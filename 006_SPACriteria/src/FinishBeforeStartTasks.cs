@@ -74,7 +74,7 @@ namespace SPACriteria
 
         public float GetScore()
         {
-            return matchCount;
+            return score;
         }
 
         public int GetMatched()

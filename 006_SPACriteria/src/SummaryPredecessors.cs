@@ -87,7 +87,7 @@ namespace SPACriteria
         ///////////////////////////////////////////////////////
         public float GetScore()
         {
-            return matchCount;
+            return score;
         }
 
         ///////////////////////////////////////////////////////

@@ -70,12 +70,17 @@ namespace SPACriteria
 
             }
 
+            if (this.totalCount > 0)
+            {
+                this.score = (float)this.matchCount / (float)this.totalCount * 100;
+            }
+
             return returnValue;
         }
 
         public float GetScore()
         {
-            return this.matchCount;
+            return this.score;
         }
 
         public int GetMatched()

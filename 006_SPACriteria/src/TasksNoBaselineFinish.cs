@@ -95,7 +95,7 @@ namespace SPACriteria
         ///////////////////////////////////////////////////////
         public float GetScore()
         {
-            return matchCount;
+            return score;
         }
 
         ///////////////////////////////////////////////////////
