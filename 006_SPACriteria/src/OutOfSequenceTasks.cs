@@ -141,7 +141,7 @@ namespace SPACriteria
                                 }
                                 if (isOutOfSequence)
                                 {
-                                    additionalInformation += "[" + predTask.Name + " (UID: " + predTask.UniqueID + ")] and [" + t.Name + " (UID: " + t.UniqueID + "] are out of sequence.\r\n";
+                                    additionalInformation += "[" + predTask.Name + " (UID: " + predTask.UniqueID + ")] and [" + t.Name + " (UID: " + t.UniqueID + ")] are out of sequence.\r\n";
                                     // Markup shows only one mark per task.  so we only do a single marking per task.  If we already marked it for one out of sequence, then skip
                                     if (!foundOutOfSequence)
                                     {
