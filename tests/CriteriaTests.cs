@@ -112,6 +112,10 @@ namespace SPA.Tests
             c = Run(id, NewTask("1", succs: "2"), NewTask("2", preds: "1"));
             Assert.Equal(0, c.GetMatched());
             Assert.Equal("", c.AdditionalInformation());
+
+            // links with a type or lag close a loop too
+            c = Run(id, NewTask("1", succs: "2"), NewTask("2", preds: "1,3SS", succs: "3FS+1 day"), NewTask("3", preds: "2FS+1 day", succs: "2SS"));
+            Assert.Equal(new[] { "Main|2", "Main|3", "Main|2" }, c.GetMarkedTasks());
         }
 
         [Fact]
@@ -167,6 +171,7 @@ namespace SPA.Tests
             Run(openFloat.id(), tasks);
             Assert.Equal(new[] { "Main|1" }, openFloat.GetMarkedTasks());
             Assert.Equal(3, openFloat.GetTotal());
+            Assert.Equal(100f / 3, openFloat.GetScore(), 3);
 
             ISPACriteria state = CriteriaPluginManager.Instance.GetCriteriaById("{03A1384F-98B4-4cfc-BC28-839A4C97FC29}");
             state.GetInputs()[0].InputValue = true;
@@ -175,6 +180,48 @@ namespace SPA.Tests
             Run(state.id(), tasks);
             Assert.Equal(new[] { "Main|2" }, state.GetMarkedTasks());
             Assert.Equal(5, state.GetTotal());
+            Assert.Equal(20f, state.GetScore(), 3);
+        }
+
+        [Fact]
+        public void CountCriteriaScoreThePercentageTheyDescribe()
+        {
+            var future = NewTask("1");
+            future.ActualStart = new DateTime(2999, 1, 4);
+            var finishedEarly = NewTask("2");
+            finishedEarly.ActualStart = new DateTime(2020, 2, 10);
+            finishedEarly.ActualFinish = new DateTime(2020, 2, 5);
+            var baselined = NewTask("3");
+            baselined.BaselineStart = baselined.BaselineFinish = new DateTime(2020, 2, 3);
+            var summary = NewTask("4", preds: "3");
+            summary.Summary = true;
+            summary.Resources = new List<IResource> { null };
+            var plainSummary = NewTask("5");
+            plainSummary.Summary = true;
+            var tasks = new IBelrovelTask[] { future, finishedEarly, baselined, summary, plainSummary };
+
+            foreach (var expected in new Dictionary<string, float> {
+                { "{DAFC5796-91F5-4409-9BB8-D9B29874AEFE}", 50 }, { "{B16177D2-4704-4030-B48E-B5ACC76BFD6D}", 50 },
+                { "{412F29BA-5A84-48e0-8717-0EBD2BECE04F}", 100f / 3 }, { "{A10B0F77-090A-40f5-9793-3436AC061766}", 100f / 3 },
+                { "{0EB8EC48-5FDF-4373-B22E-D6B14800C4AB}", 100f / 3 } })
+            {
+                ISPACriteria c = Run(expected.Key, tasks);
+                Assert.Equal(1, c.GetMatched());
+                Assert.Equal(expected.Value, c.GetScore(), 3);
+            }
+        }
+
+        [Fact]
+        public void ANotStartedTaskWhosePredecessorsAreFinishedShouldStart()
+        {
+            var done = NewTask("1", succs: "2");
+            done.Start = done.ActualStart = new DateTime(2020, 1, 6);
+            done.ActualFinish = new DateTime(2020, 1, 17);
+            var next = NewTask("2", preds: "1");
+            next.Start = new DateTime(2020, 3, 9);
+
+            ISPACriteria c = Run("{648D90A5-B09D-4931-9C9F-CAF10F850995}", done, next);
+            Assert.Equal(new[] { "Main|1", "Main|2" }, c.GetMarkedTasks());
         }
 
         [Fact]
