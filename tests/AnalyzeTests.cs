@@ -6,6 +6,7 @@ using SAL;
 using SPACommon;
 using SPACommon.Objects;
 using SPAInternal;
+using SPAInternal.Objects;
 using Xunit;
 using static SPA.Tests.TestFiles;
 
@@ -70,6 +71,31 @@ namespace SPA.Tests
             // Dig and Pour of the six rows that "All Tasks" shows
             Assert.Equal(2, score.Matched);
             Assert.Equal(6, score.Total);
+            // a project without tasks counts none
+            score = new ScoringEngine().ScoreCriteria(criteria, new List<IBelrovelTask>(), info, tasks.Single().Key.ProjectItemData);
+            Assert.Equal(0, score.Matched);
+        }
+
+        [Fact]
+        public void APrerequisiteOutsideTheReportIsGraded()
+        {
+            string file = Data("analyze.xml");
+            ProjectInformation info;
+            var tasks = Extract(file, out info);
+            // the filter criteria scores 2 of 6, yellow; the report's criteria needs it green
+            var crew = new Criteria { ScoringSource = ScoringSource.ProjectFile, FilterName = "Crew tasks" };
+            Criteria late = AnalyzeCommand.CreateCriteria().Single(c => c.Name == "Delinquent Tasks");
+            late.PrerequisiteCriteria.Add(new PrerequisiteCriteriaItem { FilterId = crew.FilterId, IsEqual = true, ScoreCardColor = ScorecardColors.ScorecardGreen });
+            var report = new ReportItem();
+            report.ReportItems.Add(new ReportItemInformation { CriteriaId = late.FilterId });
+            var reportSet = new ReportSetItem();
+            reportSet.ReportItems.Add(report);
+
+            var engine = new ScoringEngine();
+            Assert.True(engine.PerformScore(new ScoringInputItems { ReportItems = new List<ReportSetItem> { reportSet },
+                CriteriaList = new List<Criteria> { late, crew }, ExtractedTasksByProject = tasks,
+                ProjectInfo = new Dictionary<string, ProjectInformation> { { file, info } } }));
+            Assert.False(engine.Scores.Single().Value[late.FilterId].PrerequisitesSatisfied);
         }
 
         [Fact]

@@ -313,9 +313,9 @@ namespace SPAInternal
                     // For any criteria with prerequisites the cache entry exists here, because the
                     // first pass scored them for every project.
                     Score ds = preCalculatedScores[extractedTaskInformation].Where(p => p.CriteriaId == item.FilterId).FirstOrDefault();
-                    // A prerequisite must also be among the picked criteria, since an id missing
-                    // from criteriaDictionary throws here.
-                    Criteria prerequisiteCriteria = criteriaDictionary[item.FilterId];
+                    // Like the first pass, looked up among all loaded criteria, so a prerequisite
+                    // need not be referenced by a report item.
+                    Criteria prerequisiteCriteria = loadedCriteriaDictionary[item.FilterId];
 
                     // A prerequisite with no cached score is skipped and does not fail the check.
                     if (ds != null && prerequisiteCriteria != null)
@@ -358,12 +358,13 @@ namespace SPAInternal
         }
 
         /// <summary>
-        /// On the standard path the task list must hold unique UniqueIDs for ToDictionary, and must
-        /// be non-empty when FilterName is set.
+        /// On the standard path the task list must hold unique UniqueIDs for ToDictionary. Every
+        /// score carries the criteria's FilterId as its CriteriaId.
         /// </summary>
         public Score ScoreCriteria(Criteria criteria, List<IBelrovelTask> tasks, ProjectInformation projectInfo, ProjectItemData projectItem)
         {
             Score s = new Score();
+            s.CriteriaId = criteria.FilterId;
 
             if (criteria.ScoringSource == ScoringSource.ProjectFile)
             {
@@ -379,7 +380,7 @@ namespace SPAInternal
                     // The group prefix is taken from the first task and applied to every match, so
                     // all tasks are expected to share it; without '|' the plain number is the key.
                     string groupID = projectItem.Name;
-                    if(tasks[0].UniqueID.Contains("|"))
+                    if(tasks.Count > 0 && tasks[0].UniqueID.Contains("|"))
                     {
                         groupID = tasks[0].UniqueID.Substring(0, tasks[0].UniqueID.LastIndexOf('|'));
                         groupSet = true;
@@ -429,7 +430,8 @@ namespace SPAInternal
             {
                 ISPACriteria definition = CriteriaPluginManager.Instance.GetCriteriaById(criteria.CriteriaId);
 
-                // A missing plug-in yields a score with only ErrorText set and default counts.
+                // A missing plug-in yields a score with only ErrorText and the id set, and default
+                // counts.
                 if (definition == null)
                 {
                     s.ErrorText = "Error loading scoring plugin.  ID: " + criteria.CriteriaId + " for criteria " + criteria.Name;
@@ -471,7 +473,6 @@ namespace SPAInternal
                         s.Total = definition.GetTotal();
                         s.Percent = definition.GetScore();
                         s.Raw = definition.GetScore();
-                        s.CriteriaId = criteria.FilterId;
                         s.MatchedIds = definition.GetMarkedTasks().ToList();
                         // Marked ids are matched against full UniqueIDs, and each matched task
                         // must be a BelrovelTaskBase or the cast throws; MatchedTasks follows
