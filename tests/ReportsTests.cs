@@ -133,5 +133,15 @@ namespace SPA.Tests
             Assert.Equal(new[] { "4", "Build", "1 days", "N/A", start.ToShortDateString(), null, null }, row(3));
             Assert.Equal(new string[7], row(4));
         }
+
+        [Fact]
+        public void UniqueSheetNameCountsOnTheRootWithinExcelsLength()
+        {
+            Excel.Workbook workbook = new Excel.Application().Workbooks.Add(Type.Missing);
+            ((Excel.Worksheet)workbook.ActiveSheet).Name = "Tasks";
+            ((Excel.Worksheet)workbook.Sheets.Add(Type.Missing, Type.Missing, Type.Missing, Type.Missing)).Name = "Tasks 1";
+            Assert.Equal("Tasks 2", ReportUtils.GetUniqueTaskSheetName(workbook, "Tasks"));
+            Assert.Equal(new string('a', 31), ReportUtils.GetUniqueTaskSheetName(workbook, new string('a', 40)));
+        }
     }
 }

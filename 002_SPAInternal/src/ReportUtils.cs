@@ -69,11 +69,14 @@ namespace SPAInternal
             }
 
             // Loops while any sheet in the active workbook already has the name, compared without
-            // regard to case, and appends the counter on each pass. A 31-character name is first
-            // cut to leave room for the suffix: with i = 1 it keeps 29 characters and adds "1".
+            // regard to case, and appends the counter to the cleaned name on each pass. A
+            // 31-character name is first cut to leave room for the suffix: with i = 1 it keeps 29
+            // characters and adds "1".
+            string root = str;
             int i = 1;
             while (SheetNameExists(app.ActiveWorkbook, str))
             {
+                str = root;
                 if (str.Length > 30)
                 {
                     // Some rule in Excel dictates the string cannot be more than 31 characters
@@ -109,7 +112,7 @@ namespace SPAInternal
 
         /// <summary>
         /// Strips the same characters as CreateExcelTaskWorksheet and appends a space and a counter
-        /// while the name is taken. A null or empty root becomes "Main".
+        /// to the root while the name is taken. A null or empty root becomes "Main".
         /// </summary>
         public static string GetUniqueTaskSheetName(Excel.Workbook workbook, string sheetNameRoot)
         {
@@ -124,15 +127,17 @@ namespace SPAInternal
             sheetNameRoot = sheetNameRoot.Replace("?", "");
             sheetNameRoot = sheetNameRoot.Replace("*", "");
 
-
+            // Each candidate is the root with the next counter, cut to Excel's 31 characters.
+            string sheetName = sheetNameRoot.Length > 31 ? sheetNameRoot.Substring(0, 31) : sheetNameRoot;
             int i = 1;
-            while (SheetNameExists(workbook, sheetNameRoot))
+            while (SheetNameExists(workbook, sheetName))
             {
-                sheetNameRoot = sheetNameRoot + " " + i.ToString();
+                string suffix = " " + i.ToString();
+                sheetName = sheetNameRoot.Substring(0, System.Math.Min(sheetNameRoot.Length, 31 - suffix.Length)) + suffix;
                 i++;
             }
 
-            return sheetNameRoot;
+            return sheetName;
         }
 
         /// <summary>
