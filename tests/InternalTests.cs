@@ -105,6 +105,17 @@ namespace SPA.Tests
         }
 
         [Fact]
+        public void SetsWithOneIdAreOneAndATreeNodeKeepsItsParent()
+        {
+            var plan = new ProjectSetItem { Id = "S1", Name = "Plan" };
+            SetBase[] sets = { plan, new ProjectSetItem { Id = "S1", Name = "Plan 2" }, new ProjectSetItem { Id = "S1" } };
+            Assert.Single(sets.Distinct(new SetComparer()));
+
+            var root = new TreeSetItem(plan, null);
+            Assert.Same(root, new TreeSetItem(sets[1], root).Parent);
+        }
+
+        [Fact]
         public void OutputSettingsSurviveTheXmlRoundTrip()
         {
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");

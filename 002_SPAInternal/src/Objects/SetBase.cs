@@ -41,11 +41,8 @@ namespace SPAInternal.Objects
 
         public int GetHashCode(SetBase item)
         {
-            // Combines the hashes of Id, Name, Singleton and SetType with XOR.
-            return item.Id.GetHashCode() ^
-                item.Name.GetHashCode() ^
-                item.Singleton.GetHashCode() ^
-                item.SetType.GetHashCode();
+            // Hashes the Id alone, the one member Equals compares.
+            return item.Id.GetHashCode();
         }
     }
 }
