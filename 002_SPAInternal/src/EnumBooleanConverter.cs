@@ -34,6 +34,11 @@ namespace SPAInternal
             {
                 return System.Windows.DependencyProperty.UnsetValue;
             }
+            // An unchecked button leaves the source to the option that was checked instead.
+            if (!true.Equals(value))
+            {
+                return Binding.DoNothing;
+            }
             return Enum.Parse(targetType, parameterString);
         }
     }
