@@ -45,8 +45,7 @@ namespace SPAInternal
         /// </summary>
         private Dictionary<ExtractedTaskInformation, List<Score>> preCalculatedScores;
         /// <summary>
-        /// Created once and not cleared by PerformScore, so repeated runs on one engine add to the
-        /// same per-project lists.
+        /// Replaced on every PerformScore call, like Scores.
         /// </summary>
         private Dictionary<ExtractedTaskInformation, List<Score>> scoresByProject;
 
@@ -129,6 +128,7 @@ namespace SPAInternal
             criteriaDictionary = new Dictionary<string, Criteria>();
             loadedCriteriaDictionary = new Dictionary<string, Criteria>();
             Scores = new Dictionary<ExtractedTaskInformation, Dictionary<string, Score>>();
+            scoresByProject = new Dictionary<ExtractedTaskInformation, List<Score>>();
 
             foreach (Criteria c in scoringInputs.CriteriaList)
             {
@@ -221,9 +221,9 @@ namespace SPAInternal
 
         private void UpdateScoringStatus(int progress, Criteria criteria)
         {
-            // The step counter runs through both passes and is divided by the picked-criteria
-            // count: step 3 of 4 gives 75, cast down to int.
-            double p = (double)progress / (double)criteriaDictionary.Count;
+            // The step counter runs through both passes and is divided by the steps of both, the
+            // prerequisites and the picked criteria: step 3 of 4 gives 75, cast down to int.
+            double p = (double)progress / (double)(criteriaDictionary.Count + criteriaDictionary.Values.Sum(c => c.PrerequisiteCriteria.Count));
             p *= 100;
             UpdateWorkerProgress((int)p, criteria.Name, "Scoring");
             //give the worker some time to update - otherwise the thread gets blocked for some reason.
@@ -464,8 +464,8 @@ namespace SPAInternal
 
                     WriteLogLine(LogType.Informational, "Calling PerformCalculation");
 
-                    // When the calculation returns false, the score keeps its defaults and gets no
-                    // error text.
+                    // When the calculation returns false, the score keeps its defaults and gets the
+                    // plug-in's error as its error text.
                     if (definition.PerformCalculation(tasks, projectInfo))
                     {
                         WriteLogLine(LogType.Informational, "PerformCalculation completed successfully");
@@ -488,6 +488,10 @@ namespace SPAInternal
                         {
                             s.AdditionalInformation = tempAddInfo;
                         }
+                    }
+                    else
+                    {
+                        s.ErrorText = "Error calculating criteria " + criteria.Name + ": " + definition.LastError();
                     }
                 }
             }
@@ -565,15 +569,14 @@ namespace SPAInternal
                         currentCriteriaPrereqs.Add(item.FilterId);
                         // A prerequisite whose recorded list already holds the current criteria
                         // counts as a cycle: with B requiring A listed before A requiring B,
-                        // processing A finds A in B's list. Since the matched key equals the
-                        // current FilterId, the referenced name is the current criteria's own.
+                        // processing A finds A in B's list, and the message names B.
                         if (criteriaPrereqDict.ContainsKey(item.FilterId))
                         {
                             foreach (string key in criteriaPrereqDict[item.FilterId])
                             {
                                 if (key == criteria.FilterId)
                                 {
-                                    return "Criteria " + criteria.Name + " has pre-requisites that depend on this criteria.  The criteria name: " + criteriaList.First(c => c.FilterId == key).Name + " is referenced.";
+                                    return "Criteria " + criteria.Name + " has pre-requisites that depend on this criteria.  The criteria name: " + criteriaList.First(c => c.FilterId == item.FilterId).Name + " is referenced.";
                                 }
                             }
                         }
