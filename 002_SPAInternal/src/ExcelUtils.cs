@@ -52,7 +52,7 @@ namespace SPAInternal
                     }
                 }
 
-                if (i == retries-1)
+                if (success && i == retries-1)
                 {
                     LastError = "Timed out waiting to open the workbook: " + fileName;
                 }
@@ -94,7 +94,7 @@ namespace SPAInternal
                         LastError = ex.Message + System.Environment.NewLine + ex.StackTrace;
                     }
                 }
-                if (i == retries - 1)
+                if (success && i == retries - 1)
                 {
                    LastError = "Timed out trying to save a workbook as : " + fileName;
                 }
@@ -135,7 +135,7 @@ namespace SPAInternal
                         LastError = ex.Message + System.Environment.NewLine + ex.StackTrace;
                     }
                 }
-                if (i == retries - 1)
+                if (success && i == retries - 1)
                 {
                     LastError = "Timed out trying to close workbook";
                 }

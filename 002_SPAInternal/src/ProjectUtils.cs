@@ -792,9 +792,9 @@ namespace SPAInternal
             }
             if (app != null)
             {
-                if (!string.IsNullOrEmpty(fileName))
+                if (!string.IsNullOrEmpty(fileName) && !string.IsNullOrEmpty(TryOpenFile(app, fileName, false)))
                 {
-                    TryOpenFile(app, fileName, false);
+                    return filterList;
                 }
                 var project = ProjectUtils.TryGetActiveProject(app);
                 if (project != null)
@@ -1176,7 +1176,7 @@ namespace SPAInternal
 
                         }
                     }
-                    if (i == retries - 1)
+                    if (retry && i == retries - 1)
                     {
                         returnMessage = "Timed out waiting to open the file: " + fileName;
                     }
@@ -1237,7 +1237,7 @@ namespace SPAInternal
 
                         }
                     }
-                    if (i == retries - 1)
+                    if (retry && i == retries - 1)
                     {
                         returnMessage = "Timed out waiting to open the project: " + projectName;
                     }
@@ -1321,7 +1321,7 @@ namespace SPAInternal
                             returnMessage = e.Message + Environment.NewLine + e.StackTrace;
                         }
                     }
-                    if (i == retries - 1)
+                    if (retry && i == retries - 1)
                     {
                         returnMessage = "Timed out applying all tasks filter";
                     }
@@ -1368,7 +1368,7 @@ namespace SPAInternal
 
                         }
                     }
-                    if (i == retries - 1)
+                    if (retry && i == retries - 1)
                     {
                         returnMessage = "Timed out applying all tasks filter";
                     }
@@ -1441,7 +1441,7 @@ namespace SPAInternal
 
                         }
                     }
-                    if (i == retries - 1)
+                    if (retry && i == retries - 1)
                     {
                         returnMessage = "Timed out attempting to show all sub tasks";
                     }
@@ -1481,7 +1481,7 @@ namespace SPAInternal
                         { Thread.Sleep(durationBetweenRetries); retry = true; }
                         else
                         {
-                            if (e.ErrorCode == 1100)//Command is not available.
+                            if ((e.ErrorCode & 0xFFFF) == 1100)//Command is not available.
                             {
                                 break;
                             }
@@ -1489,7 +1489,7 @@ namespace SPAInternal
 
                         }
                     }
-                    if (i == retries - 1)
+                    if (retry && i == retries - 1)
                     {
                         returnMessage = "Timed out attempting to show all sub tasks";
                     }

@@ -183,7 +183,7 @@ namespace SPAInternal.Objects
                 if (Singleton)
                 {
                     ITaskProvider tp = TaskProviderPluginManager.Instance.GetTaskProviderById(this.TaskProviderId);
-                    return tp.ImageFilename;    
+                    return tp == null ? null : tp.ImageFilename;
                 }
                 else
                 {
