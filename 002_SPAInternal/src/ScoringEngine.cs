@@ -45,8 +45,7 @@ namespace SPAInternal
         /// </summary>
         private Dictionary<ExtractedTaskInformation, List<Score>> preCalculatedScores;
         /// <summary>
-        /// Created once and not cleared by PerformScore, so repeated runs on one engine add to the
-        /// same per-project lists.
+        /// Replaced on every PerformScore call, like Scores.
         /// </summary>
         private Dictionary<ExtractedTaskInformation, List<Score>> scoresByProject;
 
@@ -129,6 +128,7 @@ namespace SPAInternal
             criteriaDictionary = new Dictionary<string, Criteria>();
             loadedCriteriaDictionary = new Dictionary<string, Criteria>();
             Scores = new Dictionary<ExtractedTaskInformation, Dictionary<string, Score>>();
+            scoresByProject = new Dictionary<ExtractedTaskInformation, List<Score>>();
 
             foreach (Criteria c in scoringInputs.CriteriaList)
             {
@@ -221,9 +221,9 @@ namespace SPAInternal
 
         private void UpdateScoringStatus(int progress, Criteria criteria)
         {
-            // The step counter runs through both passes and is divided by the picked-criteria
-            // count: step 3 of 4 gives 75, cast down to int.
-            double p = (double)progress / (double)criteriaDictionary.Count;
+            // The step counter runs through both passes and is divided by the steps of both, the
+            // prerequisites and the picked criteria: step 3 of 4 gives 75, cast down to int.
+            double p = (double)progress / (double)(criteriaDictionary.Count + criteriaDictionary.Values.Sum(c => c.PrerequisiteCriteria.Count));
             p *= 100;
             UpdateWorkerProgress((int)p, criteria.Name, "Scoring");
             //give the worker some time to update - otherwise the thread gets blocked for some reason.
@@ -313,9 +313,9 @@ namespace SPAInternal
                     // For any criteria with prerequisites the cache entry exists here, because the
                     // first pass scored them for every project.
                     Score ds = preCalculatedScores[extractedTaskInformation].Where(p => p.CriteriaId == item.FilterId).FirstOrDefault();
-                    // A prerequisite must also be among the picked criteria, since an id missing
-                    // from criteriaDictionary throws here.
-                    Criteria prerequisiteCriteria = criteriaDictionary[item.FilterId];
+                    // Like the first pass, looked up among all loaded criteria, so a prerequisite
+                    // need not be referenced by a report item.
+                    Criteria prerequisiteCriteria = loadedCriteriaDictionary[item.FilterId];
 
                     // A prerequisite with no cached score is skipped and does not fail the check.
                     if (ds != null && prerequisiteCriteria != null)
@@ -358,12 +358,13 @@ namespace SPAInternal
         }
 
         /// <summary>
-        /// On the standard path the task list must hold unique UniqueIDs for ToDictionary, and must
-        /// be non-empty when FilterName is set.
+        /// On the standard path the task list must hold unique UniqueIDs for ToDictionary. Every
+        /// score carries the criteria's FilterId as its CriteriaId.
         /// </summary>
         public Score ScoreCriteria(Criteria criteria, List<IBelrovelTask> tasks, ProjectInformation projectInfo, ProjectItemData projectItem)
         {
             Score s = new Score();
+            s.CriteriaId = criteria.FilterId;
 
             if (criteria.ScoringSource == ScoringSource.ProjectFile)
             {
@@ -379,7 +380,7 @@ namespace SPAInternal
                     // The group prefix is taken from the first task and applied to every match, so
                     // all tasks are expected to share it; without '|' the plain number is the key.
                     string groupID = projectItem.Name;
-                    if(tasks[0].UniqueID.Contains("|"))
+                    if(tasks.Count > 0 && tasks[0].UniqueID.Contains("|"))
                     {
                         groupID = tasks[0].UniqueID.Substring(0, tasks[0].UniqueID.LastIndexOf('|'));
                         groupSet = true;
@@ -429,7 +430,8 @@ namespace SPAInternal
             {
                 ISPACriteria definition = CriteriaPluginManager.Instance.GetCriteriaById(criteria.CriteriaId);
 
-                // A missing plug-in yields a score with only ErrorText set and default counts.
+                // A missing plug-in yields a score with only ErrorText and the id set, and default
+                // counts.
                 if (definition == null)
                 {
                     s.ErrorText = "Error loading scoring plugin.  ID: " + criteria.CriteriaId + " for criteria " + criteria.Name;
@@ -462,8 +464,8 @@ namespace SPAInternal
 
                     WriteLogLine(LogType.Informational, "Calling PerformCalculation");
 
-                    // When the calculation returns false, the score keeps its defaults and gets no
-                    // error text.
+                    // When the calculation returns false, the score keeps its defaults and gets the
+                    // plug-in's error as its error text.
                     if (definition.PerformCalculation(tasks, projectInfo))
                     {
                         WriteLogLine(LogType.Informational, "PerformCalculation completed successfully");
@@ -471,7 +473,6 @@ namespace SPAInternal
                         s.Total = definition.GetTotal();
                         s.Percent = definition.GetScore();
                         s.Raw = definition.GetScore();
-                        s.CriteriaId = criteria.FilterId;
                         s.MatchedIds = definition.GetMarkedTasks().ToList();
                         // Marked ids are matched against full UniqueIDs, and each matched task
                         // must be a BelrovelTaskBase or the cast throws; MatchedTasks follows
@@ -487,6 +488,10 @@ namespace SPAInternal
                         {
                             s.AdditionalInformation = tempAddInfo;
                         }
+                    }
+                    else
+                    {
+                        s.ErrorText = "Error calculating criteria " + criteria.Name + ": " + definition.LastError();
                     }
                 }
             }
@@ -564,15 +569,14 @@ namespace SPAInternal
                         currentCriteriaPrereqs.Add(item.FilterId);
                         // A prerequisite whose recorded list already holds the current criteria
                         // counts as a cycle: with B requiring A listed before A requiring B,
-                        // processing A finds A in B's list. Since the matched key equals the
-                        // current FilterId, the referenced name is the current criteria's own.
+                        // processing A finds A in B's list, and the message names B.
                         if (criteriaPrereqDict.ContainsKey(item.FilterId))
                         {
                             foreach (string key in criteriaPrereqDict[item.FilterId])
                             {
                                 if (key == criteria.FilterId)
                                 {
-                                    return "Criteria " + criteria.Name + " has pre-requisites that depend on this criteria.  The criteria name: " + criteriaList.First(c => c.FilterId == key).Name + " is referenced.";
+                                    return "Criteria " + criteria.Name + " has pre-requisites that depend on this criteria.  The criteria name: " + criteriaList.First(c => c.FilterId == item.FilterId).Name + " is referenced.";
                                 }
                             }
                         }
