@@ -84,18 +84,24 @@ namespace SPA.Tests
             var tasks = Extract(file, out info);
             // the filter criteria scores 2 of 6, yellow; the report's criteria needs it green
             var crew = new Criteria { ScoringSource = ScoringSource.ProjectFile, FilterName = "Crew tasks" };
-            Criteria late = AnalyzeCommand.CreateCriteria().Single(c => c.Name == "Delinquent Tasks");
+            List<Criteria> all = AnalyzeCommand.CreateCriteria();
+            Criteria late = all.Single(c => c.Name == "Delinquent Tasks");
             late.PrerequisiteCriteria.Add(new PrerequisiteCriteriaItem { FilterId = crew.FilterId, IsEqual = true, ScoreCardColor = ScorecardColors.ScorecardGreen });
+            // a pass/fail prerequisite is graded as the scorecard shows it: the schedule has a status date, green
+            Criteria incomplete = all.Single(c => c.Name == "Incomplete Tasks"), status = all.Single(c => c.Name == "Project Has Status Date");
+            incomplete.PrerequisiteCriteria.Add(new PrerequisiteCriteriaItem { FilterId = status.FilterId, IsEqual = true, ScoreCardColor = ScorecardColors.ScorecardGreen });
             var report = new ReportItem();
             report.ReportItems.Add(new ReportItemInformation { CriteriaId = late.FilterId });
+            report.ReportItems.Add(new ReportItemInformation { CriteriaId = incomplete.FilterId });
             var reportSet = new ReportSetItem();
             reportSet.ReportItems.Add(report);
 
             var engine = new ScoringEngine();
             Assert.True(engine.PerformScore(new ScoringInputItems { ReportItems = new List<ReportSetItem> { reportSet },
-                CriteriaList = new List<Criteria> { late, crew }, ExtractedTasksByProject = tasks,
+                CriteriaList = new List<Criteria> { late, crew, incomplete, status }, ExtractedTasksByProject = tasks,
                 ProjectInfo = new Dictionary<string, ProjectInformation> { { file, info } } }));
             Assert.False(engine.Scores.Single().Value[late.FilterId].PrerequisitesSatisfied);
+            Assert.True(engine.Scores.Single().Value[incomplete.FilterId].PrerequisitesSatisfied);
         }
 
         [Fact]

@@ -507,7 +507,7 @@ namespace SPAInternal
         public ScorecardColors GradeScore(Criteria criteria, Score score)
         {
             ScorecardColors color = ScorecardColors.ScorecardRed;
-            double sc = score.Percent;
+            double sc = ScoringHelper.GetScoringValue(criteria, score);
 
             if (criteria.Grading == GradingType.Ideal)
             {
@@ -524,10 +524,14 @@ namespace SPAInternal
                 if (sc > leftMax && sc <= Left2ndMax) color = ScorecardColors.ScorecardYellow;
                 if (sc < leftMin && sc >= Left2ndMin) color = ScorecardColors.ScorecardYellow;
             }
+            else if (criteria.Grading == GradingType.BooleanGrade)
+            {
+                color = sc != 0 ? ScorecardColors.ScorecardRed : ScorecardColors.ScorecardGreen;
+            }
             else
             {
                 // LowerIsBetter with LeftValue 10 and MiddleValue 20: 5 is Green, 15 Yellow, 25 Red;
-                // any other grading but Ideal swaps Green and Red.
+                // HigherIsBetter swaps Green and Red.
                 if (sc <= criteria.LeftValue)
                     color = criteria.Grading == GradingType.LowerIsBetter ? ScorecardColors.ScorecardGreen : ScorecardColors.ScorecardRed;
                 else if (sc < criteria.MiddleValue)
