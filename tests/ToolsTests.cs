@@ -99,8 +99,13 @@ namespace SPA.Tests
             {
                 ProjectFileName = Data("dcma.xml"), LOEMappingRelationship = MappingRelationship.LOEFieldIndicatesValue, LOEFilterName = "LOE"
             }, null);
+            // the filter also on a project already open
+            DCMATool byFilterOnOpen = new DCMATool(Open(Data("dcma.xml")), new DCMASettings
+            {
+                LOEMappingRelationship = MappingRelationship.LOEFieldIndicatesValue, LOEFilterName = "LOE"
+            }, null);
 
-            foreach (DCMATool tool in new[] { byFlag, byFilter })
+            foreach (DCMATool tool in new[] { byFlag, byFilter, byFilterOnOpen })
             {
                 Assert.True(tool.calculate());
                 Assert.Equal(5, tool.numTotalTasks());

@@ -77,6 +77,10 @@ namespace SPA.Tools.dcma
                 UpdateProgress(0, "Showing all tasks... (this may take a few moments with larger projects)");
                 SPAInternal.ProjectUtils.TryShowAllTasks(app);
             }
+            else
+            {
+                app = project.Application;
+            }
         }
 
         public bool calculate()
