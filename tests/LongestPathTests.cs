@@ -49,6 +49,11 @@ namespace SPA.Tests
             Assert.Equal(0, cp.calculatePath(new DateTime(2024, 1, 1, 8, 0, 0), Row(4)));
             Assert.Equal(1, cp.TotalPaths);
             Assert.Equal(new[] { "11 12 13" }, Paths(cp));
+
+            // traced again to the project end: the new paths alone, however often they are read
+            Assert.Equal(0, cp.calculatePath(new DateTime(2024, 1, 1, 8, 0, 0), new DateTime(2024, 1, 10, 17, 0, 0)));
+            Assert.Equal(Paths(cp), Paths(cp));
+            Assert.Equal(new[] { "11 12 13 17", "11 14 15 17" }, Paths(cp));
         }
 
         [Fact]

@@ -42,7 +42,7 @@ namespace SPA.Tools.criticalpath
         {
             get
             {
-                if (criticalPaths.Count != totalPaths) // haven't built the paths yet
+                if (criticalPaths.Count == 0) // haven't built the paths yet
                 {
                     foreach (string uid in longestNodes)
                     {
@@ -270,6 +270,7 @@ namespace SPA.Tools.criticalpath
             cpref = new Dictionary<string, List<string>>();
             cpstats = new Dictionary<string, long>();
             longestNodes = new List<string>();
+            criticalPaths.Clear();
 
             toolUtils.buildData();
             successors = toolUtils.buildSuccessors();
