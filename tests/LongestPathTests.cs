@@ -72,6 +72,31 @@ namespace SPA.Tests
             Assert.Equal(2400, cp.LongestPathLength);
         }
 
+        [Fact]
+        public void ABaselineTraceWeighsBaselineDatesAndAFractionalLagCounts()
+        {
+            // from 3 January on the baseline: Survey (baseline to 5 January) is in range, though it now ends on the 2nd
+            CriticalPath cp = Open("longestpath-baseline.xml");
+            cp.UseBaseline = true;
+            Assert.Equal(0, cp.calculatePath(new DateTime(2024, 1, 3, 8, 0, 0), new DateTime(2024, 1, 5, 17, 0, 0)));
+            Assert.Equal(new[] { "3 4" }, Paths(cp));
+
+            // Survey's lag of 2.5 days makes Groundwork the one driver of Handover
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            File.WriteAllText(file, File.ReadAllText(Data("longestpath.xml")).Replace("SS+2 days", "SS+2.5 days"));
+            try
+            {
+                cp = Open(file);
+                Assert.Equal(0, cp.calculatePath(new DateTime(2024, 1, 1, 8, 0, 0), new DateTime(2024, 1, 10, 17, 0, 0)));
+                Assert.Equal(new[] { "11 14 15 17" }, Paths(cp));
+                Assert.Equal(4080, cp.LongestPathLength);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
         [Theory]
         [InlineData("tiedchain.xml", new[] { "2 3", "2 4 5 6 7" })] // (unique ids) an end that runs on into another tied end is dropped, whatever its row
         [InlineData("ffcount.xml", new[] { "7 8" })] // a longer FF link that the task's own duration outweighs counts one path

@@ -366,7 +366,7 @@ namespace SPA.Tools
         /// <returns>return dep link type</returns>
         private static int getLinkLag(String tag)
         {
-            int ret = 0;
+            double ret = 0;
             int convert = 0;
 
             try
@@ -458,7 +458,7 @@ namespace SPA.Tools
 
                 try
                 {
-                    ret = int.Parse(ld);
+                    ret = double.Parse(ld);
                 }
                 catch (Exception)
                 {
@@ -470,7 +470,7 @@ namespace SPA.Tools
                 throw e;
             }
 
-            return ret * convert;
+            return (int)Math.Round(ret * convert);
         }
 
         /// <summary>

@@ -368,7 +368,7 @@ namespace SPA.Tools.criticalpath
                 #endregion
 
                 Task tsk = toolUtils.task(nuid);
-                if (ProjectUtils.ParseProjectDate(tsk.Finish) < userStart)
+                if (ProjectUtils.ParseProjectDate(useBaseline ? tsk.BaselineFinish : tsk.Finish) < userStart)
                 {
                     calc = 0;
                 }
