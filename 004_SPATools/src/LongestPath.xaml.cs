@@ -254,6 +254,14 @@ namespace SPA.Tools
 
             Globals.Log.WriteLogLine(LogType.Informational, "Initializing Worker threads");
 
+            if (fromProjectToolbar)
+            {
+                if (haveActiveTask)
+                {
+                    radioButtonListStep2.SelectedIndex = 2;
+                }
+            }
+
             settings.LongestPathUseBaseline = checkBoxStep3_1.IsChecked == true;
             settings.LongestPathShowOnePath = checkBoxStep3_2.IsChecked == true;
 
@@ -262,14 +270,6 @@ namespace SPA.Tools
             settings.LongestPathUseProjectStart = (radioButtonListStep1.SelectedIndex == 0 ? 1 : 0) != 0;
             settings.LongestPathUseProjectEnd = (radioButtonListStep2.SelectedIndex == 0 ? 1 : 0) != 0;
             settings.LongestPathUseSelectedTask = (radioButtonListStep2.SelectedIndex == 2 ? 1 : 0) != 0;
-
-            if (fromProjectToolbar)
-            {
-                if (haveActiveTask)
-                {
-                    radioButtonListStep2.SelectedIndex = 2;
-                }
-            }
 
             animatedProgressBar1.Value = 5;
 
@@ -349,7 +349,7 @@ namespace SPA.Tools
 
                             String fullpath = buildReport(settings.LongestPathShowOnePath);
 
-                            WebBrowserResults.Source = new Uri(fullpath);
+                            WebBrowserResults.Navigate(new Uri(fullpath));
 
                             buttonPrint.IsEnabled = true;
                             buttonCopyToClipboard.IsEnabled = true;
@@ -383,14 +383,14 @@ namespace SPA.Tools
 
                 ResetCalculateButton();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 textBoxProgress.AppendText("Error encountered\r\n");
                 textBoxProgress.ScrollToEnd();
 
                 animatedProgressBar1.Value = 0;
                 WebBrowserResults.Navigate((Uri)null);
-                throw ex;
+                ResetCalculateButton();
             }
         }
 
@@ -663,7 +663,8 @@ namespace SPA.Tools
             String pathNumberInStr = uriString.Substring(29);
             int pathNumber = Int32.Parse(pathNumberInStr);
 
-            filter(pathNumber);
+            if (!backgroundWorkerCriticalPathCalculation.IsBusy)
+                filter(pathNumber);
 
             e.Cancel = true;
         }

@@ -1386,7 +1386,7 @@ namespace SPA.Tools
             // The absolute path becomes a file URI. The load passes through
             // WebBrowserResults_Navigating, which lets addresses that do not start with data go
             // ahead.
-            this.WebBrowserResults.Source = new Uri(filename);
+            this.WebBrowserResults.Navigate(new Uri(filename));
             buttonPrint.IsEnabled = true;
             buttonCopyToClipboard.IsEnabled = true;
 
@@ -1396,7 +1396,8 @@ namespace SPA.Tools
         /// Intercepts browser navigation. A null Uri, used to clear the results, is allowed; any
         /// address not starting with data goes ahead, which covers loading the report and its
         /// in-page links. A data: address is a summary-table filter command, so navigation is
-        /// cancelled to keep the report on screen and the text after the prefix names the category.
+        /// cancelled to keep the report on screen and the text after the prefix names the category;
+        /// while a new compare runs, the command is ignored, as the tool is being filled.
         /// </summary>
         private void WebBrowserResults_Navigating(object sender, System.Windows.Navigation.NavigatingCancelEventArgs e)
         {
@@ -1414,6 +1415,8 @@ namespace SPA.Tools
                 return;
 
             e.Cancel = true;
+            if (backgroundWorker.IsBusy)
+                return;
            
             // 29 is the length of the prefix data:text/html;charset=utf-8, (5 for data:, 9 for
             // text/html, 1 for the semicolon, 13 for charset=utf-8 and 1 for the comma), so
