@@ -239,6 +239,8 @@ namespace SPA.Tools
                                 string linkType = getLinkType(tag);
 
                                 int lag = getLinkLag(tag); // in minutes
+                                if (tag.EndsWith("%"))
+                                    lag = lag * (int)task.Duration / 100; // a share of this predecessor's duration
 
                                 string succUID = trimDep(tag);
 
@@ -426,12 +428,20 @@ namespace SPA.Tools
 
                 switch (unit)
                 {
+                    case "h":
                     case "hr":
                     case "hrs":
+                    case "hour":
+                    case "hours":
+                    case "ehr":
+                    case "ehrs":
                         convert = 60;
                         break;
+                    case "m":
                     case "min":
                     case "mins":
+                    case "emin":
+                    case "emins":
                         convert = 1;
                         break;
 
@@ -443,9 +453,20 @@ namespace SPA.Tools
                         convert = 8 * 60;
                         break;
 
+                    case "w":
                     case "wk":
                     case "wks":
+                    case "week":
+                    case "weeks":
+                    case "ewk":
+                    case "ewks":
                         convert = 40 * 60; // 40 hours per week
+                        break;
+
+                    case "mo":
+                    case "mon":
+                    case "mons":
+                        convert = 20 * 8 * 60; // 20 days per month
                         break;
 
                     case "%":

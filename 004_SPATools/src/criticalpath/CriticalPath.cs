@@ -533,11 +533,11 @@ namespace SPA.Tools.criticalpath
             return retval;
         }
 
-        private static int calculateDuration(DateTime start, DateTime finish)
+        private int calculateDuration(DateTime start, DateTime finish)
         {
             long diff = finish.Ticks - start.Ticks;
             TimeSpan tspan = new TimeSpan(diff);
-            double dur = tspan.TotalDays * (5.0 / 7.0) * 8 * 60;
+            double dur = tspan.TotalDays * (5.0 / 7.0) * project.HoursPerDay * 60;
             return (int)dur;
         }
 
@@ -634,7 +634,7 @@ namespace SPA.Tools.criticalpath
                 {
                     DateTime bsTest = (DateTime)mTask.BaselineStart;
                     DateTime bfTest = (DateTime)mTask.BaselineFinish;
-                    int bdTest = (int)mTask.Duration;
+                    int bdTest = (int)mTask.BaselineDuration;
                 }
                 catch (Exception)
                 {
