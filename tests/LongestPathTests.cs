@@ -49,6 +49,11 @@ namespace SPA.Tests
             Assert.Equal(0, cp.calculatePath(new DateTime(2024, 1, 1, 8, 0, 0), Row(4)));
             Assert.Equal(1, cp.TotalPaths);
             Assert.Equal(new[] { "11 12 13" }, Paths(cp));
+
+            // traced again to the project end: the new paths alone, however often they are read
+            Assert.Equal(0, cp.calculatePath(new DateTime(2024, 1, 1, 8, 0, 0), new DateTime(2024, 1, 10, 17, 0, 0)));
+            Assert.Equal(Paths(cp), Paths(cp));
+            Assert.Equal(new[] { "11 12 13 17", "11 14 15 17" }, Paths(cp));
         }
 
         [Fact]
@@ -65,6 +70,31 @@ namespace SPA.Tests
             Assert.Equal(0, cp.calculatePath(new DateTime(2024, 1, 1, 8, 0, 0), Row(4)));
             Assert.Equal(new[] { "31 33 34" }, Paths(cp));
             Assert.Equal(2400, cp.LongestPathLength);
+        }
+
+        [Fact]
+        public void ABaselineTraceWeighsBaselineDatesAndAFractionalLagCounts()
+        {
+            // from 3 January on the baseline: Survey (baseline to 5 January) is in range, though it now ends on the 2nd
+            CriticalPath cp = Open("longestpath-baseline.xml");
+            cp.UseBaseline = true;
+            Assert.Equal(0, cp.calculatePath(new DateTime(2024, 1, 3, 8, 0, 0), new DateTime(2024, 1, 5, 17, 0, 0)));
+            Assert.Equal(new[] { "3 4" }, Paths(cp));
+
+            // Survey's lag of 2.5 days makes Groundwork the one driver of Handover
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            File.WriteAllText(file, File.ReadAllText(Data("longestpath.xml")).Replace("SS+2 days", "SS+2.5 days"));
+            try
+            {
+                cp = Open(file);
+                Assert.Equal(0, cp.calculatePath(new DateTime(2024, 1, 1, 8, 0, 0), new DateTime(2024, 1, 10, 17, 0, 0)));
+                Assert.Equal(new[] { "11 14 15 17" }, Paths(cp));
+                Assert.Equal(4080, cp.LongestPathLength);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         [Theory]

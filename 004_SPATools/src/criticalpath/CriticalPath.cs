@@ -42,7 +42,7 @@ namespace SPA.Tools.criticalpath
         {
             get
             {
-                if (criticalPaths.Count != totalPaths) // haven't built the paths yet
+                if (criticalPaths.Count == 0) // haven't built the paths yet
                 {
                     foreach (string uid in longestNodes)
                     {
@@ -270,6 +270,7 @@ namespace SPA.Tools.criticalpath
             cpref = new Dictionary<string, List<string>>();
             cpstats = new Dictionary<string, long>();
             longestNodes = new List<string>();
+            criticalPaths.Clear();
 
             toolUtils.buildData();
             successors = toolUtils.buildSuccessors();
@@ -367,7 +368,7 @@ namespace SPA.Tools.criticalpath
                 #endregion
 
                 Task tsk = toolUtils.task(nuid);
-                if (ProjectUtils.ParseProjectDate(tsk.Finish) < userStart)
+                if (ProjectUtils.ParseProjectDate(useBaseline ? tsk.BaselineFinish : tsk.Finish) < userStart)
                 {
                     calc = 0;
                 }
@@ -532,11 +533,11 @@ namespace SPA.Tools.criticalpath
             return retval;
         }
 
-        private static int calculateDuration(DateTime start, DateTime finish)
+        private int calculateDuration(DateTime start, DateTime finish)
         {
             long diff = finish.Ticks - start.Ticks;
             TimeSpan tspan = new TimeSpan(diff);
-            double dur = tspan.TotalDays * (5.0 / 7.0) * 8 * 60;
+            double dur = tspan.TotalDays * (5.0 / 7.0) * project.HoursPerDay * 60;
             return (int)dur;
         }
 
@@ -633,7 +634,7 @@ namespace SPA.Tools.criticalpath
                 {
                     DateTime bsTest = (DateTime)mTask.BaselineStart;
                     DateTime bfTest = (DateTime)mTask.BaselineFinish;
-                    int bdTest = (int)mTask.Duration;
+                    int bdTest = (int)mTask.BaselineDuration;
                 }
                 catch (Exception)
                 {
