@@ -352,7 +352,7 @@ namespace SPACommon
             return (lagnum * multiplier);
         }
 
-        private static string trimDep(string tag)
+        public static string trimDep(string tag)
         {
             int iStart = 0;
             int iLBS = tag.LastIndexOf('\\');

@@ -163,9 +163,7 @@ namespace SPACriteria
                         foreach (string s in succ)
 					    {
 						    // the task number alone, without a link type or lag such as "FS+2 days"
-						    int end = s.LastIndexOf('\\') + 1;
-						    while (end < s.Length && Char.IsDigit(s[end])) { end++; }
-						    string tag = s.Substring(0, end);
+						    string tag = SPACommon.TaskDependencyHelper.trimDep(s);
 						    if (!s.Contains(@"\"))
 						    {
 							    tag = t.Project + @"\" + tag;
