@@ -136,13 +136,13 @@ namespace Renderers
 
         private void AddLine(int y)
         {
-            var l = new Panel();
-            l.Location = new System.Drawing.Point(0, y);
-            l.Width = Width;
-            l.Height = 1;
-            l.Anchor = AnchorStyles.Right | AnchorStyles.Left | AnchorStyles.Top;
-            l.BackColor = System.Drawing.Color.LightGray;
-            Controls.Add(l);
+            var line = new Panel();
+            line.Location = new System.Drawing.Point(0, y);
+            line.Width = Width;
+            line.Height = 1;
+            line.Anchor = AnchorStyles.Right | AnchorStyles.Left | AnchorStyles.Top;
+            line.BackColor = System.Drawing.Color.LightGray;
+            Controls.Add(line);
         }
 
         /// <summary> 
