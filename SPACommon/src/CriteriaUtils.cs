@@ -21,8 +21,6 @@ namespace SPACommon
 
 			if (!task.Summary)
 			{
-				double duration = task.Duration;
-
 				double value = this.DurationValueIn(
 													DurationUnits.Days,
 													task,
@@ -42,8 +40,6 @@ namespace SPACommon
 
 			if (!task.Summary)
 			{
-				double duration = task.Duration;
-
 				if (task.Duration == 0)
 					found = true;
 			}
@@ -185,7 +181,6 @@ namespace SPACommon
 
 			bool summary = task.Summary;
 			DateTime actFinish = task.ActualFinish;
-			object val = task.ConstraintType;
 			SAL.ConstraintType constraintType = task.ConstraintType;
 
 			if (!summary &&
@@ -374,8 +369,7 @@ namespace SPACommon
 			SAL.TaskRelationship tr = SAL.TaskRelationship.FinishToStart;
 
 			int pred = Convert.ToInt32(predTask.ID);
-			string preds = "";
-			preds = task.Predecessors;
+			string preds = task.Predecessors;
 			string[] sPreds = preds.Split(delimS1);
 
 			string val = String.Empty;
@@ -421,8 +415,7 @@ namespace SPACommon
 			char[] delimS2 = new Char[]{'F', 'S'};
 
 			int pred = Convert.ToInt32(predTask.ID);
-			string preds = "";
-			preds = task.Predecessors;
+			string preds = task.Predecessors;
 			string[] sPreds = preds.Split(delimS1);
 
 			string val = String.Empty;
@@ -1222,7 +1215,7 @@ namespace SPACommon
 					break;
 				case CriteriaFieldType.VAC:
 					if (task.VAC != null)
-						stringVal = task.VAC.ToString();
+						stringVal = task.VAC;
 					break;
 				case CriteriaFieldType.WBS:
 					stringVal = task.WBS;
