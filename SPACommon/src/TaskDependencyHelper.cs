@@ -10,7 +10,7 @@ namespace SPACommon
         private Dictionary<string, double> linkLagTable;
         private Dictionary<string, List<string>> successors;
         private Dictionary<string, List<string>> predecessors;
-        private Dictionary<string, TaskRelationship> taskLineTypes;
+        private Dictionary<string, TaskRelationship> taskLinkTypes;
         private List<IBelrovelTask> tasks = null;
         private double dayDuration;
         #endregion
@@ -54,12 +54,12 @@ namespace SPACommon
         {
             get
             {
-                if (taskLineTypes == null)
+                if (taskLinkTypes == null)
                 {
-                    taskLineTypes = new Dictionary<string, TaskRelationship>();
+                    taskLinkTypes = new Dictionary<string, TaskRelationship>();
                 }
 
-                return taskLineTypes;
+                return taskLinkTypes;
             }
         }
         #endregion
@@ -108,24 +108,24 @@ namespace SPACommon
 
                     foreach (string successor in successorArray)
                     {
-                        TaskRelationship lineType;
+                        TaskRelationship linkType;
                         string sLinkType = getLinkType(successor);
                         switch (sLinkType)
                         {
                             case "FS":
-                                lineType = TaskRelationship.FinishToStart;
+                                linkType = TaskRelationship.FinishToStart;
                                 break;
                             case "FF":
-                                lineType = TaskRelationship.FinishToFinish;
+                                linkType = TaskRelationship.FinishToFinish;
                                 break;
                             case "SS":
-                                lineType = TaskRelationship.StartToStart;
+                                linkType = TaskRelationship.StartToStart;
                                 break;
                             case "SF":
-                                lineType = TaskRelationship.StartToFinish;
+                                linkType = TaskRelationship.StartToFinish;
                                 break;
                             default:
-                                lineType = TaskRelationship.None;
+                                linkType = TaskRelationship.None;
                                 break;
                         }
 
@@ -156,8 +156,8 @@ namespace SPACommon
 
                             string key = ids[sTrimmedDependency];
 
-                            this.TaskLinkTypes.Add(task.UniqueID.ToString() + "/" + key, lineType);
-                            this.linkLagTable.Add(task.UniqueID.ToString() + "/" + key, lag);
+                            this.TaskLinkTypes.Add(task.UniqueID + "/" + key, linkType);
+                            this.linkLagTable.Add(task.UniqueID + "/" + key, lag);
                             newSuccessors.Add(ids[sTrimmedDependency]);
                         }
                     }
