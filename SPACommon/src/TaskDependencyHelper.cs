@@ -188,8 +188,8 @@ namespace SPACommon
 
             tagArray = tag.Split(fileSeperator);
             int lastIndex = tagArray.Length;
-            string taskNumberString = tagArray[lastIndex - 2];
-            string projectString = taskNumberString.Substring(0, taskNumberString.Length - 4);
+            string projectFileName = tagArray[lastIndex - 2];
+            string projectString = projectFileName.Substring(0, projectFileName.Length - 4);
 
             return projectString + @"\" + tagArray[lastIndex - 1];
         }
