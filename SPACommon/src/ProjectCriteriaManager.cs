@@ -57,7 +57,7 @@ namespace SPACommon
             List<CriteriaFieldDefinition> criteriaFields = new List<CriteriaFieldDefinition>();
             foreach (CriteriaFieldDefinition field in this.criteriaFields)
             {
-                if ((field.Designation == CriteriaFieldDesignation.UserDefined) && (field.FieldType +"").ToString().StartsWith(fieldType))
+                if ((field.Designation == CriteriaFieldDesignation.UserDefined) && field.FieldType.ToString().StartsWith(fieldType))
                 {
                     criteriaFields.Add(field);
                 }
