@@ -122,7 +122,7 @@ namespace SPACommon.Objects
         {
             if (total == 0)
                 return; // cannot divide by 0
-            percent = ((float)matched / total) * 100.0f;
+            percent = (matched / total) * 100.0f;
         }
         #endregion
 
