@@ -294,8 +294,7 @@ namespace SPACommon.Objects
         #region overrided methods
         public override bool Equals(object obj)
         {
-            if (obj
-                 is Criteria)
+            if (obj is Criteria)
             {
                 Criteria otherCriteria = obj as Criteria;
                 return
