@@ -15,7 +15,7 @@ namespace SPACriteria
 		private double numeratorTotal = 0;
 		private double denominatorTotal = 0;
 
-		private float score = (float)0.0;
+		private float score = 0.0f;
 
 		public CostPerformanceIndex()
 		{
@@ -77,9 +77,9 @@ namespace SPACriteria
 				}
 			}
 
-			if (denominatorTotal > (double)0)
+			if (denominatorTotal > 0)
 			{
-				score = (float)((double)numeratorTotal / denominatorTotal);
+				score = (float)(numeratorTotal / denominatorTotal);
 			}
 
 			return ret_val;
@@ -94,9 +94,9 @@ namespace SPACriteria
 			ResetLastError();	
 	
 			this.markedTasks.Clear();
-			this.numeratorTotal = (double)0.0;
-			this.denominatorTotal = (double)0.0;
-			this.score = (float)0.0;
+			this.numeratorTotal = 0.0;
+			this.denominatorTotal = 0.0;
+			this.score = 0.0f;
 			this.matchCount = 0;
 			this.totalCount = 0;
 		}

@@ -12,7 +12,7 @@ namespace SPACriteria
 		private List<string> markedTasks = new List<string>();
 		private int matchCount = 0;
 		private int totalCount = 0;
-		private float score = (float)0.0;
+		private float score = 0.0f;
 		private string additionalInformation = "";
 
 		public string CriteriaName()
@@ -224,7 +224,7 @@ namespace SPACriteria
 	
 			this.markedTasks.Clear();
 			this.additionalInformation = "";
-			this.score = (float)0.0;
+			this.score = 0.0f;
 			this.matchCount = 0;
 			this.totalCount = 0;
 		}

@@ -108,7 +108,7 @@ namespace SPACriteria
 
             if (totalCount > 0)
             {
-                score = (float)((float)matchCount / (float)totalCount) * 100;
+                score = (float)matchCount / totalCount * 100;
             }
 
             return true;
