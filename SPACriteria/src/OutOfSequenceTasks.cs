@@ -79,10 +79,10 @@ namespace SPACriteria
                             bool is_pred_external = predTask.ExternalTask;
                             if ((predTask.UniqueID != t.UniqueID) || is_pred_external)
                             {
+                                bool taskFinished = false;
                                 bool predFinished = false;
                                 bool predStarted = false;
-                                bool startedFinished = false;
-                                bool startedStarted = false;
+                                bool taskStarted = false;
 
                                 DateTime tFinished = t.ActualFinish;
                                 DateTime tStarted = t.ActualStart;
@@ -91,19 +91,19 @@ namespace SPACriteria
 
                                 if (tFinished != DateTime.MinValue)
                                 {
-                                    predFinished = true;
+                                    taskFinished = true;
                                 }
                                 if (predFinishedTime != DateTime.MinValue)
                                 {
-                                    predStarted = true;
+                                    predFinished = true;
                                 }
                                 if (tStarted != DateTime.MinValue)
                                 {
-                                    startedStarted = true;
+                                    taskStarted = true;
                                 }
                                 if (predStartedTime != DateTime.MinValue)
                                 {
-                                    startedFinished = true;
+                                    predStarted = true;
                                 }
 
                                 bool isOutOfSequence = false;
@@ -112,28 +112,28 @@ namespace SPACriteria
                                 switch (relationship)
                                 {
                                     case SAL.TaskRelationship.FinishToFinish:
-                                        if ((predFinished) && (!predStarted))
+                                        if ((taskFinished) && (!predFinished))
                                         {
                                             isOutOfSequence = true;
                                         }
                                         break;
                                     case SAL.TaskRelationship.FinishToStart:
-                                        if (!predStarted)
+                                        if (!predFinished)
                                         {
-                                            if (startedStarted)
+                                            if (taskStarted)
                                             {
                                                 isOutOfSequence = true;
                                             }
                                         }
                                         break;
                                     case SAL.TaskRelationship.StartToFinish:
-                                        if ((predFinished) && (!startedFinished))
+                                        if ((taskFinished) && (!predStarted))
                                         {
                                             isOutOfSequence = true;
                                         }
                                         break;
                                     case SAL.TaskRelationship.StartToStart:
-                                        if ((startedStarted) && (!startedFinished))
+                                        if ((taskStarted) && (!predStarted))
                                         {
                                             isOutOfSequence = true;
                                         }
