@@ -19,16 +19,16 @@ namespace SPACriteria
             get { return thePath; }
         }
 
-	    public bool calculatePath(List<IBelrovelTask> project)
+	    public bool calculatePath(List<IBelrovelTask> tasks)
 	    {
-		    doCalculation(project);
+		    doCalculation(tasks);
 
 		    return found_loop;
 	    }
 
-	    private void doCalculation(List<IBelrovelTask> project)
+	    private void doCalculation(List<IBelrovelTask> tasks)
 	    {
-            tasks = project;
+            this.tasks = tasks;
 
 		    List<IBelrovelTask> all_starts = new List<IBelrovelTask>();
 		    foreach(IBelrovelTask t in tasks)
@@ -53,12 +53,12 @@ namespace SPACriteria
 				    return;
 			    }
 
-			    surf(project, start_task, new List<IBelrovelTask>());
+			    surf(tasks, start_task, new List<IBelrovelTask>());
 		    }
 
 	    }
 
-	    public void surf(List<IBelrovelTask> project, IBelrovelTask t, List<IBelrovelTask> cp_in)
+	    public void surf(List<IBelrovelTask> tasks, IBelrovelTask t, List<IBelrovelTask> cp_in)
 	    {
 		    if (found_loop)
 		    {
@@ -84,12 +84,12 @@ namespace SPACriteria
 
 		    cp_local.Add(t);
 		    // get successors
-		    List<IBelrovelTask> suc = GetSuccessors(project, t);
+		    List<IBelrovelTask> suc = GetSuccessors(tasks, t);
 		    if (suc != null)
 		    {
 			    foreach(IBelrovelTask t_suc in suc)
 			    {	
-				    surf(project, t_suc, cp_local);
+				    surf(tasks, t_suc, cp_local);
 			    }
 		    }
 	    }
@@ -122,11 +122,11 @@ namespace SPACriteria
 
 	    }
 
-	    public List<IBelrovelTask> GetSuccessors(List<IBelrovelTask> project, IBelrovelTask task)
+	    public List<IBelrovelTask> GetSuccessors(List<IBelrovelTask> tasks, IBelrovelTask task)
 	    {
 		    if (successors == null)
 		    {
-			    buildSuccessors(project);
+			    buildSuccessors(tasks);
 		    }
 
 		    if (!successors.ContainsKey(task.UniqueID))
@@ -136,12 +136,10 @@ namespace SPACriteria
 		    return successors[task.UniqueID];
 	    }
 
-	    private void buildSuccessors(List<IBelrovelTask> project)
+	    private void buildSuccessors(List<IBelrovelTask> tasks)
 	    {
 		    taskDict = new Dictionary<string, IBelrovelTask>();
 		    successors = new Dictionary<string, List<IBelrovelTask>>();
-
-		    List<IBelrovelTask> tasks = project;
 
             foreach (IBelrovelTask t in tasks)
 		    {
