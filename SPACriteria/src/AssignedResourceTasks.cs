@@ -111,7 +111,7 @@ namespace SPACriteria
 
             foreach (IBelrovelTask t in tasks)
             {
-                if (t != null == true)
+                if (t != null)
                 {
                     if (Utils.IsNoAssignedResourceTask(t) == true)
                     {

@@ -133,7 +133,7 @@ namespace SPACriteria
 
             foreach (IBelrovelTask t in tasks)
             {
-                if (t != null == true)
+                if (t != null)
                 {
                     if ((Utils.IsCompleteTask(t) == false) ||
                         (Utils.IsMilestoneTask(t) == true))
