@@ -55,7 +55,6 @@ namespace SPACriteria
         public bool PerformCalculation(List<IBelrovelTask> tasks, ProjectInformation projectInformation)
         {
             System.DateTime statusDate = System.DateTime.Now;
-            statusDate = System.DateTime.Now;
             if (tasks.Count > 0)
             {
                 if (tasks[0].StatusDate != System.DateTime.MinValue)
@@ -74,15 +73,10 @@ namespace SPACriteria
                 if (ltask == null) continue;
                 if (ltask.Summary == false)
                 {
-                    System.DateTime ES = System.DateTime.MinValue;
-                    System.DateTime EF = System.DateTime.MinValue;
-                    System.DateTime AS = System.DateTime.MinValue;
-                    System.DateTime AF = System.DateTime.MinValue;
-
-                    ES = ltask.Start;
-                    EF = ltask.Finish;
-                    AS = ltask.ActualStart;
-                    AF = ltask.ActualFinish;
+                    System.DateTime ES = ltask.Start;
+                    System.DateTime EF = ltask.Finish;
+                    System.DateTime AS = ltask.ActualStart;
+                    System.DateTime AF = ltask.ActualFinish;
 
                     if ((ES <= statusDate && AS == System.DateTime.MinValue) || (EF <= statusDate && AF == System.DateTime.MinValue))
                     {

@@ -61,10 +61,9 @@ namespace SPACriteria
         public bool PerformCalculation(List<IBelrovelTask> tasks, ProjectInformation projectInformation)
         {
             bool returnStatus = true;
-            DateTime statusDate = DateTime.MinValue;
+            DateTime statusDate = DateTime.Now;
 
             CriteriaUtils utils = new CriteriaUtils();
-            statusDate = DateTime.Now;
             if (tasks.Count > 0 && tasks[0].StatusDate != DateTime.MinValue)
                 statusDate = tasks[0].StatusDate;
 
