@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using MSProject = Microsoft.Office.Interop.MSProject;
 using SPACommon;
-using SPACriteria;
 using SAL;
 
 namespace SPACriteria

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Microsoft.Office.Interop.MSProject;
 using SPACommon;
 using SAL;   //FOR INTEROP/NON-INTEROP
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Microsoft.Office.Interop.MSProject;
 using SPACommon;
 using SAL;   //FOR INTEROP/NON-INTEROP
 

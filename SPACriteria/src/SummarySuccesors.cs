@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SAL;
-using MSProject = Microsoft.Office.Interop.MSProject;
 using SPACommon;
 
 namespace SPACriteria

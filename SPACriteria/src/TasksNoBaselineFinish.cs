@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MSProject = Microsoft.Office.Interop.MSProject;
 using SPACommon;
 using SPACriteria;
 using SAL;
