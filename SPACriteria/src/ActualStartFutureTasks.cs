@@ -50,8 +50,6 @@ namespace SPACriteria
 		{
             DateTime dataDate = System.DateTime.Today;
 
-            CriteriaUtils utils = new CriteriaUtils();
-
 			bool ret_val = true;
 			Reset();
 
@@ -60,7 +58,6 @@ namespace SPACriteria
 				if (t != null)
 				{
                 	bool is_summary = t.Summary;
-					bool is_milestone = utils.IsMilestoneTask(t);
 					DateTime AF = t.ActualFinish;
                     DateTime AS = t.ActualStart;
 

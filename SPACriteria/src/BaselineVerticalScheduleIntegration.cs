@@ -54,8 +54,6 @@ namespace SPACriteria
             bool returnValue = true;
             this.Reset();
 
-            CriteriaUtils cutils = new CriteriaUtils();
-
             bool startMatch;
             bool finishMatch;
             bool illegal;

@@ -62,8 +62,6 @@ namespace SPACriteria
                 }
             }
 
-            CriteriaUtils cutils = new CriteriaUtils();
-
             bool returnValue = true;
             this.Reset();
 

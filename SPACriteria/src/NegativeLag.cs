@@ -47,7 +47,6 @@ namespace SPACriteria
 
             Reset();
 
-            CriteriaUtils utils = new CriteriaUtils();
             foreach (IBelrovelTask task in tasks)
             {
                 if (task != null)

@@ -48,8 +48,6 @@ namespace SPACriteria
             bool ret_val = true;
 			Reset();
 
-			CriteriaUtils utils = new CriteriaUtils();
-
 			// create a map of tasks by their id's to look up the predecessor task
 			Dictionary<string, SAL.IBelrovelTask> taskMap = new Dictionary<string, SAL.IBelrovelTask>();
 			foreach(SAL.IBelrovelTask t in tasks)

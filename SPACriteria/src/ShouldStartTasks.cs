@@ -62,7 +62,6 @@ namespace SPACriteria
             bool returnStatus = true;
             DateTime statusDate = DateTime.Now;
 
-            CriteriaUtils utils = new CriteriaUtils();
             if (tasks.Count > 0 && tasks[0].StatusDate != DateTime.MinValue)
                 statusDate = tasks[0].StatusDate;
 

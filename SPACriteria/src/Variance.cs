@@ -47,8 +47,6 @@ namespace SPACriteria
 				dataDate = statusDate;
 			}
 
-			CriteriaUtils utils = new CriteriaUtils();
-			
 			foreach(SAL.IBelrovelTask t in tasks)
 			{
                 bool different = false;
