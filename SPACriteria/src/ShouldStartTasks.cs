@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SPACommon;
-using SPACriteria;
 using SAL;
 
 namespace SPACriteria
