@@ -67,8 +67,8 @@ namespace SPACriteria
 				
                 if ((t != null) && (dependencies.Predecessors.ContainsKey(t.UniqueID)) )
 				{
-                    List<string> tmpList = dependencies.Predecessors[t.UniqueID];
-                    foreach(string predUID in tmpList)
+                    List<string> predList = dependencies.Predecessors[t.UniqueID];
+                    foreach(string predUID in predList)
                     {
                         SAL.IBelrovelTask predTask = taskMap[predUID];
                         if (predTask != null)
