@@ -20,7 +20,7 @@ namespace SPACriteria
 
 		public string Author()
 		{
-			return "Belrovel Software";
+			return CriteriaGlobals.Author;
 		}
 
 		public string Description()
@@ -30,7 +30,7 @@ namespace SPACriteria
 
 		public string Version()
 		{
-			return "1.0";
+			return CriteriaGlobals.CriteriaVersion;
 		}
 
 		public string id() { return "{5DC8F2AE-FD88-46ec-902C-DA15D5997830}"; }
