@@ -71,7 +71,7 @@ namespace SPACriteria
             bool returnStatus = true;
 
             Reset();
-            int inputNumber = Convert.ToInt32((inputs[0].InputValue).ToString(), 10);
+            int inputNumber = Convert.ToInt32(inputs[0].InputValue.ToString(), 10);
             CriteriaOperatorType operatorType = (CriteriaOperatorType)inputs[1].InputValue;
 
 
