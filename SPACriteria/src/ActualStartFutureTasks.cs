@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SAL;
-using MSProject = Microsoft.Office.Interop.MSProject;
 using SPACommon;
 
 namespace SPACriteria
@@ -12,7 +11,7 @@ namespace SPACriteria
 		private List<string> markedTasks = new List<string>();
 		private int matchCount = 0;
 		private int totalCount = 0;
-		private float score = (float)0.0;
+		private float score = 0.0f;
 
         List<CriteriaInput> inputs;
 
@@ -51,8 +50,6 @@ namespace SPACriteria
 		{
             DateTime dataDate = System.DateTime.Today;
 
-            CriteriaUtils utils = new CriteriaUtils();
-
 			bool ret_val = true;
 			Reset();
 
@@ -61,7 +58,6 @@ namespace SPACriteria
 				if (t != null)
 				{
                 	bool is_summary = t.Summary;
-					bool is_milestone = utils.IsMilestoneTask(t);
 					DateTime AF = t.ActualFinish;
                     DateTime AS = t.ActualStart;
 
@@ -101,7 +97,7 @@ namespace SPACriteria
 			ResetLastError();	
 	
 			this.markedTasks.Clear();
-			this.score = (float)0.0;
+			this.score = 0.0f;
 			this.matchCount = 0;
 			this.totalCount = 0;
 		}

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Microsoft.Office.Interop.MSProject;
 using SPACommon;
 using SAL;   //FOR INTEROP/NON-INTEROP
 
@@ -54,8 +53,6 @@ namespace SPACriteria
         {
             bool returnValue = true;
             this.Reset();
-
-            CriteriaUtils cutils = new CriteriaUtils();
 
             bool startMatch;
             bool finishMatch;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Microsoft.Office.Interop.MSProject;
 using SPACommon;
 using SAL;   //FOR INTEROP/NON-INTEROP
 
@@ -55,7 +54,6 @@ namespace SPACriteria
         public bool PerformCalculation(List<IBelrovelTask> tasks, ProjectInformation projectInformation)
         {
             System.DateTime statusDate = System.DateTime.Now;
-            statusDate = System.DateTime.Now;
             if (tasks.Count > 0)
             {
                 if (tasks[0].StatusDate != System.DateTime.MinValue)
@@ -63,8 +61,6 @@ namespace SPACriteria
                     statusDate = tasks[0].StatusDate;
                 }
             }
-
-            CriteriaUtils cutils = new CriteriaUtils();
 
             bool returnValue = true;
             this.Reset();
@@ -74,15 +70,10 @@ namespace SPACriteria
                 if (ltask == null) continue;
                 if (ltask.Summary == false)
                 {
-                    System.DateTime ES = System.DateTime.MinValue;
-                    System.DateTime EF = System.DateTime.MinValue;
-                    System.DateTime AS = System.DateTime.MinValue;
-                    System.DateTime AF = System.DateTime.MinValue;
-
-                    ES = ltask.Start;
-                    EF = ltask.Finish;
-                    AS = ltask.ActualStart;
-                    AF = ltask.ActualFinish;
+                    System.DateTime ES = ltask.Start;
+                    System.DateTime EF = ltask.Finish;
+                    System.DateTime AS = ltask.ActualStart;
+                    System.DateTime AF = ltask.ActualFinish;
 
                     if ((ES <= statusDate && AS == System.DateTime.MinValue) || (EF <= statusDate && AF == System.DateTime.MinValue))
                     {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MSProject = Microsoft.Office.Interop.MSProject;
 using SPACommon;
 using SAL;
 
@@ -48,7 +47,6 @@ namespace SPACriteria
 
             Reset();
 
-            CriteriaUtils utils = new CriteriaUtils();
             foreach (IBelrovelTask task in tasks)
             {
                 if (task != null)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SAL;
-using MSProject = Microsoft.Office.Interop.MSProject;
 using SPACommon;
 
 namespace SPACriteria
@@ -12,7 +11,7 @@ namespace SPACriteria
 		private List<string> markedTasks = new List<string>();
 		private int matchCount = 0;
 		private int totalCount = 0;
-		private float score = (float)0.0;
+		private float score = 0.0f;
 		private string additionalInformation = "";
 
 		public string CriteriaName()
@@ -49,8 +48,6 @@ namespace SPACriteria
             bool ret_val = true;
 			Reset();
 
-			CriteriaUtils utils = new CriteriaUtils();
-
 			// create a map of tasks by their id's to look up the predecessor task
 			Dictionary<string, SAL.IBelrovelTask> taskMap = new Dictionary<string, SAL.IBelrovelTask>();
 			foreach(SAL.IBelrovelTask t in tasks)
@@ -70,8 +67,8 @@ namespace SPACriteria
 				
                 if ((t != null) && (dependencies.Predecessors.ContainsKey(t.UniqueID)) )
 				{
-                    List<string> tmpList = dependencies.Predecessors[t.UniqueID];
-                    foreach(string predUID in tmpList)
+                    List<string> predList = dependencies.Predecessors[t.UniqueID];
+                    foreach(string predUID in predList)
                     {
                         SAL.IBelrovelTask predTask = taskMap[predUID];
                         if (predTask != null)
@@ -79,10 +76,10 @@ namespace SPACriteria
                             bool is_pred_external = predTask.ExternalTask;
                             if ((predTask.UniqueID != t.UniqueID) || is_pred_external)
                             {
+                                bool taskFinished = false;
                                 bool predFinished = false;
                                 bool predStarted = false;
-                                bool startedFinished = false;
-                                bool startedStarted = false;
+                                bool taskStarted = false;
 
                                 DateTime tFinished = t.ActualFinish;
                                 DateTime tStarted = t.ActualStart;
@@ -91,19 +88,19 @@ namespace SPACriteria
 
                                 if (tFinished != DateTime.MinValue)
                                 {
-                                    predFinished = true;
+                                    taskFinished = true;
                                 }
                                 if (predFinishedTime != DateTime.MinValue)
                                 {
-                                    predStarted = true;
+                                    predFinished = true;
                                 }
                                 if (tStarted != DateTime.MinValue)
                                 {
-                                    startedStarted = true;
+                                    taskStarted = true;
                                 }
                                 if (predStartedTime != DateTime.MinValue)
                                 {
-                                    startedFinished = true;
+                                    predStarted = true;
                                 }
 
                                 bool isOutOfSequence = false;
@@ -112,28 +109,28 @@ namespace SPACriteria
                                 switch (relationship)
                                 {
                                     case SAL.TaskRelationship.FinishToFinish:
-                                        if ((predFinished) && (!predStarted))
+                                        if ((taskFinished) && (!predFinished))
                                         {
                                             isOutOfSequence = true;
                                         }
                                         break;
                                     case SAL.TaskRelationship.FinishToStart:
-                                        if (!predStarted)
+                                        if (!predFinished)
                                         {
-                                            if (startedStarted)
+                                            if (taskStarted)
                                             {
                                                 isOutOfSequence = true;
                                             }
                                         }
                                         break;
                                     case SAL.TaskRelationship.StartToFinish:
-                                        if ((predFinished) && (!startedFinished))
+                                        if ((taskFinished) && (!predStarted))
                                         {
                                             isOutOfSequence = true;
                                         }
                                         break;
                                     case SAL.TaskRelationship.StartToStart:
-                                        if ((startedStarted) && (!startedFinished))
+                                        if ((taskStarted) && (!predStarted))
                                         {
                                             isOutOfSequence = true;
                                         }
@@ -224,7 +221,7 @@ namespace SPACriteria
 	
 			this.markedTasks.Clear();
 			this.additionalInformation = "";
-			this.score = (float)0.0;
+			this.score = 0.0f;
 			this.matchCount = 0;
 			this.totalCount = 0;
 		}

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MSProject = Microsoft.Office.Interop.MSProject;
 using SPACommon;
-using SPACriteria;
 using SAL;
 
 namespace SPACriteria
@@ -61,10 +59,8 @@ namespace SPACriteria
         public bool PerformCalculation(List<IBelrovelTask> tasks, ProjectInformation projectInformation)
         {
             bool returnStatus = true;
-            DateTime statusDate = DateTime.MinValue;
+            DateTime statusDate = DateTime.Now;
 
-            CriteriaUtils utils = new CriteriaUtils();
-            statusDate = DateTime.Now;
             if (tasks.Count > 0 && tasks[0].StatusDate != DateTime.MinValue)
                 statusDate = tasks[0].StatusDate;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MSProject = Microsoft.Office.Interop.MSProject;
 using SPACommon;
-using SPACriteria;
 using SAL;
 
 namespace SPACriteria

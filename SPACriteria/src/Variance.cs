@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SAL;
-using MSProject = Microsoft.Office.Interop.MSProject;
 using SPACommon;
 
 namespace SPACriteria
@@ -12,7 +11,7 @@ namespace SPACriteria
 		private List<string> markedTasks = new List<string>();
 		private int matchCount = 0;
 		private int totalCount = 0;
-		private float score = (float)0.0;
+		private float score = 0.0f;
 
 		public string CriteriaName()
 		{
@@ -21,7 +20,7 @@ namespace SPACriteria
 
 		public string Author()
 		{
-			return "Belrovel Software";
+			return CriteriaGlobals.Author;
 		}
 
 		public string Description()
@@ -31,7 +30,7 @@ namespace SPACriteria
 
 		public string Version()
 		{
-			return "1.0";
+			return CriteriaGlobals.CriteriaVersion;
 		}
 
 		public string id() { return "{5DC8F2AE-FD88-46ec-902C-DA15D5997830}"; }
@@ -48,8 +47,6 @@ namespace SPACriteria
 				dataDate = statusDate;
 			}
 
-			CriteriaUtils utils = new CriteriaUtils();
-			
 			foreach(SAL.IBelrovelTask t in tasks)
 			{
                 bool different = false;
@@ -130,7 +127,7 @@ namespace SPACriteria
 			ResetLastError();	
 	
 			this.markedTasks.Clear();
-			this.score = (float)0.0;
+			this.score = 0.0f;
 			this.matchCount = 0;
 			this.totalCount = 0;
 		}
