@@ -60,7 +60,6 @@ namespace Reports
         public bool RunReport(Dictionary<ExtractedTaskInformation, List<IBelrovelTask>> tasks, Dictionary<ExtractedTaskInformation, List<Score>> scores, object data)
         {
             ResetError();
-            string fileName = "";
             
             try
             {
@@ -72,18 +71,6 @@ namespace Reports
                 }
                 if(tasks.Count > 0)
                 {
-                    if(tasks.Count == 1)
-                    {
-                        fileName = tasks.Keys.First().ProjectItemData.Name;
-                    }
-                    else if(tasks.Count > 1)
-                    {
-                        fileName = "Multiple files";
-                    }
-                    else
-                    {
-                        fileName = "No files";
-                    }
                     foreach(ExtractedTaskInformation info in tasks.Keys)
                     {
                         List<IBelrovelTask> taskList = tasks[info];
