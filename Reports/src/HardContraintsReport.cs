@@ -159,11 +159,11 @@ namespace Reports
                 }
 
 
-                object wUnits = WdGoToDirection.wdGoToLast;
-                object wDirection = WdGoToItem.wdGoToPage;
-                doc.GoTo(ref wDirection, ref wUnits, ref missing, ref missing);
+                object wDirection = WdGoToDirection.wdGoToLast;
+                object wItem = WdGoToItem.wdGoToPage;
+                doc.GoTo(ref wItem, ref wDirection, ref missing, ref missing);
 
-                wUnits = WdUnits.wdStory;
+                object wUnits = WdUnits.wdStory;
                 doc.ActiveWindow.Selection.EndKey(ref wUnits, ref missing);
 
                 doc.ActiveWindow.Selection.TypeText("Project Filename: " + fileName);
