@@ -206,7 +206,6 @@ namespace Reports
             {
                 object wUnits = WdUnits.wdStory;
                 object brType = WdBreakType.wdPageBreak;
-                object missing = Type.Missing;
 
 
                 doc.ActiveWindow.Selection.EndKey(ref wUnits, ref missing);
