@@ -134,7 +134,7 @@ namespace Reports
                 foregroundColor = greenForeground;
             }
 
-            cells.Add(new CellInformation { CellText = reportOutputItem.Criteria.Name, Bold = scoreColor == redBackground ? true : false });
+            cells.Add(new CellInformation { CellText = reportOutputItem.Criteria.Name, Bold = scoreColor == redBackground });
             if (checkBoxIncludeCriteriaDescriptions.IsChecked == true)
             {
                 cells.Add(new CellInformation { CellText = reportOutputItem.Criteria.Description, Bold = false });
@@ -155,7 +155,7 @@ namespace Reports
             }
 
             cells.Add(yourScoreCell);
-            cells.Add(new CellInformation { CellText = (reportOutputItem.Score[key].Matched).ToString() });
+            cells.Add(new CellInformation { CellText = reportOutputItem.Score[key].Matched.ToString() });
             cells.Add(new CellInformation { CellText = GetRangeText(reportOutputItem.Criteria, greenBackground) });
             cells.Add(new CellInformation { CellText = GetRangeText(reportOutputItem.Criteria, yellowBackground) });
             cells.Add(new CellInformation { CellText = GetRangeText(reportOutputItem.Criteria, redBackground) });
@@ -276,7 +276,7 @@ namespace Reports
 
         private string GetPercentString(double d)
         {
-            return (d.ToString() + "%");
+            return d.ToString() + "%";
         }
 
         private void SetupColumnHeaders(Excel.Worksheet worksheet)
