@@ -64,8 +64,7 @@ namespace Reports
         public List<string> SupportedRenderers
         {
             get {
-                List<string> list = new List<string> { "{19400320-6CD8-41a6-B720-46D93CD36491}" };
-                return list;
+                return new List<string> { "{19400320-6CD8-41a6-B720-46D93CD36491}" };
             }
         }
 

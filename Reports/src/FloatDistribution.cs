@@ -42,7 +42,6 @@ namespace Reports
 
 		public bool DisplayReport()
 		{
-			var displayReport = true;
 			if (app != null && app.ActiveWorkbook != null)
 			{
 				OfficeUtils.ForceExcelToForeground(app);
@@ -52,7 +51,7 @@ namespace Reports
 				lastError = "Excel is no longer available.  You may have already closed Excel.  To view the report, please select Analyze and save the report.";
 				return false;
 			}
-			return displayReport;
+			return true;
 		}
 
 		public bool RunReport(Dictionary<ExtractedTaskInformation, List<IBelrovelTask>> tasks, Dictionary<ExtractedTaskInformation, List<Score>> scores, object data)
@@ -111,7 +110,7 @@ namespace Reports
 			rng.Value2 = text;
 			if (bold)
 			{
-            	rng.Font.Bold = true;
+				rng.Font.Bold = true;
 			}
 		}
 		private void SetCellText(Worksheet worksheet, int rowIndex, int columnIndex, string text)
