@@ -60,7 +60,6 @@ namespace Reports
         public bool RunReport(Dictionary<ExtractedTaskInformation, List<IBelrovelTask>> tasks, Dictionary<ExtractedTaskInformation, List<Score>> scores, object data)
         {
             ResetError();
-            string fileName = "";
             
             try
             {
@@ -72,18 +71,6 @@ namespace Reports
                 }
                 if(tasks.Count > 0)
                 {
-                    if(tasks.Count == 1)
-                    {
-                        fileName = tasks.Keys.First().ProjectItemData.Name;
-                    }
-                    else if(tasks.Count > 1)
-                    {
-                        fileName = "Multiple files";
-                    }
-                    else
-                    {
-                        fileName = "No files";
-                    }
                     foreach(ExtractedTaskInformation info in tasks.Keys)
                     {
                         List<IBelrovelTask> taskList = tasks[info];
@@ -172,11 +159,11 @@ namespace Reports
                 }
 
 
-                object wUnits = WdGoToDirection.wdGoToLast;
-                object wDirection = WdGoToItem.wdGoToPage;
-                doc.GoTo(ref wDirection, ref wUnits, ref missing, ref missing);
+                object wDirection = WdGoToDirection.wdGoToLast;
+                object wItem = WdGoToItem.wdGoToPage;
+                doc.GoTo(ref wItem, ref wDirection, ref missing, ref missing);
 
-                wUnits = WdUnits.wdStory;
+                object wUnits = WdUnits.wdStory;
                 doc.ActiveWindow.Selection.EndKey(ref wUnits, ref missing);
 
                 doc.ActiveWindow.Selection.TypeText("Project Filename: " + fileName);
@@ -219,7 +206,6 @@ namespace Reports
             {
                 object wUnits = WdUnits.wdStory;
                 object brType = WdBreakType.wdPageBreak;
-                object missing = Type.Missing;
 
 
                 doc.ActiveWindow.Selection.EndKey(ref wUnits, ref missing);
