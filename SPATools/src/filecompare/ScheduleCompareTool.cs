@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows.Forms;
 using SAL;
 using SPAInternal;
 using SPACommon.Objects;
@@ -14,8 +13,6 @@ namespace SPA.Tools.filecompare
 	{
 		private CriteriaFieldType p1UniqueFieldType;
 		private CriteriaFieldType p2UniqueFieldType;
-
-		private DateTime file2AccessDate;
 
 		private SPLog log;
 
@@ -274,7 +271,7 @@ namespace SPA.Tools.filecompare
 
             AmountCompleted = 40d;
             PostProgress((int)AmountCompleted, "");
-            double chunk = Math.Round(50d/(P1Tasks.Count), 2);
+            double chunk = Math.Round(50d/P1Tasks.Count, 2);
             foreach (KeyValuePair<object, IBelrovelTask> kvpPrev in P1Tasks)
             {
                 if (!P2Tasks.ContainsKey(kvpPrev.Key))
