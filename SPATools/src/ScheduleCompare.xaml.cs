@@ -41,7 +41,6 @@ namespace SPA.Tools
         /// modification date.
         /// </summary>
         private DateTime file1Access, file2Access;
-        private object missing = System.Type.Missing;
         /// <summary>
         /// Holds the last comparison run. DoCompare replaces it on every run, and DisplayResults
         /// and filter read every task collection and key list from it, so report links act on
@@ -380,7 +379,6 @@ namespace SPA.Tools
         private void DisplayResults()
         {
             this.Activate();
-            string resultsDirectory = appDataFolder;
             // Schedule 2's field labels every task that exists in schedule 2, including all
             // matched tasks; schedule 1's field is used only for the removed tasks.
             CriteriaFieldType p1FieldType = (CriteriaFieldType)comboBoxFile1.SelectedValue;                    
@@ -1365,7 +1363,7 @@ namespace SPA.Tools
 
             // The report always goes to one fixed file name in the app data folder, so each
             // successful compare replaces the previous report.
-            string filename = resultsDirectory + "\\schedulecompare.html";
+            string filename = appDataFolder + "\\schedulecompare.html";
 
             // A StreamWriter opened with only a path replaces the file and writes UTF-8 without a
             // byte order mark, matching the charset declared in the page head. A failed write
@@ -1421,8 +1419,7 @@ namespace SPA.Tools
             // 29 is the length of the prefix data:text/html;charset=utf-8, (5 for data:, 9 for
             // text/html, 1 for the semicolon, 13 for charset=utf-8 and 1 for the comma), so
             // data:text/html;charset=utf-8,StartChanged yields StartChanged.
-            string filter = url.Substring(29);
-            this.filter(filter);
+            filter(url.Substring(29));
         }
 
         /// <summary>
