@@ -328,7 +328,7 @@ namespace SPA.Tools.dcma
                 if (!flagIsSummary && currDuration > 0 && !flagIsLOE)
                 {
                     isActiveTask = true;
-                    totalTasks.Add(task.UniqueID, task);                    
+                    totalTasks.Add(task.UniqueID, task);
                 }
                 else
                 {
@@ -338,17 +338,17 @@ namespace SPA.Tools.dcma
                 {
                     if (currActualFinish != DateTime.MinValue)
                     {
-                        completeTasks.Add(task.UniqueID, task);                        
+                        completeTasks.Add(task.UniqueID, task);
                         flagIncomplete = false;
                     }
                     else
                     {
-                        incompleteTasks.Add(task.UniqueID, task);                        
+                        incompleteTasks.Add(task.UniqueID, task);
                         flagIncomplete = true;
                     }
                 }
 
-                //What % of activities have a baseline, incomplete, and original baselined finish prior to or equal to the status date set earlier (AF)?     
+                //What % of activities have a baseline, incomplete, and original baselined finish prior to or equal to the status date set earlier (AF)?
                 bool flagMissingBaselineFinishTask = false;
                 bool flagHaveBaselineFinish = false;
                 if (isActiveTask)
@@ -363,7 +363,7 @@ namespace SPA.Tools.dcma
                     }
                     if (flagHaveBaselineFinish && currBaselineFinish <= statusDate)
                     {
-                        baselinedAsCompleteTasks.Add(task.UniqueID, task);                        
+                        baselinedAsCompleteTasks.Add(task.UniqueID, task);
                         flagBaseline = true;
                     }
                     else
@@ -371,179 +371,179 @@ namespace SPA.Tools.dcma
                         flagBaseline = false;
                     }
                 }
-                 
+
                 if (isActiveTask)
-                {   
+                {
                     if (flagIncomplete)
                     {
                         //Predecessors or successors
                         bool flagMissingLink = (task.UniqueIDPredecessors.Length == 0 || task.UniqueIDSuccessors.Length == 0);
-                            if (flagMissingLink)
-                            {
-                                    missingLogicTasks.Add(task.UniqueID, task);                                    
-                            }
+                        if (flagMissingLink)
+                        {
+                            missingLogicTasks.Add(task.UniqueID, task);
+                        }
 
-                            int currentTaskLeadCount = Regex.Matches(task.UniqueIDPredecessors, "-").Count;
-                            bool currentTaskHasLead = (currentTaskLeadCount > 0 ? true : false);
-                            if (currentTaskHasLead)
-                            {
-                                haveLeadTasks.Add(task.UniqueID, task);
-                                totalLeads = totalLeads + currentTaskLeadCount;
-                            }
+                        int currentTaskLeadCount = Regex.Matches(task.UniqueIDPredecessors, "-").Count;
+                        bool currentTaskHasLead = (currentTaskLeadCount > 0 ? true : false);
+                        if (currentTaskHasLead)
+                        {
+                            haveLeadTasks.Add(task.UniqueID, task);
+                            totalLeads = totalLeads + currentTaskLeadCount;
+                        }
 
-                            int currentTaskLagCount = Regex.Matches(task.UniqueIDPredecessors, "\\+").Count;
-                            bool currentTaskHasLag = (currentTaskLagCount > 0 ? true : false);
-                            if (currentTaskHasLag)
-                            {
-                                haveLagTasks.Add(task.UniqueID, task);                                
-                                totalLags = totalLags + currentTaskLagCount;
-                            }
-                            
-                            //look for Relationship Type other than FS (on the remaining incomplete tasks, check #' of FS, FF/SS, SF links - expect most of the links to be FS)    
-                            
-                            if (task.UniqueIDPredecessors.Length > 0)
-                            {
-                                String preds = task.UniqueIDPredecessors;
-                                char[] spl = { ',' };
-                                bool nonFSLinkFound = false;
+                        int currentTaskLagCount = Regex.Matches(task.UniqueIDPredecessors, "\\+").Count;
+                        bool currentTaskHasLag = (currentTaskLagCount > 0 ? true : false);
+                        if (currentTaskHasLag)
+                        {
+                            haveLagTasks.Add(task.UniqueID, task);
+                            totalLags = totalLags + currentTaskLagCount;
+                        }
 
-                                string[] splits = preds.Split(spl);
-                                foreach (string thisPred in splits)
+                        //look for Relationship Type other than FS (on the remaining incomplete tasks, check #' of FS, FF/SS, SF links - expect most of the links to be FS)
+
+                        if (task.UniqueIDPredecessors.Length > 0)
+                        {
+                            String preds = task.UniqueIDPredecessors;
+                            char[] spl = { ',' };
+                            bool nonFSLinkFound = false;
+
+                            string[] splits = preds.Split(spl);
+                            foreach (string thisPred in splits)
+                            {
+                                bool letterFound = false;
+                                string thisPredUpper = thisPred.ToUpper();
+                                int j = 0;
+                                for (; j < thisPredUpper.Length - 1; j++)
                                 {
-                                    bool letterFound = false;
-                                    string thisPredUpper = thisPred.ToUpper();
-                                    int j = 0;
-                                    for (; j < thisPredUpper.Length - 1; j++)
+                                    if (thisPredUpper[j] == 'F' || thisPredUpper[j] == 'S')
                                     {
-                                        if (thisPredUpper [j] == 'F' || thisPredUpper[j] == 'S')
-                                        {
-                                            letterFound = true;
-                                            break;
-                                        }
+                                        letterFound = true;
+                                        break;
                                     }
-                                    priorLinkType = "FS";
-                                    if (letterFound)
-                                    {
-                                        priorLinkType = thisPredUpper[j] + thisPredUpper[j + 1].ToString();
-                                    }
-                                    switch (priorLinkType)
-                                    {
-                                        case "FS":
-                                            fslinks++;
-                                            break;
-                                        case "FF":
-                                            fflinks++;
-                                            break;
-                                        case "SS":
-                                            sslinks++;
-                                            break;
-                                        case "SF":
-                                            sflinks++;
-                                            break;
-                                    }
-                                    nonFSLinkFound = nonFSLinkFound || priorLinkType != "FS";
-                                    
                                 }
-                                //Done combing links
-                                if (nonFSLinkFound)
+                                priorLinkType = "FS";
+                                if (letterFound)
                                 {
-                                    relTypeTasks.Add(task.UniqueID, task);                                    
+                                    priorLinkType = thisPredUpper[j] + thisPredUpper[j + 1].ToString();
                                 }
-                            }
-                            
-                            if (haveHardConstraint(task))
-                            {                                
-                                    hardConstraintTasks.Add(task.UniqueID, task);                                    
-                            }
-
-                            //Look for total float values > 44 working days (on remaining incomplete tasks, list tasks with highest total float) & look for negative total float (on remaining incomplete tasks, display cases of negative total float)
-                            bool flagOutOfRange = (currSlack < 0);
-                            bool flagOverFloatInDays = (currSlack > 44 * project.HoursPerDay * 60);
-                            if (flagOverFloatInDays)
-                            {
-                                highFloatTasks.Add(task.UniqueID, task);                                
-                            }
-                            if (flagOutOfRange)
-                            {
-                                negativeFloatTasks.Add(task.UniqueID, task);                                
-                            }
-
-                            bool flagNotBeyondDetail = (currBaselineStart <= detailPeriodEndDate);
-                            bool flagGreaterThan = (currDuration > 44 * project.HoursPerDay * 60);
-
-                            //Look for tasks with a duration greater than 44 working days whose baseline start is within the detail planning period
-                            if (flagNotBeyondDetail && flagGreaterThan)
-                            {
-                                highDurationTasks.Add(task.UniqueID, task);
-                                
-                            }
-                            //Look for tasks without an actual start whose start is before the status date
-                            bool flagIsNotStarted = (flagMissingActualStart && currStart < statusDate);
-                                if (flagIsNotStarted)
+                                switch (priorLinkType)
                                 {
-                                    invalidForecastDatesTasks.Add(task.UniqueID, task);
-                                    
+                                    case "FS":
+                                        fslinks++;
+                                        break;
+                                    case "FF":
+                                        fflinks++;
+                                        break;
+                                    case "SS":
+                                        sslinks++;
+                                        break;
+                                    case "SF":
+                                        sflinks++;
+                                        break;
                                 }
+                                nonFSLinkFound = nonFSLinkFound || priorLinkType != "FS";
+
+                            }
+                            //Done combing links
+                            if (nonFSLinkFound)
+                            {
+                                relTypeTasks.Add(task.UniqueID, task);
+                            }
+                        }
+
+                        if (haveHardConstraint(task))
+                        {
+                            hardConstraintTasks.Add(task.UniqueID, task);
+                        }
+
+                        //Look for total float values > 44 working days (on remaining incomplete tasks, list tasks with highest total float) & look for negative total float (on remaining incomplete tasks, display cases of negative total float)
+                        bool flagOutOfRange = (currSlack < 0);
+                        bool flagOverFloatInDays = (currSlack > 44 * project.HoursPerDay * 60);
+                        if (flagOverFloatInDays)
+                        {
+                            highFloatTasks.Add(task.UniqueID, task);
+                        }
+                        if (flagOutOfRange)
+                        {
+                            negativeFloatTasks.Add(task.UniqueID, task);
+                        }
+
+                        bool flagNotBeyondDetail = (currBaselineStart <= detailPeriodEndDate);
+                        bool flagGreaterThan = (currDuration > 44 * project.HoursPerDay * 60);
+
+                        //Look for tasks with a duration greater than 44 working days whose baseline start is within the detail planning period
+                        if (flagNotBeyondDetail && flagGreaterThan)
+                        {
+                            highDurationTasks.Add(task.UniqueID, task);
+
+                        }
+                        //Look for tasks without an actual start whose start is before the status date
+                        bool flagIsNotStarted = (flagMissingActualStart && currStart < statusDate);
+                        if (flagIsNotStarted)
+                        {
+                            invalidForecastDatesTasks.Add(task.UniqueID, task);
+
+                        }
                     }
 
-                            //Look for incomplete tasks with an actual start after the status date, and tasks with an actual finish after the status date
-                            bool flagInvalidActualStart = (currActualStart > statusDate);
-                            if ((isActiveTask && flagIncomplete != false && flagInvalidActualStart != false)
-                                || (isActiveTask && currActualFinish > statusDate))
-                            {                            
-                                    invalidActualDatesTasks.Add(task.UniqueID, task);
-                                    
-                            }
+                    //Look for incomplete tasks with an actual start after the status date, and tasks with an actual finish after the status date
+                    bool flagInvalidActualStart = (currActualStart > statusDate);
+                    if ((isActiveTask && flagIncomplete != false && flagInvalidActualStart != false)
+                        || (isActiveTask && currActualFinish > statusDate))
+                    {
+                        invalidActualDatesTasks.Add(task.UniqueID, task);
 
-                            //6. Look for tasks with a duration >=0 and a baseline work and baseline cost of zero or blank
-                            bool flagNotMilestone = (currDuration >= 0);
-                            double currBaselineWork = SPAInternal.ProjectUtils.ParseProjectDouble(task.BaselineWork);
-                            double currBaselineCost = SPAInternal.ProjectUtils.ParseProjectDouble(task.BaselineCost);
-                            bool flagNoAssignment = (flagNotMilestone && (currBaselineWork <= 0 && currBaselineCost <= 0));
-                            if (isActiveTask && flagIncomplete && flagNoAssignment)
-                            {                            
-                                noAssignedResourcesTasks.Add(task.UniqueID, task);                                
-                            }
+                    }
 
-                            //Missed Baseline Finish                            
-                            
-                            double currFinishVariance = SPAInternal.ProjectUtils.ParseProjectDouble(task.FinishVariance);
-                            bool missedBaselinedFinishTask = ((flagBaseline) && (currFinishVariance > 0));
-                            if (missedBaselinedFinishTask)
-                            {                            
-                                missedTasks.Add(task.UniqueID, task);                                
-                            }
+                    //6. Look for tasks with a duration >=0 and a baseline work and baseline cost of zero or blank
+                    bool flagNotMilestone = (currDuration >= 0);
+                    double currBaselineWork = SPAInternal.ProjectUtils.ParseProjectDouble(task.BaselineWork);
+                    double currBaselineCost = SPAInternal.ProjectUtils.ParseProjectDouble(task.BaselineCost);
+                    bool flagNoAssignment = (flagNotMilestone && (currBaselineWork <= 0 && currBaselineCost <= 0));
+                    if (isActiveTask && flagIncomplete && flagNoAssignment)
+                    {
+                        noAssignedResourcesTasks.Add(task.UniqueID, task);
+                    }
+
+                    //Missed Baseline Finish
+
+                    double currFinishVariance = SPAInternal.ProjectUtils.ParseProjectDouble(task.FinishVariance);
+                    bool missedBaselinedFinishTask = ((flagBaseline) && (currFinishVariance > 0));
+                    if (missedBaselinedFinishTask)
+                    {
+                        missedTasks.Add(task.UniqueID, task);
+                    }
                 }
-                            if ((!flagIsSummary))
+                if ((!flagIsSummary))
+                {
+                    if (((task.UniqueIDPredecessors.Length > 0) || (task.UniqueIDSuccessors.Length > 0)))
+                    {
+                        if (currSlack <= 0)
+                        {
+                            DateTime earlyFinish = SPAInternal.ProjectUtils.ParseProjectDate(task.EarlyFinish);
+                            if (earlyFinish > finishMax)
                             {
-                                if (((task.UniqueIDPredecessors.Length > 0) || (task.UniqueIDSuccessors.Length > 0)))
-                                {
-                                    if (currSlack <= 0)
-                                    {
-                                        DateTime earlyFinish = SPAInternal.ProjectUtils.ParseProjectDate(task.EarlyFinish);
-                                        if (earlyFinish  >  finishMax)
-                                        {
-                                            finishMax = earlyFinish;
-                                            latestFinish = finishMax;
-                                            latestFinishTask = task;
-                                        }
-                                        if (currSlack < slackMin)
-                                        {
-                                            slackMin = currSlack;
-                                        }
-                                    }
-                                }
+                                finishMax = earlyFinish;
+                                latestFinish = finishMax;
+                                latestFinishTask = task;
                             }
-                            bool flagNonLateTask = (currActualFinish != DateTime.MinValue && currActualFinish <= statusDate);
-                            if ((flagBaseline && !flagNonLateTask))
-                            {                          
-                                    traditionalBEITasks.Add(task.UniqueID, task);
+                            if (currSlack < slackMin)
+                            {
+                                slackMin = currSlack;
                             }
+                        }
+                    }
+                }
+                bool flagNonLateTask = (currActualFinish != DateTime.MinValue && currActualFinish <= statusDate);
+                if ((flagBaseline && !flagNonLateTask))
+                {
+                    traditionalBEITasks.Add(task.UniqueID, task);
+                }
 
-                            if ((flagBaseline && !flagNonLateTask) || (isActiveTask && (!flagHaveBaselineFinish)))
-                            {
-                                revisedBEITasks.Add(task.UniqueID, task);                            
-                            }
+                if ((flagBaseline && !flagNonLateTask) || (isActiveTask && (!flagHaveBaselineFinish)))
+                {
+                    revisedBEITasks.Add(task.UniqueID, task);
+                }
             }
             //End looking @ project tasks
 
