@@ -16,8 +16,6 @@ using System.Windows.Input;
 using System.Windows.Navigation;
 using System.Diagnostics;
 
-using WFDialogResult = System.Windows.Forms.DialogResult;
-
 using Microsoft.Office.Interop.MSProject;
 using SPAInternal;
 using SPAInternal.Objects;
@@ -51,16 +49,11 @@ namespace SPA.Tools
         BackgroundWorkerEx backgroundWorkerCriticalPathCalculation;
         bool cancelling = false;
 
-        object omissing = System.Reflection.Missing.Value;
-        object otrue = true;
-        object ofalse = false;
-        object missing = System.Type.Missing;
-
         public LongestPath(Application app, LongestPathSettings settings)
         {
             this.app = app;
             this.settings = settings;            
-			Owner = System.Windows.Application.Current.MainWindow;
+            Owner = System.Windows.Application.Current.MainWindow;
             InitializeComponent();
         }
 
@@ -68,7 +61,7 @@ namespace SPA.Tools
         {
             app = null;
             this.settings = settings;
-			Owner = System.Windows.Application.Current.MainWindow;
+            Owner = System.Windows.Application.Current.MainWindow;
             InitializeComponent();
         }      
 
@@ -151,7 +144,6 @@ namespace SPA.Tools
                     break;
                 }
 
-                WrapPanel wp = (WrapPanel)radioButtonListStep2.Items.GetItemAt(2);
                 ListBoxItem lbi = radioButtonListStep2.ItemContainerGenerator.ContainerFromIndex(2) as ListBoxItem;
                 lbi.IsEnabled = true;
 
@@ -267,9 +259,9 @@ namespace SPA.Tools
 
             settings.LongestPathStartDate = dateTimePickerStep1.Value == null ? DateTime.Now : (DateTime)dateTimePickerStep1.Value;
             settings.LongestPathEndDate = dateTimePickerStep2.Value == null ? DateTime.Now : (DateTime)dateTimePickerStep2.Value;
-            settings.LongestPathUseProjectStart = (radioButtonListStep1.SelectedIndex == 0 ? 1 : 0) != 0;
-            settings.LongestPathUseProjectEnd = (radioButtonListStep2.SelectedIndex == 0 ? 1 : 0) != 0;
-            settings.LongestPathUseSelectedTask = (radioButtonListStep2.SelectedIndex == 2 ? 1 : 0) != 0;
+            settings.LongestPathUseProjectStart = radioButtonListStep1.SelectedIndex == 0;
+            settings.LongestPathUseProjectEnd = radioButtonListStep2.SelectedIndex == 0;
+            settings.LongestPathUseSelectedTask = radioButtonListStep2.SelectedIndex == 2;
 
             animatedProgressBar1.Value = 5;
 
@@ -293,16 +285,16 @@ namespace SPA.Tools
         {
             if (!backgroundWorkerCriticalPathCalculation.CancellationPending && !cancelling)
             {
-                double one_hundred = 80;
+                double progressRange = 80;
 
                 int total = cp.TotalProcessCount;
-                double oneNumber = Math.Round((one_hundred / total), 2);
+                double perNode = Math.Round(progressRange / total, 2);
 
-                int currentNumber = e.ProgressPercentage;
-                int remaining = total - currentNumber;
-                double leftOver = remaining * oneNumber;
+                int nodesLeft = e.ProgressPercentage;
+                int nodesDone = total - nodesLeft;
+                double doneProgress = nodesDone * perNode;
 
-                animatedProgressBar1.Value = 15 + leftOver;
+                animatedProgressBar1.Value = 15 + doneProgress;
 
 
                 textBoxProgress.AppendText(e.UserState.ToString() + "\r\n");
@@ -516,24 +508,24 @@ namespace SPA.Tools
             {
                 var result = cp.taskListFromPath(path);
 
-                string linkSentence = "";
+                string plural = "";
 
                 if (result.Count == 1)
                 {
-                    linkSentence = "";
+                    plural = "";
                 }
                 else
                 {
-                    linkSentence = "s";
+                    plural = "s";
                 }
 
                 if (result.Count > 0)
                 {
-                    sb.AppendLine("<p><strong>Path #" + pathNum + ":</strong>  <a href=\"data:text/html;charset=utf-8," + pathNum + "\">" + result.Count + " task" + linkSentence + "</a></p>");
+                    sb.AppendLine("<p><strong>Path #" + pathNum + ":</strong>  <a href=\"data:text/html;charset=utf-8," + pathNum + "\">" + result.Count + " task" + plural + "</a></p>");
                 }
                 else
                 {
-                    sb.AppendLine("<p><strong>Path #" + pathNum + ":</strong>  " + result.Count + " task" + linkSentence + "</p>");
+                    sb.AppendLine("<p><strong>Path #" + pathNum + ":</strong>  " + result.Count + " task" + plural + "</p>");
                 }
 
                 sb.AppendLine("<table width=\"95%\" border=\"1\" cellspacing=\"0\" cellpadding=\"4\">");
@@ -558,19 +550,19 @@ namespace SPA.Tools
                 double totalDays = 0;
                 foreach (var task in result)
                 {
-                    double seconds = cp.getDuration(task.UniqueID.ToString());
+                    double days = cp.getDuration(task.UniqueID.ToString());
 
-                    seconds /= ((HOURS_PER_DAY) * 60);
+                    days /= HOURS_PER_DAY * 60;
 
                     sb.AppendLine("<tr>");
                     sb.AppendLine("<td>" + System.Net.WebUtility.HtmlEncode(task.Project) + "</td>");
                     sb.AppendLine("<td>" + task.ID + "</td>");
                     sb.AppendLine("<td>" + task.UniqueID + "</td>");
                     sb.AppendLine("<td>" + System.Net.WebUtility.HtmlEncode(task.Name) + "</td>");
-                    sb.AppendLine("<td>" + seconds.ToString("n2") + "</td>");
+                    sb.AppendLine("<td>" + days.ToString("n2") + "</td>");
                     sb.AppendLine("</tr>");
 
-                    totalDays += seconds;
+                    totalDays += days;
                 }
 
                 sb.AppendLine("</table>");
@@ -592,8 +584,7 @@ namespace SPA.Tools
 
         static private string writeFile(string html, String dataFolder, string appTitle)
         {
-            string tempFolder = dataFolder;
-            String fullpath = tempFolder + "\\longestpath.html";
+            String fullpath = dataFolder + "\\longestpath.html";
 
             StreamWriter streamWriter;
             try
@@ -743,7 +734,7 @@ namespace SPA.Tools
             }
             catch (Exception) 
             {
-            };
+            }
 
             if (!ProjectUtils.FilterExists(app, filter_name))
             {
@@ -756,15 +747,11 @@ namespace SPA.Tools
         private void buttonPrint_Click(object sender, RoutedEventArgs e)
         {
             WebBrowserResults.InvokeScript("printPage");
-
-            return;
         }
 
         private void buttonCopyToClipboard_Click(object sender, RoutedEventArgs e)
         {
             WebBrowserResults.InvokeScript("copy_to_clipboard");
-
-            return;
         }
 
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
