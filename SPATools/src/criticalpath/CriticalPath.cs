@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Text;
-using System.Windows.Forms;
 using Microsoft.Office.Interop.MSProject;
 using SPAInternal;
 
@@ -54,7 +51,6 @@ namespace SPA.Tools.criticalpath
             }
         }
         public int LongestPathLength
-
         {
             get { return longestPathLength; }
         }
@@ -547,7 +543,6 @@ namespace SPA.Tools.criticalpath
 
             foreach (string uid in path)
             {
-                Task tt = toolUtils.task(uid);
                 result.Add(toolUtils.task(uid));
             }
             return result;
