@@ -2,12 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Microsoft.Office.Interop.MSProject;
-using System.Windows.Controls;
-using System.Windows;
-using System.Drawing;
-using System.Windows.Documents;
-using System.Windows.Threading;
-using Microsoft.Win32;
 using pculib;
 using SPACommon;
 using SPAInternal;
@@ -384,7 +378,7 @@ namespace SPA.Tools.dcma
                         }
 
                         int currentTaskLeadCount = Regex.Matches(task.UniqueIDPredecessors, "-").Count;
-                        bool currentTaskHasLead = (currentTaskLeadCount > 0 ? true : false);
+                        bool currentTaskHasLead = (currentTaskLeadCount > 0);
                         if (currentTaskHasLead)
                         {
                             haveLeadTasks.Add(task.UniqueID, task);
@@ -392,7 +386,7 @@ namespace SPA.Tools.dcma
                         }
 
                         int currentTaskLagCount = Regex.Matches(task.UniqueIDPredecessors, "\\+").Count;
-                        bool currentTaskHasLag = (currentTaskLagCount > 0 ? true : false);
+                        bool currentTaskHasLag = (currentTaskLagCount > 0);
                         if (currentTaskHasLag)
                         {
                             haveLagTasks.Add(task.UniqueID, task);
@@ -488,7 +482,7 @@ namespace SPA.Tools.dcma
 
                     //Look for incomplete tasks with an actual start after the status date, and tasks with an actual finish after the status date
                     bool flagInvalidActualStart = (currActualStart > statusDate);
-                    if ((isActiveTask && flagIncomplete != false && flagInvalidActualStart != false)
+                    if ((isActiveTask && flagIncomplete && flagInvalidActualStart)
                         || (isActiveTask && currActualFinish > statusDate))
                     {
                         invalidActualDatesTasks.Add(task.UniqueID, task);
@@ -514,9 +508,9 @@ namespace SPA.Tools.dcma
                         missedTasks.Add(task.UniqueID, task);
                     }
                 }
-                if ((!flagIsSummary))
+                if (!flagIsSummary)
                 {
-                    if (((task.UniqueIDPredecessors.Length > 0) || (task.UniqueIDSuccessors.Length > 0)))
+                    if (task.UniqueIDPredecessors.Length > 0 || task.UniqueIDSuccessors.Length > 0)
                     {
                         if (currSlack <= 0)
                         {
@@ -535,7 +529,7 @@ namespace SPA.Tools.dcma
                     }
                 }
                 bool flagNonLateTask = (currActualFinish != DateTime.MinValue && currActualFinish <= statusDate);
-                if ((flagBaseline && !flagNonLateTask))
+                if (flagBaseline && !flagNonLateTask)
                 {
                     traditionalBEITasks.Add(task.UniqueID, task);
                 }
@@ -578,7 +572,7 @@ namespace SPA.Tools.dcma
 
             //Write to project...
             object Missing = System.Type.Missing;
-            Task task2;
+            Task dummyTask;
             this.cpliScore = -1;
             if (statusDate > finishMax)
             {
@@ -589,29 +583,29 @@ namespace SPA.Tools.dcma
             {
                 //create dummy task
                 
-                task2 = project.Tasks.Add("SPA DUMMY TASK", Missing);
-                task2.ConstraintType = "Start No Earlier Than";
-                task2.ConstraintDate = statusDate;
-                double d2 = 0;
-                double totalSlack = SPAInternal.ProjectUtils.ParseProjectDouble(task2.TotalSlack);
+                dummyTask = project.Tasks.Add("SPA DUMMY TASK", Missing);
+                dummyTask.ConstraintType = "Start No Earlier Than";
+                dummyTask.ConstraintDate = statusDate;
+                double dummyDuration = 0;
+                double totalSlack = SPAInternal.ProjectUtils.ParseProjectDouble(dummyTask.TotalSlack);
                 if (totalSlack == 0)
                 {
-                    d2 = ((TimeSpan)(finishMax - statusDate)).Days * (60 * project.HoursPerDay);
+                    dummyDuration = (finishMax - statusDate).Days * (60 * project.HoursPerDay);
                 }
                 else
                 {
-                    d2 = SPAInternal.ProjectUtils.ParseProjectDouble(task2.TotalSlack) + (60 * project.HoursPerDay);
+                    dummyDuration = SPAInternal.ProjectUtils.ParseProjectDouble(dummyTask.TotalSlack) + (60 * project.HoursPerDay);
                 }
-                task2.Duration = (int)d2;
-                while ((DateTime)task2.EarlyFinish > finishMax)
+                dummyTask.Duration = (int)dummyDuration;
+                while ((DateTime)dummyTask.EarlyFinish > finishMax)
                 {
-                    d2 = d2 - project.HoursPerDay * 60;
-                    task2.Duration = (int)d2;
+                    dummyDuration = dummyDuration - project.HoursPerDay * 60;
+                    dummyTask.Duration = (int)dummyDuration;
                 }
                 cpliFloat = (int)slackMin;                
-                cpliLength = (int)d2;
+                cpliLength = (int)dummyDuration;
                 cpliScore = (float)((cpliLength + slackMin) / cpliLength);
-                task2.Delete();
+                dummyTask.Delete();
             }
             else
             {
