@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using Microsoft.Office.Interop.MSProject;
 using MSProject = Microsoft.Office.Interop.MSProject;
-using System.Windows;
 using pculib;
 
 namespace SPA.Tools
