@@ -537,11 +537,11 @@ namespace SPA.Tools
                 sb.AppendLine("<td><strong>Duration</strong></td>");
                 sb.AppendLine("</tr>");
 
-                double HOURS_PER_DAY = 8;
+                double hoursPerDay = 8;
 
                 try
                 {
-                    HOURS_PER_DAY = app.ActiveProject.HoursPerDay;
+                    hoursPerDay = app.ActiveProject.HoursPerDay;
                 }
                 catch (Exception)
                 {
@@ -552,7 +552,7 @@ namespace SPA.Tools
                 {
                     double days = cp.getDuration(task.UniqueID.ToString());
 
-                    days /= HOURS_PER_DAY * 60;
+                    days /= hoursPerDay * 60;
 
                     sb.AppendLine("<tr>");
                     sb.AppendLine("<td>" + System.Net.WebUtility.HtmlEncode(task.Project) + "</td>");
