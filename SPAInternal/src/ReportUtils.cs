@@ -419,8 +419,8 @@ namespace SPAInternal
 
 
             // add a back to top hyperlink
-            object BackToTopAddress = "_top";
-            object BackToTopSubaddress = "Back to scorecard";
+            object BackToTopSubAddress = "_top";
+            object BackToTopText = "Back to scorecard";
             
             // set cursor at the document end
             object unit = Word.WdUnits.wdStory;
@@ -430,9 +430,9 @@ namespace SPAInternal
 
             // create a hyperlink and format it
             Word.Range newRange = doc.ActiveWindow.Selection.Range;
-            // The link is added on the selection's range with "_top" as its address and the
-            // back-to-top text as its subaddress.
-            doc.ActiveWindow.Selection.Hyperlinks.Add(newRange, ref missing, ref BackToTopAddress, ref missing, ref BackToTopSubaddress, ref missing);
+            // The link is added on the selection's range with "_top" as its subaddress and the
+            // back-to-top text as the text it shows.
+            doc.ActiveWindow.Selection.Hyperlinks.Add(newRange, ref missing, ref BackToTopSubAddress, ref missing, ref BackToTopText, ref missing);
 
             return newTable;
         }
