@@ -23,7 +23,7 @@ namespace SPAInternal
             LastError = "";
             var missing = System.Type.Missing;
             var success = true;
-            Microsoft.Office.Interop.Excel.Workbook theWorkbook = null;
+            Workbook theWorkbook = null;
             if (!System.IO.File.Exists(fileName))
             {
                 LastError = fileName + " could not be located";
@@ -69,7 +69,6 @@ namespace SPAInternal
         public static string TrySaveCopyAs(Workbook workbook, string fileName, int retries, int durationBetweenRetries)
         {
             LastError = "";
-            var missing = System.Type.Missing;
             var success = true;
 
             for (int i = 0; i < retries; i++)

@@ -148,7 +148,6 @@ namespace SPAInternal
         public Excel.Workbook OpenWorkbook(Excel._Application app, string fileName)
         {
             Excel.Workbook excelWorkbook = null;
-            object missing = System.Type.Missing;
 
             LastError = "";
 
@@ -317,7 +316,7 @@ namespace SPAInternal
             Word.Table newTable = doc.Tables.Add(doc.ActiveWindow.Selection.Range, rows, columns,
                 ref missing, ref autofit);
 
-            object st = (object)style;
+            object st = style;
 
             newTable.AutoFormat(ref st, ref otrue, ref otrue, ref otrue,
                 ref otrue, ref otrue, ref ofalse, ref ofalse, ref ofalse, ref otrue);
@@ -345,7 +344,7 @@ namespace SPAInternal
             Word.Table newTable = doc.Tables.Add(doc.ActiveWindow.Selection.Range, tableRows + 1, 8,
                 ref missing, ref autofit);
 
-            object st = (object)Word.WdTableFormat.wdTableFormatGrid1;
+            object st = Word.WdTableFormat.wdTableFormatGrid1;
 
             newTable.AutoFormat(ref st, ref otrue, ref otrue, ref otrue,
                 ref otrue, ref otrue, ref ofalse, ref ofalse, ref ofalse, ref otrue);
