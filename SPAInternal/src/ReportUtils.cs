@@ -257,10 +257,10 @@ namespace SPAInternal
             // Only the part of TaskId before the first "|" is shown: "12|abc" becomes "12", and an
             // ID without "|" is kept whole.
             string id = taskInfo.TaskId;
-            int index2 = taskInfo.TaskId.IndexOf("|");
-            if(index2 != -1)
+            int separatorIndex = taskInfo.TaskId.IndexOf("|");
+            if(separatorIndex != -1)
             {
-                id = id.Substring(0, index2);
+                id = id.Substring(0, separatorIndex);
             }
 
             AddTaskItemToSheet(worksheet, rowIndex + 1, index++, id);
