@@ -121,7 +121,6 @@ namespace SPAInternal
         public bool ExtractTasks(Dictionary<ExtractedTaskInformation, List<IBelrovelTask>> tasksByFile, Dictionary<string, ProjectInformation> projectInfo, List<ProjectSetItem> projectSets)
         {
             this.projectFilesExtracted.Clear();
-            bool retVal = false;
 
             this.ErrorList.Clear();
             this.WarningList.Clear();
@@ -153,10 +152,8 @@ namespace SPAInternal
                 }
                 Globals.Log.WriteLogLine(LogType.Informational, "ConvertTasks completed: Converted " + tasksByFile.Count + " projects containing " + tasksByFile.Sum(p => p.Value == null ? 0 : p.Value.Count) + " tasks");
             }
-        
-            retVal = true;
 
-            return retVal;
+            return true;
         }
 
         private void TaskExtractionUpdate(object sender, TaskExtractionArgs args)
