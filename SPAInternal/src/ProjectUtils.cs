@@ -868,15 +868,12 @@ namespace SPAInternal
             ProjectCriteriaManager criteriaManager = new ProjectCriteriaManager();
             List<CriteriaFieldDefinition> fieldDefinitions = criteriaManager.GetUserFieldsOfType(CriteriaInputType.Double);
             List<string> fieldStrings = fieldDefinitions.ConvertAll<string>(p => p.FieldType.ToString()).ToList();
-            List<string> returnVal = new List<string>();
-            returnVal.AddRange(fieldStrings);
-            return returnVal;
+            return fieldStrings;
         }
 
         public static List<CriteriaFieldType> GetUserDefinableFieldsOfFieldType(string fieldType)
         {
             ProjectCriteriaManager criteriaManager = new ProjectCriteriaManager();
-            List<string> fieldStrings = new List<string>();
             List<CriteriaFieldType> fieldTypes = criteriaManager.GetUserFieldsOfFieldType(fieldType).ConvertAll<CriteriaFieldType>(p => p.FieldType).ToList();
             return fieldTypes;
         }
@@ -1063,7 +1060,6 @@ namespace SPAInternal
         {
             bool retry = true;
             pc.PjCalculation calculationSetting = (pc.PjCalculation)(-1);
-            object missing = Type.Missing;
             for (int i = 0; i < retries; ++i)
             {
                 if (!retry)
@@ -1093,7 +1089,6 @@ namespace SPAInternal
 
         public static Microsoft.Office.Interop.MSProject.Selection TryGetActiveSelection(pc._MSProject app, int retries, int durationBetweenRetries)
         {
-            object missing = Type.Missing;
             bool retry = true;
             pc.Selection activeSelection = null;
             for (int i = 0; i < retries; ++i)
@@ -1293,7 +1288,6 @@ namespace SPAInternal
         public static string TryApplyAllTasksFilter(pc._MSProject app, int retries, int durationBetweenRetries)
         {
             string returnMessage = "";
-            object missing = Type.Missing;
             bool retry = true;
             for (int i = 0; i < retries; ++i)
             {
@@ -1345,7 +1339,6 @@ namespace SPAInternal
             Boolean showSummaryTasks, int retries, int durationBetweenRetries)
         {
             string returnMessage = "";
-            object missing = Type.Missing;
             bool retry = true;
             for (int i = 0; i < retries; ++i)
             {
@@ -1418,7 +1411,6 @@ namespace SPAInternal
         public static string TryFilterApply(pc._MSProject app, string name, Boolean highlight, string value1, string value2, int retries, int durationBetweenRetries)
         {
             string returnMessage = "";
-            object missing = Type.Missing;
             bool retry = true;
             for (int i = 0; i < retries; ++i)
             {
@@ -1462,7 +1454,6 @@ namespace SPAInternal
         public static string TryShowAllTasks(pc._MSProject app, int retries, int durationBetweenRetries)
         {
             string returnMessage = "";
-            object missing = Type.Missing;
             bool retry = true;
             for (int i = 0; i < retries; ++i)
             {
