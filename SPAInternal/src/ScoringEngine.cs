@@ -223,7 +223,7 @@ namespace SPAInternal
         {
             // The step counter runs through both passes and is divided by the steps of both, the
             // prerequisites and the picked criteria: step 3 of 4 gives 75, cast down to int.
-            double p = (double)progress / (double)(criteriaDictionary.Count + criteriaDictionary.Values.Sum(c => c.PrerequisiteCriteria.Count));
+            double p = (double)progress / (criteriaDictionary.Count + criteriaDictionary.Values.Sum(c => c.PrerequisiteCriteria.Count));
             p *= 100;
             UpdateWorkerProgress((int)p, criteria.Name, "Scoring");
             //give the worker some time to update - otherwise the thread gets blocked for some reason.
@@ -312,16 +312,16 @@ namespace SPAInternal
                 {
                     // For any criteria with prerequisites the cache entry exists here, because the
                     // first pass scored them for every project.
-                    Score ds = preCalculatedScores[extractedTaskInformation].Where(p => p.CriteriaId == item.FilterId).FirstOrDefault();
+                    Score prerequisiteScore = preCalculatedScores[extractedTaskInformation].Where(p => p.CriteriaId == item.FilterId).FirstOrDefault();
                     // Like the first pass, looked up among all loaded criteria, so a prerequisite
                     // need not be referenced by a report item.
                     Criteria prerequisiteCriteria = loadedCriteriaDictionary[item.FilterId];
 
                     // A prerequisite with no cached score is skipped and does not fail the check.
-                    if (ds != null && prerequisiteCriteria != null)
+                    if (prerequisiteScore != null && prerequisiteCriteria != null)
                     {
 
-                        ScorecardColors scColor = GradeScore(prerequisiteCriteria, ds);
+                        ScorecardColors scColor = GradeScore(prerequisiteCriteria, prerequisiteScore);
 
                         // Get our pass status - default to false
                         bool prereqPassStatus = false;
