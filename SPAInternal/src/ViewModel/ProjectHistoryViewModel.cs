@@ -48,8 +48,8 @@ namespace SPAInternal.ViewModel
 
         static void SelectionChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            ProjectHistoryViewModel stl = d as ProjectHistoryViewModel;
-            stl.NotifySelectionChange();
+            ProjectHistoryViewModel viewModel = d as ProjectHistoryViewModel;
+            viewModel.NotifySelectionChange();
         }
 
         public void NotifySelectionChange()
