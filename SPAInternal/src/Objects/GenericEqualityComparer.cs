@@ -17,7 +17,7 @@ namespace SPAInternal.Objects
         {
             // Each call gets a new Guid, so two sets built from the same history item have
             // different Ids.
-            return new ProjectSetItem() {CurrentProjectPlaceholder=false, Singleton=true, TaskProviderId=(this.TaskProviderId), Name=(this.FriendlyName), Id=Guid.NewGuid().ToString(),  ProjectFiles = { new SPACommon.ProjectFileSet { FileName = FriendlyName, Identifier = this.ProjectIdentifier, UsingPrefilter = false } } };
+            return new ProjectSetItem() {CurrentProjectPlaceholder=false, Singleton=true, TaskProviderId=this.TaskProviderId, Name=this.FriendlyName, Id=Guid.NewGuid().ToString(),  ProjectFiles = { new SPACommon.ProjectFileSet { FileName = FriendlyName, Identifier = this.ProjectIdentifier, UsingPrefilter = false } } };
         }
     }
 

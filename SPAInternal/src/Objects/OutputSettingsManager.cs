@@ -45,9 +45,7 @@ namespace SPAInternal.Objects
 
             using (StreamReader sr = new StreamReader(outputSettingsFile))
             {
-                XmlSerializer xmlSerializer = null;
-
-                xmlSerializer = new XmlSerializer(typeof(List<OutputSettings>));
+                XmlSerializer xmlSerializer = new XmlSerializer(typeof(List<OutputSettings>));
                 // Malformed XML, or a root that is not a list of OutputSettings, makes Deserialize
                 // throw InvalidOperationException, which reaches the caller.
                 outputSettings = (List<OutputSettings>)xmlSerializer.Deserialize(sr);
@@ -62,9 +60,7 @@ namespace SPAInternal.Objects
             // earlier settings instead of being merged with them.
             using (StreamWriter sw = new StreamWriter(outputSettingsFile))
             {
-                XmlSerializer xmlSerializer = null;
-
-                xmlSerializer = new XmlSerializer(typeof(List<OutputSettings>));
+                XmlSerializer xmlSerializer = new XmlSerializer(typeof(List<OutputSettings>));
                 xmlSerializer.Serialize(sw, outputSettings);
             }
         }
