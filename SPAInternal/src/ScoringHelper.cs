@@ -16,20 +16,20 @@ namespace SPAInternal
         public static System.Drawing.Color GetScoreColor(Criteria crit, Score score)
         {
             Color color = Color.Green;
-            double temp;
+            double scoreValue;
 
             // determine type of value that will be used for scoring
             switch (crit.ScoreType)
             {
                 case ScoreType.TaskCount:
-                    temp = score.Matched;
+                    scoreValue = score.Matched;
                     break;
                 case ScoreType.RawValue:
-                    temp = score.Raw;
+                    scoreValue = score.Raw;
                     break;
                 default:
                 case ScoreType.Percentage:
-                    temp = score.Percent;
+                    scoreValue = score.Percent;
                     break;
             }
 
@@ -53,22 +53,22 @@ namespace SPAInternal
                 double redLowRange = (yellowLowRange - end);
                 double redHighRange = (yellowHighRange + end);
 
-                if (temp >= yellowLowRange && temp <= yellowHighRange)
+                if (scoreValue >= yellowLowRange && scoreValue <= yellowHighRange)
                 {
                     color = Color.Green;
                 }
-                else if (temp > yellowHighRange && temp <= redHighRange)
+                else if (scoreValue > yellowHighRange && scoreValue <= redHighRange)
                 {
                     color = Color.Yellow;
                 }
-                else if (temp < yellowLowRange && temp >= redLowRange)
+                else if (scoreValue < yellowLowRange && scoreValue >= redLowRange)
                 {
                     color = Color.Yellow;
                 }
             }
             else if (crit.Grading == GradingType.BooleanGrade)
             {
-                if (temp != 0)
+                if (scoreValue != 0)
                 {
                     color = Color.Red;
                 }
@@ -80,12 +80,12 @@ namespace SPAInternal
             else
             {
                 // green and yellow checks
-                if (temp <= crit.LeftValue)
+                if (scoreValue <= crit.LeftValue)
                 {
                     color = crit.Grading == GradingType.LowerIsBetter ?
                         Color.Green : Color.Red;
                 }
-                else if (temp < crit.MiddleValue)
+                else if (scoreValue < crit.MiddleValue)
                 {
                     color = Color.Yellow;
                 }
