@@ -1,7 +1,6 @@
 using Microsoft.Office.Interop.Excel;
 using System;
 using System.Threading;
-using System.Windows;
 
 namespace SPAInternal
 {
