@@ -1,7 +1,6 @@
 using Microsoft.Office.Interop.Excel;
 using System;
 using System.Threading;
-using System.Windows;
 
 namespace SPAInternal
 {
@@ -23,7 +22,7 @@ namespace SPAInternal
             LastError = "";
             var missing = System.Type.Missing;
             var success = true;
-            Microsoft.Office.Interop.Excel.Workbook theWorkbook = null;
+            Workbook theWorkbook = null;
             if (!System.IO.File.Exists(fileName))
             {
                 LastError = fileName + " could not be located";
@@ -69,7 +68,6 @@ namespace SPAInternal
         public static string TrySaveCopyAs(Workbook workbook, string fileName, int retries, int durationBetweenRetries)
         {
             LastError = "";
-            var missing = System.Type.Missing;
             var success = true;
 
             for (int i = 0; i < retries; i++)

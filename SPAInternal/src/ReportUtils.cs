@@ -148,7 +148,6 @@ namespace SPAInternal
         public Excel.Workbook OpenWorkbook(Excel._Application app, string fileName)
         {
             Excel.Workbook excelWorkbook = null;
-            object missing = System.Type.Missing;
 
             LastError = "";
 
@@ -258,10 +257,10 @@ namespace SPAInternal
             // Only the part of TaskId before the first "|" is shown: "12|abc" becomes "12", and an
             // ID without "|" is kept whole.
             string id = taskInfo.TaskId;
-            int index2 = taskInfo.TaskId.IndexOf("|");
-            if(index2 != -1)
+            int separatorIndex = taskInfo.TaskId.IndexOf("|");
+            if(separatorIndex != -1)
             {
-                id = id.Substring(0, index2);
+                id = id.Substring(0, separatorIndex);
             }
 
             AddTaskItemToSheet(worksheet, rowIndex + 1, index++, id);
@@ -317,7 +316,7 @@ namespace SPAInternal
             Word.Table newTable = doc.Tables.Add(doc.ActiveWindow.Selection.Range, rows, columns,
                 ref missing, ref autofit);
 
-            object st = (object)style;
+            object st = style;
 
             newTable.AutoFormat(ref st, ref otrue, ref otrue, ref otrue,
                 ref otrue, ref otrue, ref ofalse, ref ofalse, ref ofalse, ref otrue);
@@ -345,7 +344,7 @@ namespace SPAInternal
             Word.Table newTable = doc.Tables.Add(doc.ActiveWindow.Selection.Range, tableRows + 1, 8,
                 ref missing, ref autofit);
 
-            object st = (object)Word.WdTableFormat.wdTableFormatGrid1;
+            object st = Word.WdTableFormat.wdTableFormatGrid1;
 
             newTable.AutoFormat(ref st, ref otrue, ref otrue, ref otrue,
                 ref otrue, ref otrue, ref ofalse, ref ofalse, ref ofalse, ref otrue);
@@ -419,8 +418,8 @@ namespace SPAInternal
 
 
             // add a back to top hyperlink
-            object BackToTopAddress = "_top";
-            object BackToTopSubaddress = "Back to scorecard";
+            object BackToTopSubAddress = "_top";
+            object BackToTopText = "Back to scorecard";
             
             // set cursor at the document end
             object unit = Word.WdUnits.wdStory;
@@ -430,9 +429,9 @@ namespace SPAInternal
 
             // create a hyperlink and format it
             Word.Range newRange = doc.ActiveWindow.Selection.Range;
-            // The link is added on the selection's range with "_top" as its address and the
-            // back-to-top text as its subaddress.
-            doc.ActiveWindow.Selection.Hyperlinks.Add(newRange, ref missing, ref BackToTopAddress, ref missing, ref BackToTopSubaddress, ref missing);
+            // The link is added on the selection's range with "_top" as its subaddress and the
+            // back-to-top text as the text it shows.
+            doc.ActiveWindow.Selection.Hyperlinks.Add(newRange, ref missing, ref BackToTopSubAddress, ref missing, ref BackToTopText, ref missing);
 
             return newTable;
         }
