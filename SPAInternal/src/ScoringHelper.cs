@@ -16,22 +16,8 @@ namespace SPAInternal
         public static System.Drawing.Color GetScoreColor(Criteria crit, Score score)
         {
             Color color = Color.Green;
-            double scoreValue;
-
             // determine type of value that will be used for scoring
-            switch (crit.ScoreType)
-            {
-                case ScoreType.TaskCount:
-                    scoreValue = score.Matched;
-                    break;
-                case ScoreType.RawValue:
-                    scoreValue = score.Raw;
-                    break;
-                default:
-                case ScoreType.Percentage:
-                    scoreValue = score.Percent;
-                    break;
-            }
+            double scoreValue = GetScoringValue(crit, score);
 
             // see if the score has the prerequisites
             if (!score.PrerequisitesSatisfied)
